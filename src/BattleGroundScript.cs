@@ -4,7 +4,6 @@ using UnityEngine.SceneManagement;
 
 using CodeStage.AntiCheat.ObscuredTypes;
 using DataObject;
-using Bond;
 
 /// <summary>
 /// Singleton set in Awake. The battlefield stays hidden until Setup activates Movable.

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using DataObject;
 
 using System.Collections;
-using UCL.Core.MathLib;
 
 using CodeStage.AntiCheat.ObscuredTypes;
 using AssemblyCSharp;

@@ -7,7 +7,7 @@ using System.Text;
 /// getter indexes the arrays directly, so an ID or level outside the loaded rows throws
 /// IndexOutOfRange.
 /// </summary>
-public class GameData_Building : MonoBehaviour
+public partial class GameData_Building : MonoBehaviour
 {
     //각 집 정보
     //0,BuildingID,BuildingType

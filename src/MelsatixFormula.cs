@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System;
 
 using DataObject;
-using Bond;
 using System.Linq;
 
 /// <summary>

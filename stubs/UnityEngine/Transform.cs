@@ -1,0 +1,95 @@
+// Stand-in for the Unity engine (UnityEngine): Transform and RectTransform. Positions, rotations
+// and scales are plain values; a world position is the parent's position plus the local one
+// scaled by the parents' scales (rotation is kept, not applied).
+using System.Collections;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+	public class Transform : Component, IEnumerable
+	{
+		internal Transform parentTransform;
+		internal readonly List<Transform> children = new List<Transform>();
+		public Vector3 localPosition;
+		public Vector3 localScale = Vector3.one;
+		public Vector3 localEulerAngles;
+
+		public Transform parent { get { return parentTransform; } set { SetParent(value); } }
+		public Transform root { get { return parentTransform == null ? this : parentTransform.root; } }
+		public int childCount { get { return children.Count; } }
+		public Transform GetChild(int index) { return children[index]; }
+		public IEnumerator GetEnumerator() { return children.ToArray().GetEnumerator(); }
+
+		public Vector3 lossyScale { get { return parentTransform == null ? localScale : Vector3.Scale(parentTransform.lossyScale, localScale); } }
+		public Vector3 position
+		{
+			get { return parentTransform == null ? localPosition : parentTransform.position + Vector3.Scale(parentTransform.lossyScale, localPosition); }
+			set { localPosition = parentTransform == null ? value : Divide(value - parentTransform.position, parentTransform.lossyScale); }
+		}
+		public Vector3 eulerAngles
+		{
+			get { return parentTransform == null ? localEulerAngles : parentTransform.eulerAngles + localEulerAngles; }
+			set { localEulerAngles = parentTransform == null ? value : value - parentTransform.eulerAngles; }
+		}
+		public Quaternion localRotation { get { return new Quaternion { eulerAngles = localEulerAngles }; } set { localEulerAngles = value.eulerAngles; } }
+		public Quaternion rotation { get { return new Quaternion { eulerAngles = eulerAngles }; } set { eulerAngles = value.eulerAngles; } }
+		public Vector3 right { get { return Vector3.right; } }
+		public Vector3 up { get { return Vector3.up; } }
+		public Vector3 forward { get { return Vector3.forward; } }
+
+		static Vector3 Divide(Vector3 v, Vector3 s)
+		{
+			return new Vector3(s.x == 0 ? 0 : v.x / s.x, s.y == 0 ? 0 : v.y / s.y, s.z == 0 ? 0 : v.z / s.z);
+		}
+
+		public void Translate(Vector3 translation) { localPosition += translation; }
+
+		public void SetParent(Transform p) { SetParent(p, true); }
+		public void SetParent(Transform p, bool worldPositionStays)
+		{
+			if (p == this || p == parentTransform) return;
+			bool wasActive = gameObject.activeInHierarchy;
+			Vector3 world = position, worldScale = lossyScale;
+			if (parentTransform != null) parentTransform.children.Remove(this);
+			parentTransform = p;
+			if (p != null) p.children.Add(this);
+			if (worldPositionStays)
+			{
+				position = world;
+				localScale = p == null ? worldScale : Divide(worldScale, p.lossyScale);
+			}
+			if (wasActive != gameObject.activeInHierarchy) Host.ActivationChanged(gameObject, !wasActive);
+		}
+
+		public Transform Find(string n)
+		{
+			string[] parts = n.Split('/');
+			Transform t = this;
+			foreach (var part in parts)
+			{
+				t = t.children.Find(c => c.name == part);
+				if (t == null) return null;
+			}
+			return t;
+		}
+		public int GetSiblingIndex() { return parentTransform == null ? 0 : parentTransform.children.IndexOf(this); }
+		public void SetSiblingIndex(int index)
+		{
+			if (parentTransform == null) return;
+			parentTransform.children.Remove(this);
+			parentTransform.children.Insert(Mathf.Clamp(index, 0, parentTransform.children.Count), this);
+		}
+		public void SetAsLastSibling() { SetSiblingIndex(int.MaxValue); }
+		public void SetAsFirstSibling() { SetSiblingIndex(0); }
+		public bool IsChildOf(Transform p) { for (var t = this; t != null; t = t.parentTransform) if (t == p) return true; return false; }
+	}
+
+	public class RectTransform : Transform
+	{
+		public Vector2 sizeDelta = new Vector2(100, 100);
+		public Vector2 anchorMin = new Vector2(0.5f, 0.5f), anchorMax = new Vector2(0.5f, 0.5f), pivot = new Vector2(0.5f, 0.5f);
+		public Vector2 anchoredPosition { get { return localPosition; } set { localPosition = new Vector3(value.x, value.y, localPosition.z); } }
+		public Vector3 anchoredPosition3D { get { return localPosition; } set { localPosition = value; } }
+		public Rect rect { get { return new Rect(-sizeDelta.x * pivot.x, -sizeDelta.y * pivot.y, sizeDelta.x, sizeDelta.y); } }
+	}
+}
