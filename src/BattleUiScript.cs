@@ -491,7 +491,7 @@ public class BattleUiScript : MonoBehaviour
 
             List<int> rewardTypeList = new List<int>();
             List<int> rewardCntList = new List<int>();
-			foreach(KeyValuePair<int,int> kv in MelsatixFormula.GetInstance().GetPossibleReward(ufb.getMissionLevel()))
+			foreach(KeyValuePair<int,int> kv in MelsatixFormula.GetInstance().GetPossibleReward(up.getUserExploreMap()[StageId].getMissionLevel()))
             {
 				Debug.Log(kv.Key);
                 rewardTypeList.Add(kv.Key);

@@ -792,7 +792,7 @@ public class BuyBuildingBox2DUI : MonoBehaviour
 					{
 						if(_resType == -1 || buildingBoxObjs[i].HadResType(_resType))
 						{
-							buildingBoxObjs[i].InitBoxUI();
+							buildingBoxObjs[i].InitBoxUI(false);
 						}
 					}
 				}

@@ -202,7 +202,7 @@ public class CameraMove : MonoBehaviour
             {
                 if ( zoomed == false )
                 {
-                    if ( GameController.Instance().worldArea == WorldArea.MAIN )
+                    if ( GameController.Instance().worldArea == GameController.WorldArea.MainWorld )
                     {
                         MainGame2DUI.Instance().HoldALL();
                     }
@@ -268,7 +268,7 @@ public class CameraMove : MonoBehaviour
                 return;
             }
 
-            if ( GameController.Instance().worldArea == WorldArea.MAIN )
+            if ( GameController.Instance().worldArea == GameController.WorldArea.MainWorld )
             {
                 MainGame2DUI.Instance().HoldALL();
             }
@@ -393,7 +393,7 @@ public class CameraMove : MonoBehaviour
 
         if ( Input.GetKey( KeyCode.Z ) )
         {
-            if ( GameController.Instance().worldArea == WorldArea.MAIN )
+            if ( GameController.Instance().worldArea == GameController.WorldArea.MainWorld )
             {
                 MainGame2DUI.Instance().HoldALL();
             }
@@ -410,7 +410,7 @@ public class CameraMove : MonoBehaviour
         }
         else if ( Input.GetKey( KeyCode.X ) )
         {
-            if (GameController.Instance().worldArea == WorldArea.MAIN)
+            if (GameController.Instance().worldArea == GameController.WorldArea.MainWorld)
             {
                 MainGame2DUI.Instance().HoldALL();
             }

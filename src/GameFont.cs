@@ -23,6 +23,20 @@ public class GameFont
 
         return 0;
     }
+
+    /// <summary>
+    /// Gives every UI text and 3D text (the floor box labels), shown or hidden, the font of
+    /// _language (a StringDef.Language name), loaded from Resources "Font/{language}".
+    /// </summary>
+    public void SetFont(string _language) {
+        Font font = Resources.Load<Font>("Font/" + _language);
+        foreach (Text txt in Resources.FindObjectsOfTypeAll(typeof(Text))) {
+            txt.font = font;
+        }
+        foreach (TextMesh txt in Resources.FindObjectsOfTypeAll(typeof(TextMesh))) {
+            txt.font = font;
+        }
+    }
 }
 
 [System.Serializable]

@@ -59,6 +59,14 @@ public class InAppPurchaseManager : MonoBehaviour {
 
 	public void PurchaseFinish(PurchaseItem productId)
 	{
+		// The pack's name says what it holds: diamond_40 is 40 diamonds, coin_80000 is 80000 coins.
+		string[] pack = productId.ToString().Split('_');
+		if (pack[0] == "diamond") {
+			StaticHelper.addUserProfileValue_Gem(double.Parse(pack[1]), true);
+		} else {
+			StaticHelper.addUserProfileValue_Coin(double.Parse(pack[1]), true);
+		}
+		StaticHelper.SaveUserProfile_Locally(true);
 
 		switch (productId) {
 		case PurchaseItem.diamond_40:

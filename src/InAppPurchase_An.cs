@@ -114,7 +114,6 @@ public class InAppPurchase_An : MonoBehaviour {
 	}
 	
 	private void OnProductConsumed(BillingResult result) {
-		AndroidInAppPurchaseManager.ActionProductConsumed -= OnProductConsumed;
 		if(result.IsSuccess) 
 		{
 			OnProcessingConsumeProduct(result.purchase);

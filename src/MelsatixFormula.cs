@@ -147,8 +147,7 @@ public class MelsatixFormula : MonoBehaviour
 
     /// <summary>
     /// Draws a random number of picks from a candidate list chosen by LandLv. Keys of the result
-    /// are positions from 0 to Count-1 in possibleIndex. Values count how often each position was
-    /// drawn.
+    /// are the item ids drawn from possibleIndex. Values count how often each item was drawn.
     /// </summary>
     public Dictionary<int, int> GetPossibleReward(int LandLv)
     {
@@ -624,11 +623,11 @@ public class MelsatixFormula : MonoBehaviour
         int rndAmount = UnityEngine.Random.Range(minRndAmount, maxRndAmount + 1);
         Debug.Log("amount = " + rndAmount);
         Dictionary<int, int> re = new Dictionary<int, int>();
-        // Draws are with replacement. A repeated position increments its count, so the key count
+        // Draws are with replacement. A repeated item increments its count, so the key count
         // can be below rndAmount while the values always sum to it.
         for (int i = 0; i < rndAmount; i++)
         {
-            int pice = UnityEngine.Random.Range(0, possibleIndex.Count);
+            int pice = possibleIndex[UnityEngine.Random.Range(0, possibleIndex.Count)];
             Debug.Log("_pice = " + pice);
             if (!re.ContainsKey(pice))
                 re.Add(pice, 1);

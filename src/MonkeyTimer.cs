@@ -16,7 +16,7 @@ public class MonkeyTimer : MonoBehaviour {
 
 	public delegate void OnActionEvent(long _time);
 	public static OnActionEvent CallBackServerTime;
-	public static string PATH_SERVER = "NULL";
+	public static string PATH_SERVER = System.Environment.GetEnvironmentVariable("TIME_SERVER_HOST") ?? "127.0.0.1:8080";
 	public static string PHP_GET_TIME = "GetTime.php";
 	
 	/// <summary>
@@ -147,6 +147,8 @@ public class MonkeyTimer : MonoBehaviour {
 	
 	public static void GetServerTime(OnActionEvent _callBack){
 		CallBackServerTime = _callBack;
+		MonkeyTimer timer = new GameObject("MonkeyTimer").AddComponent<MonkeyTimer>();
+		timer.StartCoroutine(timer.ServerTime());
 	}
 	
 	/// <summary>

@@ -138,7 +138,7 @@ public class PopupFuncationBox : MonoBehaviour {
                         // Level-up adds exactly the experience the current level needs; the button
                         // is shown only when GameConfig.debug is set.
                         DataObject.UserFloorBox ufb = StaticHelper.GetFloorBox(floorBox.GetID());
-                        Building.BuildingType buildingType = (Building.BuildingType)ufb.getBuildingID();
+                        Building.BuildingType buildingType = (Building.BuildingType)(int)ufb.getBuildingID();
                         int buildingUpGradeType = GameData_Building.GetBuildingValue(buildingType, GameData_Building.BuildingDataEnum.UpGradeType);
                         int upGradeNeedExp = GameData_Building.GetUpgradeTypeValue(buildingUpGradeType, ufb.getLevel(), GameData_Building.UpGradeTypeDataEnum.Exp);
                         StaticHelper.addUserProfileValue_BuildingExp(floorBox.GetID(), upGradeNeedExp);

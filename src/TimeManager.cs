@@ -164,13 +164,13 @@ public class TimeManager : MonoBehaviour {
         // next measurement.
         if (focusStatus) 
         {
-            _currentLoginTime = DateTime.Now;
+            _currentLoginTime = MonkeyTimer.GetTime();
 
             Debug.Log("Focus (true): " + DateTime.Now + " <color=blue>TravelTime: " + CalculateTravelTimeToSecond() + "s </color>");
         }
         else    
         {
-            _preLoginTime = DateTime.Now;
+            _preLoginTime = MonkeyTimer.GetTime();
             Debug.Log("Focus (false): " + DateTime.Now);
         }
 
@@ -182,7 +182,7 @@ public class TimeManager : MonoBehaviour {
     {
         if (pauseStatus) 
         {
-            _preLoginTime = DateTime.Now;
+            _preLoginTime = MonkeyTimer.GetTime();
             Debug.Log("Pause (true): " + DateTime.Now);
         }
     }
@@ -190,7 +190,7 @@ public class TimeManager : MonoBehaviour {
 
     void OnApplicationQuit()
     {
-        _preLoginTime = DateTime.Now;
+        _preLoginTime = MonkeyTimer.GetTime();
 
         Debug.Log("Quit: " + DateTime.Now);
 

@@ -63,7 +63,7 @@ public class UserProfileDisplayer : MonoBehaviour
 
 		// The stored building ID is cast straight to Building.BuildingType, so it must use that
 		// enum's numbering.
-		Building.BuildingType _buildingType = (Building.BuildingType)userFloorBox.getBuildingID();
+		Building.BuildingType _buildingType = (Building.BuildingType)(int)userFloorBox.getBuildingID();
 		int _upGradeTypeID = GameData_Building.GetBuildingValue(_buildingType, GameData_Building.BuildingDataEnum.UpGradeType);
 		// Looks up the experience for the box's current level under its upgrade type, and adds
 		// that amount.

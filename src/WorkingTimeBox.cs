@@ -143,7 +143,7 @@ public class WorkingTimeBox : MonoBehaviour
         {
             // Any floor type that is not MONSTER gets the work title.
             default:
-            case FloorBox.FloorBoxType.HOUSE:
+            case FloorBox.FloorBoxType.MAIN:
                 {
                     txtTitle.SetText(GameText.getInstance().GetOther(24));
                     tranTitle_Work.gameObject.SetActive(true);

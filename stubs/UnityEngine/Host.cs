@@ -84,12 +84,13 @@ namespace UnityEngine
 			PlayerPrefs.Save();
 		}
 
-		/// <summary>Destroys every object and forgets scenes, resources and the clock (tests).</summary>
+		/// <summary>Destroys every object and forgets scenes and resources; Time.time starts again
+		/// from 0, as in a new process, while Now goes on (tests restart the game with it).</summary>
 		public static void Reset()
 		{
 			foreach (var go in gameObjects.ToList()) if (go.transform.parent == null) DestroyNow(go);
 			gameObjects.Clear(); coroutines.Clear(); invokes.Clear(); doomed.Clear(); waitingSingletons.Clear();
-			scenes.Clear(); resources.Clear(); pendingScene = null; activeScene = "";
+			scenes.Clear(); resources.Clear(); pendingScene = null; activeScene = ""; clock = 0;
 			Camera.main = null; Time.timeScale = 1;
 			Input.Reset();
 			PlayerPrefs.Reload();
@@ -316,7 +317,9 @@ namespace UnityEngine
 
 		static object CopyValue(object value, Dictionary<object, object> map)
 		{
-			if (value == null || value is string || value.GetType().IsValueType || value is Delegate) return value;
+			if (value == null || value is string || value.GetType().IsValueType) return value;
+			if (value is Delegate) return Delegate.Combine(((Delegate)value).GetInvocationList().Select(d => map.ContainsKey(d.Target ?? d)
+				? Delegate.CreateDelegate(d.GetType(), map[d.Target], d.Method) : d).ToArray());
 			object mapped;
 			if (map.TryGetValue(value, out mapped)) return mapped;
 			if (value is Object) return value;

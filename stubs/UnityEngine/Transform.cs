@@ -33,9 +33,21 @@ namespace UnityEngine
 		}
 		public Quaternion localRotation { get { return new Quaternion { eulerAngles = localEulerAngles }; } set { localEulerAngles = value.eulerAngles; } }
 		public Quaternion rotation { get { return new Quaternion { eulerAngles = eulerAngles }; } set { eulerAngles = value.eulerAngles; } }
-		public Vector3 right { get { return Vector3.right; } }
-		public Vector3 up { get { return Vector3.up; } }
-		public Vector3 forward { get { return Vector3.forward; } }
+		public Vector3 right { get { return Rotate(Vector3.right); } }
+		public Vector3 up { get { return Rotate(Vector3.up); } }
+		public Vector3 forward { get { return Rotate(Vector3.forward); } }
+
+		/// <summary>Turns a direction by the world rotation: z, then x, then y, as the engine does.</summary>
+		Vector3 Rotate(Vector3 v)
+		{
+			Vector3 e = eulerAngles * (Mathf.PI / 180);
+			float c = (float)System.Math.Cos(e.z), s = (float)System.Math.Sin(e.z);
+			v = new Vector3(v.x * c - v.y * s, v.x * s + v.y * c, v.z);
+			c = (float)System.Math.Cos(e.x); s = (float)System.Math.Sin(e.x);
+			v = new Vector3(v.x, v.y * c - v.z * s, v.y * s + v.z * c);
+			c = (float)System.Math.Cos(e.y); s = (float)System.Math.Sin(e.y);
+			return new Vector3(v.x * c + v.z * s, v.y, -v.x * s + v.z * c);
+		}
 
 		static Vector3 Divide(Vector3 v, Vector3 s)
 		{

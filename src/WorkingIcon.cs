@@ -1,0 +1,23 @@
+using UnityEngine;
+using System.Collections.Generic;
+
+/// <summary>
+/// The picture on a tile's finished-work sign: one sprite per FloorBox.BuildingWorkType, in the
+/// enum's order.
+/// </summary>
+public class WorkingIcon : MonoBehaviour
+{
+    public SpriteRenderer sprIcon;
+    public List<Sprite> sprWorkTypes;
+
+    public FloorBox.BuildingWorkType workType;
+
+    public void SetWorkType(FloorBox.BuildingWorkType _workType)
+    {
+        workType = _workType;
+        if ((int)_workType < sprWorkTypes.Count)
+        {
+            sprIcon.sprite = sprWorkTypes[(int)_workType];
+        }
+    }
+}
