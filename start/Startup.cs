@@ -13,52 +13,73 @@ public static class Startup
 	{
 		float seconds = args.Length > 0 ? float.Parse(args[0], CultureInfo.InvariantCulture) : 60;
 		Scenes.Register();
-		Scenes.Load(Scenes.FIRST);
+		Scenes.Load(GameConfig.FIRST_SCREEN);
 		Host.Run(seconds);
 		Host.Quit();
 	}
 }
 
-/// <summary>Builders of the scenes, registered under their names.</summary>
-public static class Scenes
+/// <summary>Builders of the scenes, registered under their names, and the prefab templates.</summary>
+public static partial class Scenes
 {
-	public const string FIRST = "FirstScene", MAIN = "MainScene";
+	static GameObject prefabs;
 
 	public static void Register()
 	{
-		Host.RegisterScene(FIRST, BuildFirst);
-		Host.RegisterScene(MAIN, BuildMain);
+		Host.RegisterScene(GameConfig.FIRST_SCREEN, BuildFirst);
+		Host.RegisterScene(GameConfig.MAIN_SCREEN, BuildMain);
+		RegisterViewers();
+		prefabs = new GameObject("Prefabs");
+		prefabs.SetActive(false);
+		UnityEngine.Object.DontDestroyOnLoad(prefabs);
+		RegisterWorldPrefabs();
 	}
 
 	public static void Load(string name) { UnityEngine.SceneManagement.SceneManager.LoadScene(name); }
 
-	/// <summary>Creates an object holding T under parent; setup runs before T's Awake.</summary>
+	/// <summary>Creates an object holding T under parent, wired as a scene holds it; setup runs
+	/// before T's Awake and sets what the wiring rule cannot know.</summary>
 	public static T Make<T>(string name, Transform parent = null, Action<T> setup = null) where T : Component
 	{
 		var go = new GameObject(name);
 		go.transform.SetParent(parent, false);
 		go.SetActive(false);
 		var component = go.AddComponent<T>();
+		Host.Wire(go);
 		if (setup != null) setup(component);
 		go.SetActive(true);
 		return component;
 	}
 
-	static void BuildFirst()
+	/// <summary>A prefab template: an active object under the inactive prefab holder, wired, then
+	/// set up as the prefab asset holds it. Instantiate copies it whole.</summary>
+	public static T Template<T>(string name, Action<T> setup = null) where T : Component
 	{
-		Make<Camera>("Main Camera");
-		BuildMain();
+		var go = new GameObject(name);
+		go.transform.SetParent(prefabs.transform, false);
+		var component = go.AddComponent<T>();
+		Host.Wire(go);
+		if (setup != null) setup(component);
+		return component;
+	}
+
+	/// <summary>A child object holding T under parent (setup as in Make).</summary>
+	public static T Child<T>(Component parent, string name, Action<T> setup = null) where T : Component
+	{
+		return Make(name, parent.transform, setup);
 	}
 
 	static void BuildMain()
 	{
 		if (Camera.main == null) Make<Camera>("Main Camera");
+		Make<GameManager>("GameManager", null, manager =>
+		{
+			manager.selectedButton = null;
+			manager.selectActiveFloorBox = manager.prevSelectActiveFloorBox = null;
+			manager.selectedFloorBoxStateIcon = manager.selectedFloorBoxEditStateIcon = null;
+		});
 		Make<SoundController>("SoundController", null, sound =>
 		{
-			sound.Wave = new List<AudioSource>();
-			sound.SoundBGName = new List<string>(); sound.SoundBGPath = new List<string>();
-			sound.SoundEffectName = new List<string>(); sound.SoundEffectPath = new List<string>();
-			sound.ActorSoundEffectName = new List<string>(); sound.ActorSoundEffectPath = new List<string>();
 			foreach (SoundController.WaveIndex wave in Enum.GetValues(typeof(SoundController.WaveIndex)))
 				sound.Wave.Add(Make<AudioSource>(wave.ToString(), sound.transform));
 			foreach (var name in Enum.GetNames(typeof(SoundController.BGClipIndex)))
@@ -69,5 +90,9 @@ public static class Scenes
 			{ sound.ActorSoundEffectName.Add(name); sound.ActorSoundEffectPath.Add(SoundController.PATH_SOUND + name); }
 			sound.ClearSoundController();
 		});
+		BuildWorld();
+		BuildMainUI();
+		BuildAdventure();
+		BuildServices();
 	}
 }

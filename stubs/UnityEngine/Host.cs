@@ -76,10 +76,17 @@ namespace UnityEngine
 			if (pendingScene != null) { var s = pendingScene; pendingScene = null; LoadScene(s); }
 		}
 
-		/// <summary>Stops the way a player quits: pause, then quit, to every live behaviour.</summary>
+		/// <summary>The player leaves the game (false) or comes back to it (true): focus, then pause.</summary>
+		public static void Focus(bool focus)
+		{
+			foreach (var b in Behaviours().ToList()) Send(b, "OnApplicationFocus", focus);
+			foreach (var b in Behaviours().ToList()) Send(b, "OnApplicationPause", !focus);
+		}
+
+		/// <summary>Stops the way a player quits: the game loses focus and pauses, then quits.</summary>
 		public static void Quit()
 		{
-			foreach (var b in Behaviours().ToList()) Send(b, "OnApplicationPause", true);
+			Focus(false);
 			foreach (var b in Behaviours().ToList()) Send(b, "OnApplicationQuit");
 			PlayerPrefs.Save();
 		}
@@ -190,8 +197,17 @@ namespace UnityEngine
 		}
 
 		static readonly List<Type> wiring = new List<Type>();
+		/// <summary>Applies the wiring rule to every behaviour of the tree now (the start does this
+		/// for prefab templates, then sets what a prefab holds); it runs once per behaviour.</summary>
+		public static void Wire(GameObject go)
+		{
+			foreach (var b in go.GetComponentsInChildren<Behaviour>(true)) Wire(b);
+		}
+
 		static void Wire(Behaviour b)
 		{
+			if (b.wired) return;
+			b.wired = true;
 			var ns = b.GetType().Namespace ?? "";
 			if (ns.StartsWith("UnityEngine") || ns.StartsWith("TMPro")) return;
 			WireObject(b, b.transform, typeof(MonoBehaviour));
@@ -227,7 +243,13 @@ namespace UnityEngine
 				var go = new GameObject(f.Name);
 				go.transform.SetParent(owner, false);
 				wiring.Add(type);
-				try { return typeof(Transform).IsAssignableFrom(type) ? (type == typeof(RectTransform) ? go.AddComponent<RectTransform>() : go.transform) : go.AddComponent(type); }
+				try
+				{
+					if (typeof(Transform).IsAssignableFrom(type)) return type == typeof(RectTransform) ? go.AddComponent<RectTransform>() : go.transform;
+					var c = go.AddComponent(type);
+					if (c is Behaviour) Wire((Behaviour)c);
+					return c;
+				}
 				finally { wiring.RemoveAt(wiring.Count - 1); }
 			}
 			if (type == typeof(GameObject))
@@ -268,7 +290,12 @@ namespace UnityEngine
 				if (pair.Key is Component && !(pair.Key is Transform))
 				{
 					CopyFields(pair.Key, pair.Value, map);
-					if (pair.Key is Behaviour) ((Behaviour)pair.Value).SetEnabledRaw(((Behaviour)pair.Key).enabled);
+					if (pair.Key is Behaviour)
+					{
+						var b = (Behaviour)pair.Key;
+						((Behaviour)pair.Value).SetEnabledRaw(b.enabled);
+						((Behaviour)pair.Value).wired = b.wired;
+					}
 				}
 			foreach (var pair in map.ToList())
 				if (pair.Key is Transform)

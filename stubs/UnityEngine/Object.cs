@@ -153,7 +153,7 @@ namespace UnityEngine
 	public class Behaviour : Component
 	{
 		bool isEnabled = true;
-		internal bool awoken, started;
+		internal bool awoken, started, wired;
 		public bool enabled
 		{
 			get { return isEnabled; }

@@ -16,17 +16,18 @@ public static class Game
 	}
 
 	/// <summary>Builds the given scene in a fresh engine over the save folder and runs a few frames.</summary>
-	public static void Start(string saveFolder, string scene = Scenes.MAIN)
+	public static void Start(string saveFolder, string scene = null)
 	{
 		Environment.SetEnvironmentVariable("PERSISTENT_DATA_PATH", saveFolder);
 		Host.Reset();
+		StaticHelper.UpdateUserProfile(null);
 		Scenes.Register();
-		Scenes.Load(scene);
+		Scenes.Load(scene ?? GameConfig.MAIN_SCREEN);
 		Host.Run(0.2f);
 	}
 
 	/// <summary>Quits as a player does, then starts again over the same save folder.</summary>
-	public static void Restart(string saveFolder, string scene = Scenes.MAIN)
+	public static void Restart(string saveFolder, string scene = null)
 	{
 		Host.Quit();
 		Start(saveFolder, scene);
