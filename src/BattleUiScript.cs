@@ -455,7 +455,7 @@ public class BattleUiScript : MonoBehaviour
 		{
 			up.getUserSettingMap()[(ObscuredInt)1010].setCount ((long)StaticHelper.getTimeInJavaLong (time));
 		}
-		up.getUserSettingMap()[(ObscuredInt)1000].setCount ((int)armyForce);
+		up.getUserSettingMap()[(ObscuredInt)1000].setCount (Mathf.Max(0, armyForce));
 
         // The result panel appears 2 s after the fight ends, while FinishText is showing.
         Invoke("endGameII", 2f);

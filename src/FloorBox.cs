@@ -632,14 +632,17 @@ public class FloorBox : MonoBehaviour
             workingTime      = MonkeyTimer.GetSubTotoralSec_YYMMDDHHMMSS(endWorkTime,startWorkTime);
 
             // A job whose end time passed while the game was closed is finished at once instead of
-            // starting a timer.
+            // starting a timer. A rubble clear resumes as a clear (the building's working type).
             long iWorkingTime = MonkeyTimer.GetSubTotoralSec_YYMMDDHHMMSS(endWorkTime,lNowTime);
             if(iWorkingTime > 0)
             {
                 floorState = FloorState.WORKING;
-                workingType = ActorWorker.WorkingType.Work_In_Building;
-                ShowWorkingState();
+                workingType = GetBuilding().GetWorkingType();
+                if(IsRubblish()) ShowTimerState(); else ShowWorkingState();
                 StartWorkingTimer(iWorkingTime);
+            }else if(IsRubblish())
+            {
+                FinishClearWorking();
             }else
             {
                 floorState  = FloorState.NULL;
@@ -982,6 +985,7 @@ public class FloorBox : MonoBehaviour
         isWorking = false;
         floorState = FloorState.NULL;
         StaticHelper.RemoveJobByFloorBox(GetID());
+        StaticHelper.SaveFloorBox_Working(GetID(),false,0,0);
         WorkerController.Instance().RemoveJob(self);
         CleanWorker();
 
@@ -1296,7 +1300,8 @@ public class FloorBox : MonoBehaviour
                 // The job length is counted from the moment the last worker is ready, and this new
                 // end time is saved before the timer starts.
                 endWorkTime = MonkeyTimer.NextTimeYMDHMSLong((long)(workingTime),lNowTime);
-                StaticHelper.SetJobDetail(GetID(),endWorkTime);
+                // A rubble clear is saved as working here, so a restart resumes it.
+                if(workingType == ActorWorker.WorkingType.Work_In_Building) StaticHelper.SetJobDetail(GetID(),endWorkTime); else StaticHelper.SaveFloorBox_Working(GetID(),true,endWorkTime,0);
                 for(int i=0;i<inWorkders.Count;i++)
                 {
                     inWorkders[i].PlayWorkingAnim();

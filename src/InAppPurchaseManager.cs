@@ -57,9 +57,12 @@ public class InAppPurchaseManager : MonoBehaviour {
 		
 	}
 
-	public void PurchaseFinish(PurchaseItem productId)
+	/// <summary>
+	/// Gives the pack of a purchase the store has been paid for; only the stores' paid paths call it.
+	/// The pack's name says what it holds: diamond_40 is 40 diamonds, coin_80000 is 80000 coins.
+	/// </summary>
+	public static void CreditPack(PurchaseItem productId)
 	{
-		// The pack's name says what it holds: diamond_40 is 40 diamonds, coin_80000 is 80000 coins.
 		string[] pack = productId.ToString().Split('_');
 		if (pack[0] == "diamond") {
 			StaticHelper.addUserProfileValue_Gem(double.Parse(pack[1]), true);
@@ -67,6 +70,10 @@ public class InAppPurchaseManager : MonoBehaviour {
 			StaticHelper.addUserProfileValue_Coin(double.Parse(pack[1]), true);
 		}
 		StaticHelper.SaveUserProfile_Locally(true);
+	}
+
+	public void PurchaseFinish(PurchaseItem productId)
+	{
 
 		switch (productId) {
 		case PurchaseItem.diamond_40:

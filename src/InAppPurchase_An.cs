@@ -142,7 +142,9 @@ public class InAppPurchase_An : MonoBehaviour {
 		tempPurchase = purchase;
 
 
-		InAppPurchaseManager.GetInstance().PurchaseFinish ((PurchaseItem)System.Enum.Parse(typeof(PurchaseItem), purchase.SKU));
+		PurchaseItem item = (PurchaseItem)System.Enum.Parse(typeof(PurchaseItem), purchase.SKU);
+		InAppPurchaseManager.CreditPack(item);
+		InAppPurchaseManager.GetInstance().PurchaseFinish (item);
 
 		isPurchasing = false;
 		isPurchaseConsume = false;

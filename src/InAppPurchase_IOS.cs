@@ -195,7 +195,9 @@ public class InAppPurchase_IOS : MonoBehaviour
 
 	void FinishPurchase_DiamondToUser(IOSStoreKitVerificationResponse resp)
 	{
-		InAppPurchaseManager.GetInstance().PurchaseFinish((PurchaseItem)System.Enum.Parse(typeof(PurchaseItem), resp.productIdentifier));
+		PurchaseItem item = (PurchaseItem)System.Enum.Parse(typeof(PurchaseItem), resp.productIdentifier);
+		InAppPurchaseManager.CreditPack(item);
+		InAppPurchaseManager.GetInstance().PurchaseFinish(item);
 		isPurchasing = false;
 	}
 }

@@ -131,29 +131,12 @@ public class TimeManager : MonoBehaviour {
         return CalculateTravelTimeToSecond(_preLoginTime, _currentLoginTime);
     }
 
-    /// <summary>
-    /// Only the largest non-zero unit counts, scaled to minutes: 2 days 3 hours gives 2*24*60 =
-    /// 2880, and 5 hours gives 300.
-    /// </summary>
     private int CalculateTravelTimeToSecond(DateTime in_preDateTime, DateTime in_currentDataTime)
     {
         int offlineTimeDiffSec = 0;
 
         TimeSpan ts1 = in_currentDataTime - in_preDateTime;
-        if (ts1.Days > 0)
-        {
-            offlineTimeDiffSec += ts1.Days * 24 * 60;
-        }
-        else if (ts1.Hours > 0)
-        {
-            offlineTimeDiffSec += ts1.Hours * 60;
-        }
-        else
-        {
-            // Under an hour only the seconds component is used, so 10 minutes 7 seconds gives 7; a
-            // negative span also lands here.
-            offlineTimeDiffSec += ts1.Seconds;
-        }
+        offlineTimeDiffSec += (int)ts1.TotalSeconds;
 
         return offlineTimeDiffSec;
     }
@@ -184,6 +167,7 @@ public class TimeManager : MonoBehaviour {
         {
             _preLoginTime = MonkeyTimer.GetTime();
             Debug.Log("Pause (true): " + DateTime.Now);
+            StaticHelper.SaveUserProfile_Locally(true);
         }
     }
 
@@ -193,6 +177,7 @@ public class TimeManager : MonoBehaviour {
         _preLoginTime = MonkeyTimer.GetTime();
 
         Debug.Log("Quit: " + DateTime.Now);
+        StaticHelper.SaveUserProfile_Locally(true);
 
         Notification_OnApplicationQuit();
     }

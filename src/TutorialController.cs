@@ -84,6 +84,7 @@ public class TutorialController : MonoBehaviour
 
     // Use this for initialization
     void Start () {
+        StartTutorial(true);
 	}
 
     public void Init()

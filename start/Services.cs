@@ -5,5 +5,9 @@ public static partial class Scenes
 {
 	static void BuildServices()
 	{
+		// The store and cloud managers hold their platform halves (iap_An/iap_IOS, save_AN/save_IOS)
+		// as children, filled by the wiring rule; the TimeManager makes itself (TimeManager.instance).
+		Make<InAppPurchaseManager>("InAppPurchaseManager");
+		Make<CloudSaveManager>("CloudSaveManager");
 	}
 }

@@ -1,7 +1,8 @@
 // Stand-in for the Android store-billing plug-in (AndroidInAppPurchaseManager and its result
 // types). There is no store here, so it answers unpaid: the licence check made by Connect always
 // refuses, and every purchase fails unless a test has called SucceedNextPurchase() first. A paid
-// purchase is owned until it is consumed. Events are raised at once, on the caller's frame.
+// purchase is owned until it is consumed, across restarts too (the store keeps it, so a restore
+// finds it). Events are raised at once, on the caller's frame.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -32,10 +33,11 @@ public class AndroidInAppPurchaseManager
 
 	static AndroidInAppPurchaseManager()
 	{
-		// A reset engine is a new process for the plug-in: nothing owned, no listeners.
+		// A reset engine is a new process for the plug-in: no listeners, no payment under way. What
+		// is owned stays with the store.
 		Host.Cleared += () =>
 		{
-			client = null; payNext = false;
+			payNext = false;
 			ActionProductPurchased = null; ActionProductConsumed = null;
 			ActionBillingSetupFinished = null; ActionRetrieveProducsFinished = null;
 		};

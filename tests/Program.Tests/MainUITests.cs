@@ -1,0 +1,294 @@
+using System;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+/// <summary>The main UI's jobs, each from the start, through the handlers its buttons call.</summary>
+public class MainUITests
+{
+	static MainGame2DUI Start()
+	{
+		Game.Start(Game.NewSaveFolder());
+		Host.Run(1);
+		return MainGame2DUI.Instance();
+	}
+
+	static FloorBox Plot(int id) { return FloorController.Instance().GetFloorBox(id); }
+	static void Tap(FloorBox plot) { plot.Clicked(RayCastCall.Caller.FLOOR); }
+	static long Coins() { return (long)StaticHelper.GetUserProfile().getUserCoins(); }
+	static GameManager.State State() { return GameManager.Instance().GetState(); }
+
+	static BuyBuildingBoxObj Card(MainGame2DUI ui)
+	{
+		return ui.mainBuildingBox.buyBuildingBox.buildingBoxObjs.First(c => c.gameObject.activeSelf);
+	}
+
+	[Fact]
+	public void BuildShopOpensSwitchesTabsShowsACardAndPlacesABuilding()
+	{
+		var ui = Start();
+		var shop = ui.mainBuildingBox;
+		var buy = shop.buyBuildingBox;
+		ui.shopBar.ButtonClick(ui.shopBar.btnShop);
+		Host.Run(0.5f);
+		Assert.True(shop.IsShow());
+		shop.ClickButton(shop.btnFloor);
+		Assert.True(shop.IsShowPage(MainBuildingBox2DUI.PageState.FLOOR));
+		shop.ClickButton(shop.btnBuilding);
+		buy.ButtonClick(buy.btnFarm);
+		Host.Run(0.5f);
+		Assert.Equal(Building.BuildingType._3_FOOD_1_RICE_1_9, Card(ui).buildingType);
+		Card(ui).ClickButton(Card(ui).btnInfor);
+		Assert.True(Card(ui).IsShowedInforBox());
+		Assert.NotEmpty(Card(ui).items);
+
+		buy.ButtonClick(buy.btnHouse);
+		Host.Run(0.5f);
+		var hut = Card(ui);
+		hut.btnBuy.onClick.Invoke();
+		Assert.Equal(GameManager.State.BUYING_BUILDING, State());
+		ui.shopBar.ButtonClick(ui.shopBar.btnCancel);
+		Assert.Equal(GameManager.State.NULL, State());
+
+		ui.shopBar.ButtonClick(ui.shopBar.btnShop);
+		Host.Run(0.5f);
+		hut.btnBuy.onClick.Invoke();
+		Tap(Plot(1));
+		Assert.True(buy.IsShowConfirmBox());
+		long coins = Coins();
+		buy.btnYes.onClick.Invoke();
+		Assert.False(Plot(1).IsNullBuilding());
+		Assert.True(Coins() < coins);
+		Assert.Equal(GameManager.State.NULL, State());
+	}
+
+	[Fact]
+	public void FloorTileNeedsCoinsAndTheCoinListAsksTheStoreAndLandExpands()
+	{
+		var ui = Start();
+		var shop = ui.mainBuildingBox;
+		var floors = shop.buyFloorBox;
+		ui.shopBar.ButtonClick(ui.shopBar.btnShop);
+		shop.ClickButton(shop.btnFloor);
+		floors.floorBoxObjs[0].btnBuy.onClick.Invoke();
+		Assert.Equal(GameManager.State.BUYING_FLOOR, State());
+		Tap(Plot(2));
+		Assert.True(floors.tranConfirmBox.gameObject.activeSelf);
+		StaticHelper.addUserProfileValue_Coin(-Coins());
+		floors.ClickButton(floors.btnYes);
+		var top = ui.actorInforBox;
+		Assert.True(top.tranSellList.gameObject.activeSelf);
+		Assert.NotEmpty(top.sellObjs);
+		var log = Game.Log(() => top.sellObjs[0].btnClick.onClick.Invoke());
+		Console.WriteLine("PURCHASE " + log);
+		Assert.Contains("coin", log, StringComparison.OrdinalIgnoreCase);
+		Assert.Equal(0, Coins());
+
+		ui.HoldALL();
+		ui.shopBar.ButtonClick(ui.shopBar.btnCancel);
+		StaticHelper.addUserProfileValue_Coin(300);
+		Tap(Plot(16));
+		Assert.True(ui.expandBox.IsShow());
+		ui.expandBox.ClickButton(ui.expandBox.btnYes);
+		Assert.False(Plot(16).IsLocked());
+		Assert.Equal(0, Coins());
+	}
+
+	[Fact]
+	public void StorageBarShowsChangesASlotAndSellsAnItem()
+	{
+		var ui = Start();
+		var store = ui.storeBar;
+		ui.shopBar.ButtonClick(ui.shopBar.btnStorage);
+		Host.Run(1);
+		Assert.Equal(0, store.tranPointX.localPosition.x);
+		store.ButtonClick(store.GetStoreBox(0));
+		Assert.True(store.IsShowSelectBox());
+		var row = store.itemObjs.Last();
+		row.btnClick.onClick.Invoke();
+		Assert.Equal(StaticHelper.GetResourceType_ItemID(row.GetResType()), (int)StaticHelper.GetDisplayItemList()[0].getItemID());
+
+		StaticHelper.addUserProfileValue_Item(1, 3);
+		long coins = Coins();
+		ui.actorInforBox.ClickButton(ui.actorInforBox.btnInfor);
+		ui.mainInforBox.ClickButton(ui.mainInforBox.btnStorage);
+		var sell = ui.mainInforBox.tranStorageList.GetComponentsInChildren<StoreRowObj>().First(r => r.mainBox.GetResType() == 6001);
+		sell.ButtonClick(sell.btnSell);
+		Assert.Equal(2, StaticHelper.GetResourceTypeCount(6001));
+		Assert.Equal(coins + 1, Coins());
+	}
+
+	[Fact]
+	public void SettingsChangeVolumesAndLanguageAndTheReviewOpensTheStore()
+	{
+		var ui = Start();
+		var settings = ui.settingBar;
+		settings.ButtonClick(settings.btnSetting);
+		Assert.True(settings.IsShowSoundBox());
+		settings.musicBar.value = 0;
+		settings.OnChangeMusicVal();
+		settings.soundBar.value = 0.5f;
+		settings.OnChangeSoundVal();
+		Assert.Equal(settings.musicIcons[0], settings.imgMusic.sprite);
+		settings.ButtonClick(settings.btnChinese);
+		Assert.Equal("Chinese", GameText.GetLanguage());
+		settings.ButtonClick(settings.btnEnglish);
+		Assert.Equal("English", GameText.GetLanguage());
+
+		ui.ShowReviewBox();
+		var log = Game.Log(() => ui.reviewBox.ButtonClick(ui.reviewBox.btnYes));
+		Assert.Contains("OpenURL: " + GameConfig.GOOGLEPLAY_LINK, log);
+	}
+
+	[Fact]
+	public void RankingAndLuckyDrawBoxes()
+	{
+		var ui = Start();
+		ui.settingBar.ButtonClick(ui.settingBar.btnRanking);
+		Assert.True(ui.rankingBox.tranSelf.gameObject.activeSelf);
+		ui.rankingBox.ClickButton(ui.rankingBox.btnClose);
+		Assert.False(ui.rankingBox.tranSelf.gameObject.activeSelf);
+
+		ui.ShowLuckDropBox(true, null);
+		Assert.NotEmpty(ui.luckDropBox.itemObjs);
+		ui.luckDropBox.ClickButton(ui.luckDropBox.btnDraw);
+		Assert.False(ui.luckDropBox.tranSelf.gameObject.activeSelf);
+		Assert.False(StaticHelper.CanLuckDrop());
+	}
+
+	/// <summary>Builds a hut on plot 1 through the shop and waits for its construction.</summary>
+	static FloorBox BuildHut(MainGame2DUI ui)
+	{
+		ui.shopBar.ButtonClick(ui.shopBar.btnShop);
+		Host.Run(0.5f);
+		Card(ui).btnBuy.onClick.Invoke();
+		Tap(Plot(1));
+		ui.mainBuildingBox.buyBuildingBox.btnYes.onClick.Invoke();
+		Host.Run(20);
+		return Plot(1);
+	}
+
+	[Fact]
+	public void HouseRequestsAndUpgradesSubmitChangeAndSearch()
+	{
+		var ui = Start();
+		var hut = BuildHut(ui);
+		Assert.True(hut.CanMissionRequire());
+		var requests = ui.missionRequireListBox;
+		Host.Skip(600);
+		Host.Run(1);
+		ui.shopBar.ButtonClick(ui.shopBar.btnRequire);
+		Assert.True(requests.IsShow());
+		Assert.Equal(hut, requests.floorBox);
+		long gems = (long)StaticHelper.GetUserProfile().getUserDiamond();
+		StaticHelper.addUserProfileValue_Gem(GameData_MissionData.PASS_MISSION_RES_COUNT);
+		requests.ClickButton(requests.btnChange);
+		Assert.Equal(gems, (long)StaticHelper.GetUserProfile().getUserDiamond());
+		Assert.Equal(hut, requests.floorBox);
+		requests.ClickButton(requests.btnSearch);
+		Assert.False(requests.IsShow());
+
+		GameManager.Instance().SetSelectionActiveFloorBox(hut);
+		ui.ShowFuncationBox_MissionBox(false);
+		var upgrade = ui.popupFuncationBox.missionUpGradeBox;
+		Assert.True(ui.popupFuncationBox.IsShowMissionUpGradeBox());
+		var need = upgrade.resObjs[0].GetResType();
+		foreach (var row in upgrade.resObjs) StaticHelper.addUserProfileValue_Item(StaticHelper.GetResourceType_ItemID(row.GetResType()), 100);
+		upgrade.ButtonClick(upgrade.btnSubmit);
+		Assert.True(StaticHelper.GetResourceTypeCount(need) < 100);
+	}
+
+	[Fact]
+	public void QuestOpensJumpsToItsTargetAndPaysItsReward()
+	{
+		var ui = Start();
+		var quests = ui.missionList;
+		quests.missionBoxs[0].btnClick.onClick.Invoke();
+		Assert.True(quests.IsShowMissionBox());
+		quests.missionRowObjs[0].btnSearch.onClick.Invoke();
+		var target = FloorController.Instance().GetAllFloorBox().Values.Single(f => f.IsShowArrowSign());
+		Assert.True(target.IsRubblish());
+		Tap(target);
+		Host.Run(30);
+		Assert.True(quests.IsShowMissionBox());
+		long coins = Coins();
+		quests.ButtonClick(quests.btnYes);
+		Assert.Equal(coins + 100, Coins());
+		Assert.DoesNotContain(quests.missionBoxs, b => b.missionID == 0);
+	}
+
+	[Fact]
+	public void IslandBuildingAndWorkerInfoAndRenameTheIsland()
+	{
+		var ui = Start();
+		var infor = ui.mainInforBox;
+		ui.actorInforBox.ClickButton(ui.actorInforBox.btnInfor);
+		Assert.True(infor.IsShow());
+		infor.ClickButton(infor.btnBuilding);
+		Assert.NotEmpty(infor.tranBuildingList.GetComponentsInChildren<BuildingBoxObj>());
+		infor.ClickButton(infor.btnActor);
+		Assert.NotEmpty(infor.tranActorList.GetComponentsInChildren<ActorBoxObj>());
+		infor.ClickButton(infor.btnTechnology);
+		Assert.NotEmpty(infor.tranTechnologyList.GetComponentsInChildren<TechnologyBuildingRowObj>());
+
+		infor.ClickButton(infor.btnIsland);
+		var island = infor.showActorInfor;
+		island.ButtonClick(island.btnEditName);
+		island.txtInputField.text = "Palm Isle";
+		island.ButtonClick(island.btnSaveEdit);
+		Assert.Equal("Palm Isle", StaticHelper.GetIslandName());
+		Assert.Equal("Palm Isle", ui.actorInforBox.txtName.GetText());
+	}
+
+	[Fact]
+	public void GiftChestAdvertOfferAndRewardIconsFlyToTheCounters()
+	{
+		var ui = Start();
+		var chest = ui.openGiftBox;
+		int opened = 0;
+		chest.OpenGiftBox(new System.Collections.Generic.List<OpenGiftBoxData> { new OpenGiftBoxData { itemID = 6001, count = 2 } }, () => opened++);
+		Assert.Single(chest.getItemRowObjs);
+		chest.ClickButton(chest.btnGet);
+		Assert.False(chest.tranSelf.gameObject.activeSelf);
+		Assert.True(opened > 0);
+
+		bool watched = false;
+		ui.openAdvGiftBox.OpenGiftBox(() => watched = true, null);
+		ui.openAdvGiftBox.ClickButton(ui.openAdvGiftBox.btnYes);
+		Assert.True(watched);
+
+		long coins = Coins();
+		ui.PlayResourceTypeEmitter((int)ResourceType.Coins, 50, ui.missionList.btnYes.transform, null, true);
+		Assert.Equal(coins + 50, Coins());
+		Assert.NotEmpty(ui.iconEmitter.ItemList);
+		Host.Run(2);
+		Assert.All(ui.iconEmitter.ItemList, icon => Assert.False(icon.activeSelf));
+		Assert.Equal(AssemblyCSharp.FormatUtils.FormatSkillPower(coins + 50), ui.actorInforBox.GetComponentsInChildren<ResourcLabel>().First(l => l.thisLabelType == ResourceType.Coins).mainText.GetText());
+	}
+
+	[Fact]
+	public void TutorialRunsFromItsWelcomeBoxThroughTheOverlay()
+	{
+		var ui = Start();
+		var tutorial = ui.tutorialUI;
+		Assert.True(tutorial.tranWelcome.gameObject.activeSelf);
+		tutorial.btnWelcome.onClick.Invoke();
+		Host.Run(1);
+		Assert.False(tutorial.tranWelcome.gameObject.activeSelf);
+		Assert.Equal(TutorialController.TutorialFlag.Mission1_ClickMissionBox, TutorialController.Instance().tutorialFlag);
+		for (int i = 0; i < 40 && TutorialController.Instance().tutorialFlag < TutorialController.TutorialFlag.Mission5_ClickMissionBox; i++)
+		{
+			if (tutorial.uiObjs.Count > 0)
+			{
+				var overlay = tutorial.uiObjs.Last().GetComponent<TutorialUIObj>();
+				overlay.ButtonClick(overlay.btnClick);
+			}
+			var arrow = FloorController.Instance().GetAllFloorBox().Values.FirstOrDefault(f => f.IsShowArrowSign());
+			if (arrow != null) Tap(arrow);
+			if (State() == GameManager.State.BUYING_BUILDING) Tap(Plot(1));
+			Host.Run(5);
+		}
+		Assert.Equal(TutorialController.TutorialFlag.Mission5_ClickMissionBox, TutorialController.Instance().tutorialFlag);
+		Assert.False(Plot(1).IsNullBuilding());
+	}
+}
