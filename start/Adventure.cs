@@ -10,9 +10,8 @@ public static partial class Scenes
 	static void BuildAdventure()
 	{
 		// The map and the battle room use the island's tile prefab.
-		var tile = floorBoxTemplate;
-		Make<AdventureFloorController>("AdventureFloorController", null, map => map.floorBoxObj = Replace(map.floorBoxObj, tile));
-		Make<AdventureBattleController>("AdventureBattleController", null, room => room.floorBoxObj = Replace(room.floorBoxObj, tile));
+		Make<AdventureFloorController>("AdventureFloorController", null, map => map.floorBoxObj = Replace(map.floorBoxObj, floorBoxTemplate));
+		Make<AdventureBattleController>("AdventureBattleController", null, room => room.floorBoxObj = Replace(room.floorBoxObj, floorBoxTemplate));
 		Make<Adventure2DUI>("Adventure2DUI", null, ui =>
 		{
 			foreach (var part in new Component[] { ui.gamePlay, ui.inforBox, ui.getedItemBox, ui.topLeftButtonList, ui.uiAnimation })
@@ -54,10 +53,8 @@ public static partial class Scenes
 		Make<MelsatixTutorScript>("MelsatixTutorScript", null, tutor => tutor.Steps = Objects(tutor.transform, "Step", 4));
 		var field = Template<FloorBoxP>("FloorBoxP", box =>
 		{
-			Object.DestroyImmediate(box.floor.gameObject);
-			Object.DestroyImmediate(box.building.gameObject);
-			box.floor = null;
-			box.building = null;
+			box.floor = Replace(box.floor, null);
+			box.building = Replace(box.building, null);
 			box.fences = Children<SpriteRenderer>(box.tranChild, "Fence", 4);
 			box.rayCastCall = Replace(box.rayCastCall, box.gameObject.AddComponent<RayCastCall>());
 		});
@@ -109,7 +106,7 @@ public static partial class Scenes
 		});
 	}
 
-	/// <summary>A field the wiring filled with a blank object gets the prefab the editor set.</summary>
+	/// <summary>A field the wiring filled with a blank object gets the prefab the editor set (or stays empty).</summary>
 	static T Replace<T>(T blank, T prefab) where T : Object
 	{
 		Object.DestroyImmediate(blank is Component ? ((Component)(Object)blank).gameObject : blank);

@@ -71,7 +71,6 @@ public static partial class Scenes
 
 	static void BuildMain()
 	{
-		if (Camera.main == null) Make<Camera>("Main Camera");
 		Make<GameManager>("GameManager", null, manager =>
 		{
 			manager.selectedButton = null;

@@ -60,10 +60,10 @@ public static partial class Scenes
 		Make<ActorController>("ActorController");
 		var events = EventSystem.current != null ? EventSystem.current : Make<EventSystem>("EventSystem");
 		if (events.GetComponent<CustomStandaloneInputModule>() == null) events.gameObject.AddComponent<CustomStandaloneInputModule>();
-		Make<CameraMove>("CameraMove", null, camera =>
+		Make<CameraMove>("Main Camera", null, camera =>
 		{
-			camera.selfCamera = Camera.main;
-			camera.tranCamera = Camera.main.transform;
+			camera.selfCamera = camera.gameObject.AddComponent<Camera>();
+			camera.tranCamera = camera.transform;
 			camera.eventSystem = events;
 			camera.moveRange = new Vector2(5f, 3f);
 		});

@@ -438,6 +438,7 @@ namespace UnityEngine
 			Action builder;
 			if (!scenes.TryGetValue(name, out builder)) { Debug.LogError("Scene '" + name + "' is not registered"); return; }
 			activeScene = name;
+			Debug.Log("Loading scene " + name);
 			builder();
 			SceneManagement.SceneManager.RaiseLoaded(name);
 		}

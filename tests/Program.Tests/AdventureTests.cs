@@ -240,7 +240,6 @@ public class AdventureTests
 	/// CameraMove on a camera, which explore zooms; a camera is added to its object meanwhile.)</summary>
 	static void EnterExplore()
 	{
-		if (CameraMove.Instance().GetComponent<Camera>() == null) CameraMove.Instance().gameObject.AddComponent<Camera>();
 		Explore.PressInMode();
 		Host.Run(1.5f);
 	}
