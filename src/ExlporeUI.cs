@@ -331,6 +331,12 @@ public class ExlporeUI : MonoBehaviour {
 
 
 			DateTime recTime = StaticHelper.getTimeFromJavaLong (_up.getUserSettingMap()[(ObscuredInt)(1010)].getCount()) + new TimeSpan (0, 0, MelsatixFormula.GetInstance ().GetArmyRecoverTime ());
+			// Each recover time that has passed gives back one unit, up to the limit.
+			while (now >= recTime && _up.getUserSettingMap()[(ObscuredInt)(1000)].getCount() < MelsatixFormula.GetInstance().GetArmyLimit()) {
+				_up.getUserSettingMap()[(ObscuredInt)(1000)].setCount (_up.getUserSettingMap()[(ObscuredInt)(1000)].getCount() + 1);
+				_up.getUserSettingMap()[(ObscuredInt)(1010)].setCount ((long)StaticHelper.getTimeInJavaLong (recTime));
+				recTime += new TimeSpan (0, 0, MelsatixFormula.GetInstance ().GetArmyRecoverTime ());
+			}
 
 			this.ArmyNum.text = (int)_up.getUserSettingMap()[(ObscuredInt)(1000)].getCount() + "/" + MelsatixFormula.GetInstance ().GetArmyLimit ();
 			// Seconds left until the next unit is refilled, measured on the unbiased clock so that

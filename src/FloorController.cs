@@ -465,7 +465,8 @@ public class FloorController : MonoBehaviour
     #region 解鎖
     /// <summary>
     /// Opens every tile of _floorBox's area (the price was paid by the caller), removes the area's
-    /// clouds and logs the UnLockLayer action (1000 + area). False if nothing was locked.
+    /// clouds and logs one UnLockLayer action (quests count opened areas). False if nothing was
+    /// locked.
     /// </summary>
     public bool UnLockFloorBoxWithGroup(FloorBox _floorBox)
     {
@@ -495,7 +496,7 @@ public class FloorController : MonoBehaviour
             cloudGroups.Remove(cloudGroup);
         }
 
-        MissionListController.Instance().LogAction_WithAction((int)MissionListController.MissionActionType.UnLockLayer + groupID, 1);
+        MissionListController.Instance().LogAction_WithAction((int)MissionListController.MissionActionType.UnLockLayer, 1);
         StaticHelper.SaveUserProfile_Locally(true);
         return true;
     }

@@ -31,8 +31,8 @@ public class GameData_MissionListData : MonoBehaviour
 
     /// <summary>
     /// Missions 0-5 are the tutorial chain, in the order of TutorialController's steps (clean a
-    /// stone, clean a tree, build house 1, build rice field 9 and start it, build tree 4 and start
-    /// it, open area 1). UnLock is the mission that must
+    /// stone, clean a tree, build house 1, build rice field 9 and harvest it, build tree 4 and
+    /// harvest it, open area 1). UnLock is the mission that must
     /// be finished before a hidden one shows (mission 0 names itself); UnLockReq/UnLockCount add a
     /// "hold at least this many" gate, -1 = none. GetResType/GetCount is the reward, MissionIcon the
     /// code whose icon is shown.
@@ -43,13 +43,13 @@ public class GameData_MissionListData : MonoBehaviour
         {30001, -1, -1, 1, 0, 0, 0, 0, 0, 1, 100, 0, -1, 0, 30001}, //0 clean a stone
         {30002, -1, -1, 1, 0, 0, 0, 0, 0, 1, 100, 0, -1, 0, 30002}, //1 clean a tree
         {2001, -1, -1, 1, 0, 0, 0, 0, 0, 3, 5, 1, -1, 0, 2001}, //2 build house 1
-        {2009, 40009, -1, 1, 1, 0, 0, 0, 0, 1, 200, 2, -1, 0, 2009}, //3 build rice field 9 and work it
-        {2004, 40004, -1, 1, 1, 0, 0, 0, 0, 3, 5, 3, -1, 0, 2004}, //4 build tree 4 and work it
+        {2009, 44009, -1, 1, 1, 0, 0, 0, 0, 1, 200, 2, -1, 0, 2009}, //3 build rice field 9 and harvest it
+        {2004, 44004, -1, 1, 1, 0, 0, 0, 0, 3, 5, 3, -1, 0, 2004}, //4 build tree 4 and harvest it
         {31000, -1, -1, 1, 0, 0, 0, 0, 0, 3, 10, 4, -1, 0, 31000}, //5 open area 1
         {2005, -1, -1, 1, 0, 0, 0, 0, 0, 3, 5, 5, -1, 0, 2005}, //6 build an apple tree
         {30001, -1, -1, 3, 0, 0, 0, 0, 0, 1, 200, 5, -1, 0, 30001}, //7 clean 3 stones
         {2016, -1, -1, 1, 0, 0, 0, 0, 0, 3, 5, 6, -1, 0, 2016}, //8 build a chicken farm
-        {40009, -1, -1, 5, 0, 0, 0, 0, 0, 1, 300, 3, -1, 0, 2009}, //9 work rice fields 5 times
+        {40009, -1, -1, 5, 0, 0, 0, 0, 0, 1, 300, 5, -1, 0, 2009}, //9 work rice fields 5 times
         {36000, -1, -1, 3, 0, 0, 0, 0, 0, 2, 5, 5, -1, 0, 36000}, //10 3 level-ups or requests
         {2012, -1, -1, 1, 0, 0, 0, 0, 0, 3, 5, 8, -1, 0, 2012}, //11 build a food store
         {44016, -1, -1, 3, 0, 0, 0, 0, 0, 1, 300, 8, -1, 0, 2016}, //12 collect eggs 3 times

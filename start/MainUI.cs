@@ -98,6 +98,9 @@ public static partial class Scenes
 			popup.missionUpGradeBox.floorBox = Drop(popup.missionUpGradeBox.floorBox);
 			Rows(popup.missionUpGradeBox.inHouseBox, resRow);
 			popup.buildBox.floorBox = Drop(popup.buildBox.floorBox);
+			popup.tranWorkingTimeBox = popup.workingTimeBox.tranSelf;
+			popup.tranMissionBox = popup.missionUpGradeBox.tranSelf;
+			popup.tranBuildBox = popup.buildBox.tranSelf;
 			Hide(popup.tranSelf, popup.tranWorkingTimeBox, popup.tranMissionBox, popup.tranBuildBox);
 
 			// The island information window and its rows.

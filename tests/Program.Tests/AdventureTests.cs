@@ -415,4 +415,31 @@ public class AdventureTests
 		Explore.PressRight();
 		Assert.Equal("3x3", Explore.size_txt.text);
 	}
+
+	[Fact]
+	public void AnArmyLostInBattleComesBackOnItsTimerUpToTheLimit()
+	{
+		Game.Start(Game.NewSaveFolder());
+		EnterExplore();
+		Explore.PressOpenLand();
+		Host.Run(1f);
+		int limit = MelsatixFormula.GetInstance().GetArmyLimit(), recover = MelsatixFormula.GetInstance().GetArmyRecoverTime();
+		Assert.Equal(limit, Setting(1000));
+		Profile.getUserExploreMap()[3].setMonsterCount(1000);
+		FightField(3);
+		Assert.Equal(GameText.getInstance().langMap[201009], Battle.WinBox.Win_Con.text);
+		Battle.PressFinishBattle();
+		Host.Run(1f);
+		Assert.Equal(0, Setting(1000));
+		Assert.Equal("0/" + limit, Explore.ArmyNum.text);
+
+		Host.Skip(recover);
+		Host.Run(1.5f);
+		Assert.Equal(1, Setting(1000));
+		Assert.Equal("1/" + limit, Explore.ArmyNum.text);
+		Host.Skip(recover * (limit + 2));
+		Host.Run(1.5f);
+		Assert.Equal(limit, Setting(1000));
+		Assert.Equal(limit + "/" + limit, Explore.ArmyNum.text);
+	}
 }

@@ -276,7 +276,10 @@ public class MainUITests
 		Host.Run(1);
 		Assert.False(tutorial.tranWelcome.gameObject.activeSelf);
 		Assert.Equal(TutorialController.TutorialFlag.Mission1_ClickMissionBox, TutorialController.Instance().tutorialFlag);
-		for (int i = 0; i < 40 && TutorialController.Instance().tutorialFlag < TutorialController.TutorialFlag.Mission5_ClickMissionBox; i++)
+		// Each round the player taps what the tutorial points at: the overlay's button, the plot
+		// under an arrow, a free plot while placing a building; the house's first request comes
+		// after NEXT_MISSION_WAIT_TIME.
+		for (int i = 0; i < 100 && StaticHelper.HadTutorial(); i++)
 		{
 			if (tutorial.uiObjs.Count > 0)
 			{
@@ -285,10 +288,17 @@ public class MainUITests
 			}
 			var arrow = FloorController.Instance().GetAllFloorBox().Values.FirstOrDefault(f => f.IsShowArrowSign());
 			if (arrow != null) Tap(arrow);
-			if (State() == GameManager.State.BUYING_BUILDING) Tap(Plot(1));
+			if (State() == GameManager.State.BUYING_BUILDING)
+				Tap(FloorController.Instance().GetAllFloorBox().Values.First(f => f.IsFreeSpace() && !f.IsLocked()));
 			Host.Run(5);
 		}
-		Assert.Equal(TutorialController.TutorialFlag.Mission5_ClickMissionBox, TutorialController.Instance().tutorialFlag);
-		Assert.False(Plot(1).IsNullBuilding());
+		Assert.False(StaticHelper.HadTutorial());
+		Assert.Equal(TutorialController.TutorialFlag.NULL, TutorialController.Instance().tutorialFlag);
+		Assert.All(new[] { 3, 4, 5 }, quest => Assert.True(StaticHelper.GetMission(quest).getGeted()));
+		Assert.All(new[] { 1, 9, 4 }, building => Assert.Equal(1, StaticHelper.GetBuildingCount(building)));
+		Assert.True(tutorial.tranByeBye.gameObject.activeSelf);
+		tutorial.btnByeBye.onClick.Invoke();
+		Host.Run(1);
+		Assert.False(tutorial.tranByeBye.gameObject.activeSelf);
 	}
 }
