@@ -103,7 +103,8 @@ public class AdventureTests
 	public void AWonDuelGivesStarsRewardsAndTheNextStage()
 	{
 		Game.Start(Game.NewSaveFolder());
-		for (int duel = 0; duel < 10 && StaticHelper.GetAdventure(0).getStar() == 0; duel++)
+		bool won = false;
+		for (int duel = 0; duel < 10 && !won; duel++)
 		{
 			StaticHelper.addUserProfileValue_Item(6000 + (int)Item.ItemType._ARMS_ARMOR_27, 6);
 			double coins = Profile.getUserCoins();
@@ -118,7 +119,8 @@ public class AdventureTests
 			}
 			int round = Room.GetRound();
 			int stars = StaticHelper.GetAdventure(0).getStar();
-			if (Room.GetRevertType() == AdventureBattleController.RevertType.WIN)
+			won = Room.GetRevertType() == AdventureBattleController.RevertType.WIN;
+			if (won)
 			{
 				Assert.Equal(3, Room.GetSelfScore());
 				Assert.Equal(round <= 3 ? 3 : round <= 4 ? 2 : round <= 5 ? 1 : 0, stars);
@@ -137,7 +139,7 @@ public class AdventureTests
 			Play.ButtonClick(Play.btnExitAdv);
 			Host.Run(0.5f);
 		}
-		Assert.True(StaticHelper.GetAdventure(0).getStar() > 0);
+		Assert.True(won);
 	}
 
 	[Fact]

@@ -15,11 +15,13 @@ public static class Game
 		return folder;
 	}
 
-	/// <summary>Builds the given scene in a fresh engine over the save folder and runs a few frames.</summary>
+	/// <summary>Builds the given scene in a fresh engine over the save folder and runs a few frames;
+	/// the random draws are the same at every run.</summary>
 	public static void Start(string saveFolder, string scene = null)
 	{
 		Environment.SetEnvironmentVariable("PERSISTENT_DATA_PATH", saveFolder);
 		Host.Reset();
+		UnityEngine.Random.InitState(1);
 		StaticHelper.UpdateUserProfile(null);
 		Scenes.Register();
 		Scenes.Load(scene ?? GameConfig.MAIN_SCREEN);

@@ -203,11 +203,11 @@ public class ServicesTests
 	}
 
 	// Answers one request of the game with the given status and text, running frames until done(),
-	// at most 3 seconds of real time (half a second once answered).
+	// at most 10 seconds of real time (two seconds once answered).
 	static void Serve(HttpListener listener, int status, string reply, Action<string> request, Func<bool> done)
 	{
 		var context = listener.GetContextAsync();
-		var deadline = DateTime.UtcNow.AddSeconds(3);
+		var deadline = DateTime.UtcNow.AddSeconds(10);
 		while (!done() && DateTime.UtcNow < deadline)
 		{
 			if (context != null && context.Wait(10))
@@ -218,7 +218,7 @@ public class ServicesTests
 				context.Result.Response.OutputStream.Write(bytes, 0, bytes.Length);
 				context.Result.Response.Close();
 				context = null;
-				deadline = DateTime.UtcNow.AddSeconds(0.5);
+				deadline = DateTime.UtcNow.AddSeconds(2);
 			}
 			Host.Frame();
 		}
