@@ -138,7 +138,7 @@ public class TutorialController : MonoBehaviour
                     PlayTutorial(TutorialFlag.Mission3_ClickGetRes); 
                 }
             } break;
-            case 3:
+            case 4:
             {
                 MissionBoxObj sMissionBox = sMissionList.GetFirstMission();
                 if (!sMissionBox.IsFinish())
@@ -154,7 +154,7 @@ public class TutorialController : MonoBehaviour
                 }
             } break;
 
-            case 4:
+            case 3:
             {
                 MissionBoxObj sMissionBox = sMissionList.GetFirstMission();
                 if (!sMissionBox.IsFinish())

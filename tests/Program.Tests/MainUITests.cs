@@ -267,6 +267,18 @@ public class MainUITests
 	}
 
 	[Fact]
+	public void ATutorialResumedAtTheRiceFieldQuestPlaysItsSteps()
+	{
+		var save = Game.NewSaveFolder();
+		Game.Start(save);
+		for (int i = 0; i < 3; i++) { StaticHelper.FinishMission(i); StaticHelper.GetMissionGift(i); }
+		Game.Restart(save);
+		Host.Run(1);
+		Assert.Equal(3, MainGame2DUI.Instance().GetMissionBar().GetFirstMissionID());
+		Assert.Equal(TutorialController.TutorialFlag.Mission5_ClickMissionBox, TutorialController.Instance().tutorialFlag);
+	}
+
+	[Fact]
 	public void TutorialRunsFromItsWelcomeBoxThroughTheOverlay()
 	{
 		var ui = Start();
