@@ -9,7 +9,6 @@ using System.Collections.Generic;
 public class ActorInforBox2DUI : MonoBehaviour
 {
 	[Header("Layer")]
-	public Transform tranSelf;
 	public Transform tranChild;
 
 	[Header("Island")]

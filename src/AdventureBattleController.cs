@@ -30,7 +30,6 @@ public class AdventureBattleController : MonoBehaviour
 	[Header( "State" )]
 	public int floorBoxID = -1;
 	public int adventureID = -1;
-	public int itemTotalCondition = 0;
 	public int bestRound = 1;
 	public int round = 1;
 	public int selfScore = 0;
@@ -59,7 +58,6 @@ public class AdventureBattleController : MonoBehaviour
 	{
 		floorBoxID = _fbID;
 		adventureID = _adventureID;
-		itemTotalCondition = _itemTotalCondition;
 		bestRound = GameData_AdventureBattleData.GetAdventureBattleValue( _adventureID, GameData_AdventureBattleData.AdventureBattleDataEnum.Round );
 		round = 1;
 		selfScore = 0;

@@ -11,7 +11,6 @@ public class BattleManScript : MonoBehaviour
 	public Sprite Unknown;
 
 	public bool isEnemy;
-	public int charId = -1;
 
 	/// <summary>
 	/// Picks the look of one of the player's men. -1 is the default soldier; any other id is an actor
@@ -20,7 +19,6 @@ public class BattleManScript : MonoBehaviour
 	public void PickChar(int _id)
 	{
 		isEnemy = false;
-		charId = _id;
 		Body.sprite = (_id >= 0) ? ArmyBG.GetInstance().EnemySprite[_id] : Soldier;
 	}
 
@@ -30,7 +28,6 @@ public class BattleManScript : MonoBehaviour
 	public void PickEnemy(int _actorId)
 	{
 		isEnemy = true;
-		charId = _actorId;
 		Body.sprite = (_actorId >= 0) ? ArmyBG.GetInstance().EnemySprite[_actorId] : Unknown;
 	}
 

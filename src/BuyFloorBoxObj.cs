@@ -15,7 +15,6 @@ public class BuyFloorBoxObj : MonoBehaviour
 
 	[Header("Infor")]
 	public ObscuredInt boxID = -1;
-	public SellListData sellData;
 
 	void Awake()
 	{
@@ -27,7 +26,6 @@ public class BuyFloorBoxObj : MonoBehaviour
 
 	public void Init(SellListData _sellData)
 	{
-		sellData = _sellData;
 		boxID = _sellData.id;
 
 		imgFloor.sprite = IconLoader.GetFloorIcon(_sellData.GetFloorType());

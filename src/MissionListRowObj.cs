@@ -17,7 +17,6 @@ public class MissionListRowObj : MonoBehaviour
 	[Header("State")]
 	public int resType = -1;
 	public long reqCount = 0;
-	public long subVal = 0;
 
 	void Awake()
 	{
@@ -28,7 +27,6 @@ public class MissionListRowObj : MonoBehaviour
 	{
 		resType = _resType;
 		reqCount = _reqCount;
-		subVal = _subVal;
 
 		imgIcon.sprite = IconLoader.GetMissionIcon(_resType);
 		imgIcon.SetNativeSize();

@@ -10,11 +10,8 @@ public class WorkingIcon : MonoBehaviour
     public SpriteRenderer sprIcon;
     public List<Sprite> sprWorkTypes;
 
-    public FloorBox.BuildingWorkType workType;
-
     public void SetWorkType(FloorBox.BuildingWorkType _workType)
     {
-        workType = _workType;
         if ((int)_workType < sprWorkTypes.Count)
         {
             sprIcon.sprite = sprWorkTypes[(int)_workType];

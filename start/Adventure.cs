@@ -53,8 +53,8 @@ public static partial class Scenes
 		Make<MelsatixTutorScript>("MelsatixTutorScript", null, tutor => tutor.Steps = Objects(tutor.transform, "Step", 4));
 		var field = Template<FloorBoxP>("FloorBoxP", box =>
 		{
-			box.floor = Replace(box.floor, null);
-			box.building = Replace(box.building, null);
+			box.floor = Drop(box.floor);
+			box.building = Drop(box.building);
 			box.fences = Children<SpriteRenderer>(box.tranChild, "Fence", 4);
 			box.rayCastCall = Replace(box.rayCastCall, box.gameObject.AddComponent<RayCastCall>());
 		});
@@ -123,11 +123,7 @@ public static partial class Scenes
 	static GameObject[] Objects(Transform parent, string name, int count)
 	{
 		var objects = new GameObject[count];
-		for (int i = 0; i < count; i++)
-		{
-			objects[i] = new GameObject(name + i);
-			objects[i].transform.SetParent(parent, false);
-		}
+		for (int i = 0; i < count; i++) objects[i] = Part(parent, name + i).gameObject;
 		return objects;
 	}
 

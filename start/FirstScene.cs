@@ -35,15 +35,7 @@ public static partial class Scenes
 			p.rowBuildingObj = Row<PBuildingRowObj>(p, "RowBuilding", r =>
 			{
 				r.rowObj = Row<ResTypeAndValueRowObj>(r, "RowRes").gameObject;
-				var box = r.buyBuildingBox;
-				for (int i = 0; i < 4; i++)
-				{
-					var slot = new GameObject("CoinVal" + i).transform;
-					slot.SetParent(box.transform, false);
-					box.tranCoinVals.Add(slot);
-					box.imgCoins.Add(Child<Image>(slot, "Icon"));
-					box.txtCounts.Add(Child<MainFont>(slot, "Count"));
-				}
+				Prices(r.buyBuildingBox);
 			}).gameObject;
 			Make<Printer_GameData_Building>("Printer_GameData_Building");
 		});

@@ -45,13 +45,7 @@ public static partial class Scenes
 			buildings.buyBuildingBoxObj = Row<BuyBuildingBoxObj>("BuyBuildingBoxObj", card =>
 			{
 				card.itemRowObj = resRow;
-				for (int i = 0; i < 4; i++)
-				{
-					var price = Make<RectTransform>("CoinVal" + i, card.transform);
-					card.tranCoinVals.Add(price);
-					card.imgCoins.Add(Make<Image>("Coin", price));
-					card.txtCounts.Add(Make<MainFont>("Count", price));
-				}
+				Prices(card);
 				Call(card.btnBuy, buildings, "ClickBoxObj", card);
 				Call(card.btnInfor, card, "ClickButton", card.btnInfor);
 				Call(card.btnInforBox, card, "ClickButton", card.btnInforBox);
@@ -69,7 +63,7 @@ public static partial class Scenes
 			var store = main.storeBar;
 			store.storeBox = Row<StoreBox2DUI>("StoreBox2DUI").gameObject;
 			store.itemObj = resRow;
-			for (int i = 0; i < 4; i++) store.boxBGs.Add(Make<RectTransform>("BoxBG" + i, store.tranMain));
+			store.boxBGs.AddRange(Children<RectTransform>(store.tranMain, "BoxBG", 4));
 			store.tranPointX.anchoredPosition3D = new Vector3(-150, 0, 0);
 			Hide(store.tranSelectBox);
 
@@ -82,7 +76,7 @@ public static partial class Scenes
 
 			// House requests: nine slots, and the house card beside them.
 			var requests = main.missionRequireListBox;
-			for (int i = 0; i < 9; i++) Make<MissionRequireBoxObj>("RequireBox" + i, requests.tranRequireTable);
+			Children<MissionRequireBoxObj>(requests.tranRequireTable, "RequireBox", 9);
 			requests.SearchRequireBox();
 			requests.selectedBox = Drop(requests.selectedBox);
 			requests.floorBox = Drop(requests.floorBox);
@@ -158,6 +152,18 @@ public static partial class Scenes
 		return counter;
 	}
 
+	/// <summary>A building card's four price slots, each an icon and an amount.</summary>
+	static void Prices(BuyBuildingBoxObj card)
+	{
+		for (int i = 0; i < 4; i++)
+		{
+			var price = Make<RectTransform>("CoinVal" + i, card.transform);
+			card.tranCoinVals.Add(price);
+			card.imgCoins.Add(Make<Image>("Coin", price));
+			card.txtCounts.Add(Make<MainFont>("Count", price));
+		}
+	}
+
 	static void Rows(InHouseBox2DUI box, GameObject row)
 	{
 		box.requireItemObj = box.rowItemObj = row;
@@ -173,7 +179,7 @@ public static partial class Scenes
 		foreach (var layer in layers) layer.gameObject.SetActive(false);
 	}
 
-	/// <summary>Removes what the wiring rule put in a field the scene leaves empty.</summary>
+	/// <summary>Removes what the wiring rule put in a field the scene or prefab leaves empty.</summary>
 	static T Drop<T>(T junk) where T : Component
 	{
 		if (junk != null) UnityEngine.Object.DestroyImmediate(junk.gameObject);

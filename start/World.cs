@@ -32,7 +32,7 @@ public static partial class Scenes
 			Host.RegisterResource(FloorObjectLoader.PATH_MONSTER + type, Template<Monster>(type.ToString(), m =>
 			{
 				m.monsterType = type;
-				m.floorBox = Unwire(m.floorBox);
+				m.floorBox = Drop(m.floorBox);
 				m.tranModel.SetParent(m.tranChild, false);
 				m.sprMonster = new[] { Look(m.tranModel, "Sprite", "Sprites/Monster/" + type) };
 				m.spriteHighlightEffect = Greying(m, m.sprMonster[0]);
@@ -76,9 +76,9 @@ public static partial class Scenes
 		return Template<FloorBox>("FloorBox", fb =>
 		{
 			fb.self = fb;
-			fb.floor = Unwire(fb.floor);
-			fb.building = Unwire(fb.building);
-			fb.monster = Unwire(fb.monster);
+			fb.floor = Drop(fb.floor);
+			fb.building = Drop(fb.building);
+			fb.monster = Drop(fb.monster);
 			fb.tranSelf = fb.transform;
 			fb.rayCastCall = fb.gameObject.AddComponent<RayCastCall>();
 			fb.tranFloor.SetParent(fb.tranChild, false);
@@ -129,7 +129,7 @@ public static partial class Scenes
 				if (type == FloorBoxStateIcon.StateIconType.FINISH_WORKING)
 				{
 					icon.workingIcon.transform.SetParent(state, false);
-					Unwire(icon.workingIcon.sprIcon);
+					Drop(icon.workingIcon.sprIcon);
 					icon.workingIcon.sprIcon = look;
 					foreach (FloorBox.BuildingWorkType work in Enum.GetValues(typeof(FloorBox.BuildingWorkType)))
 						icon.workingIcon.sprWorkTypes.Add(Resources.Load<Sprite>("Sprites/WorkType/" + work));
@@ -165,11 +165,11 @@ public static partial class Scenes
 		return Template<Building>(name, building =>
 		{
 			building.buildingType = type;
-			building.buildingAnim = Unwire(building.buildingAnim);
-			building.warBuilding = Unwire(building.warBuilding);
-			building.adventureBuilding = Unwire(building.adventureBuilding);
-			building.movePointer = Unwire(building.movePointer);
-			building.movePointer2 = Unwire(building.movePointer2);
+			building.buildingAnim = Drop(building.buildingAnim);
+			building.warBuilding = Drop(building.warBuilding);
+			building.adventureBuilding = Drop(building.adventureBuilding);
+			building.movePointer = Drop(building.movePointer);
+			building.movePointer2 = Drop(building.movePointer2);
 			building.tranModel.SetParent(building.tranChild, false);
 			building.tranObject.SetParent(building.tranChild, false);
 			building.tranMovePoint.SetParent(building.tranChild, false);
@@ -208,7 +208,7 @@ public static partial class Scenes
 				building.adventureBuilding.tranChild = building.tranObject;
 			}
 			Host.Wire(building.gameObject);
-			if (building.adventureBuilding != null) building.adventureBuilding.monster = Unwire(building.adventureBuilding.monster);
+			if (building.adventureBuilding != null) building.adventureBuilding.monster = Drop(building.adventureBuilding.monster);
 		});
 	}
 
@@ -234,7 +234,7 @@ public static partial class Scenes
 			foreach (var pair in refs)
 			{
 				var field = typeof(ActorObject).GetField(pair.Key, BindingFlags.Instance | BindingFlags.NonPublic);
-				Unwire((Component)field.GetValue(actor));
+				Drop((Component)field.GetValue(actor));
 				field.SetValue(actor, pair.Value);
 			}
 			call.caller = monster ? RayCastCall_Actor.Caller.MONSTER : RayCastCall_Actor.Caller.NULL;
@@ -249,7 +249,7 @@ public static partial class Scenes
 				spriter.actionSprites.Add(new ActorSpriteAnimation.ActionSprite { actionType = action, upSprites = new List<Sprite>(),
 					sprites = new List<Sprite> { Resources.Load<Sprite>("Sprites/Character/" + type + "/" + action + "_0"), Resources.Load<Sprite>("Sprites/Character/" + type + "/" + action + "_1") } });
 			war.sprs = new[] { spriter.sprActor };
-			war.monster = Unwire(war.monster);
+			war.monster = Drop(war.monster);
 
 			actor.tranState.SetParent(body, false);
 			actor.tranStatePointY.SetParent(actor.tranState, false);
@@ -280,13 +280,6 @@ public static partial class Scenes
 	}
 
 	// ---------------------------------------------------------------- shared shapes
-	/// <summary>Removes what the wiring rule filled in where the prefab leaves the field empty.</summary>
-	static T Unwire<T>(T filled) where T : Component
-	{
-		if (filled != null) UnityEngine.Object.DestroyImmediate(filled.gameObject);
-		return null;
-	}
-
 	static Transform Part(Component parent, string name)
 	{
 		var t = new GameObject(name).transform;

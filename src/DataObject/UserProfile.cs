@@ -92,7 +92,6 @@ namespace DataObject
 		public void setFreeAdventureItemTime(long value) {	FreeAdventureItemTime = value;}
 		//---------------------------------------
 		public long getFreeCoinTime()	{	return FreeCoinTime;	}
-		public void setFreeCoinTime(long value) {	FreeCoinTime = value;}
 		//---------------------------------------
 		public long getLuckDropTime()	{	return LuckDropTime;	}
 		public void setLuckDropTime(long value) {	LuckDropTime = value;}

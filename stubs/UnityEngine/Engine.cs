@@ -8,15 +8,9 @@ using System.Linq;
 
 namespace UnityEngine.SceneManagement
 {
-	public struct Scene { public string name; }
-	public enum LoadSceneMode { Single, Additive }
-
 	public static class SceneManager
 	{
-		public static event Action<Scene, LoadSceneMode> sceneLoaded;
 		public static void LoadScene(string sceneName) { Host.LoadScene(sceneName); }
-		public static Scene GetActiveScene() { return new Scene { name = Host.activeScene }; }
-		internal static void RaiseLoaded(string name) { if (sceneLoaded != null) sceneLoaded(new Scene { name = name }, LoadSceneMode.Single); }
 	}
 }
 
@@ -95,7 +89,6 @@ namespace UnityEngine
 		internal static void Reload() { values = null; }
 
 		public static bool HasKey(string key) { return Values.ContainsKey(key); }
-		public static void DeleteKey(string key) { Values.Remove(key); }
 		public static int GetInt(string key) { return GetInt(key, 0); }
 		public static int GetInt(string key, int defaultValue) { int v; return Values.ContainsKey(key) && int.TryParse(Values[key], out v) ? v : defaultValue; }
 		public static float GetFloat(string key) { return GetFloat(key, 0); }
@@ -120,7 +113,6 @@ namespace UnityEngine
 		public static void Log(object message) { Console.WriteLine(message); }
 		public static void LogWarning(object message) { Console.WriteLine("Warning: " + message); }
 		public static void LogError(object message) { Console.WriteLine("Error: " + message); }
-		public static void LogException(Exception e) { LogError(e); }
 	}
 
 	public enum KeyCode { None = 0, A = 97, C = 99, D = 100, K = 107, S = 115, W = 119, X = 120, Z = 122, Keypad1 = 257, Keypad2 = 258, Escape = 27 }
@@ -145,7 +137,6 @@ namespace UnityEngine
 		public static Touch[] touches { get { return touchList.ToArray(); } }
 		public static int touchCount { get { return touchList.Count; } }
 		public static Touch GetTouch(int index) { return touchList[index]; }
-		public static bool GetMouseButton(int button) { return buttons.Contains(button); }
 		public static bool GetMouseButtonDown(int button) { return buttonsDown.Contains(button); }
 		public static bool GetMouseButtonUp(int button) { return buttonsUp.Contains(button); }
 		public static bool GetKey(KeyCode key) { return keys.Contains(key); }
@@ -205,7 +196,7 @@ namespace UnityEngine
 		public int sortingOrder;
 		public static void ForceUpdateCanvases() { }
 	}
-	public class CanvasGroup : Behaviour { public float alpha = 1; public bool interactable = true, blocksRaycasts = true; }
+	public class CanvasGroup : Behaviour { public float alpha = 1; public bool interactable = true; }
 	public class CanvasRenderer : Component { public float alpha = 1; public void SetAlpha(float a) { alpha = a; } public float GetAlpha() { return alpha; } }
 
 	public class Shader : Object
@@ -221,7 +212,6 @@ namespace UnityEngine
 		public Texture2D(int width, int height, TextureFormat format, bool mipChain) { this.width = width; this.height = height; }
 		public void ReadPixels(Rect source, int destX, int destY) { }
 		public void Apply() { }
-		public byte[] EncodeToPNG() { return new byte[0]; }
 	}
 	public class Sprite : Object { public Rect rect = new Rect(0, 0, 64, 64); public Texture2D texture; }
 	public class Font : Object { }
@@ -247,27 +237,24 @@ namespace UnityEngine
 		public bool enabled = true;
 		public int sortingOrder, sortingLayerID;
 		public string sortingLayerName = "Default";
-		public Material sharedMaterial { get { return shared ?? (shared = new Material { name = "Default" }); } set { shared = value; } }
-		public Material material { get { return sharedMaterial; } set { shared = value; } }
+		public Material material { get { return shared ?? (shared = new Material { name = "Default" }); } set { shared = value; } }
 	}
-	public class SpriteRenderer : Renderer { public Sprite sprite; public Color color = Color.white; public bool flipX, flipY; }
+	public class SpriteRenderer : Renderer { public Sprite sprite; public Color color = Color.white; public bool flipX; }
 	public class MeshRenderer : Renderer { }
 	public class TextMesh : Component { public string text = ""; public Font font; public Color color = Color.white; }
 	public class ParticleSystem : Component { public bool isPlaying; public void Play() { isPlaying = true; } public void Stop() { isPlaying = false; } }
-	public class Collider2D : Behaviour { }
-	public class BoxCollider2D : Collider2D { }
-	public class PolygonCollider2D : Collider2D { }
+	public class BoxCollider2D : Behaviour { }
+	public class PolygonCollider2D : Behaviour { }
 
 	public class AudioListener : Behaviour { public static float volume = 1; }
 	public class AudioSource : Behaviour
 	{
 		public AudioClip clip;
-		public bool loop, mute;
+		public bool loop;
 		public float volume = 1;
 		public bool isPlaying { get; private set; }
 		public void Play() { isPlaying = clip != null; }
 		public void Stop() { isPlaying = false; }
-		public void PlayOneShot(AudioClip c) { }
 	}
 
 	public class AnimationClip : Object { public float length = 1; }
@@ -275,7 +262,6 @@ namespace UnityEngine
 	public struct AnimatorStateInfo
 	{
 		internal string state;
-		public float normalizedTime;
 		public bool IsName(string name) { return state == name; }
 	}
 	public class Animator : Behaviour
@@ -297,7 +283,7 @@ namespace UnityEngine
 	}
 
 	/// <summary>A web request that really posts the form; isDone turns true when the answer is in.</summary>
-	public class WWW : IDisposable
+	public class WWW
 	{
 		readonly System.Threading.Tasks.Task<string> request;
 		public WWW(string url, WWWForm form)
@@ -308,6 +294,5 @@ namespace UnityEngine
 		public bool isDone { get { return request.IsCompleted; } }
 		public string error { get { return request.IsFaulted ? request.Exception.GetBaseException().Message : null; } }
 		public string text { get { return request.Status == System.Threading.Tasks.TaskStatus.RanToCompletion ? request.Result : ""; } }
-		public void Dispose() { }
 	}
 }

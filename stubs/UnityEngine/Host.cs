@@ -55,7 +55,7 @@ namespace UnityEngine
 		{
 			inFrame = true;
 			frame++;
-			delta = frameStep * Time.timeScale;
+			delta = frameStep;
 			clock += delta;
 			realClock += frameStep;
 			FillSingletons();
@@ -98,7 +98,7 @@ namespace UnityEngine
 			foreach (var go in gameObjects.ToList()) if (go.transform.parent == null) DestroyNow(go);
 			gameObjects.Clear(); coroutines.Clear(); invokes.Clear(); doomed.Clear(); waitingSingletons.Clear();
 			scenes.Clear(); resources.Clear(); pendingScene = null; activeScene = ""; clock = 0;
-			Camera.main = null; Time.timeScale = 1;
+			Camera.main = null;
 			Input.Reset();
 			PlayerPrefs.Reload();
 			if (Cleared != null) Cleared();
@@ -440,7 +440,6 @@ namespace UnityEngine
 			activeScene = name;
 			Debug.Log("Loading scene " + name);
 			builder();
-			SceneManagement.SceneManager.RaiseLoaded(name);
 		}
 
 		// ---------------------------------------------------------------- coroutines and Invoke
@@ -537,11 +536,8 @@ namespace UnityEngine
 
 	public static class Time
 	{
-		public static float timeScale = 1;
 		public static float time { get { return (float)Host.clock; } }
 		public static float deltaTime { get { return Host.delta; } }
-		public static float unscaledDeltaTime { get { return Host.frameStep; } }
 		public static float realtimeSinceStartup { get { return (float)Host.realClock; } }
-		public static int frameCount { get { return (int)(Host.realClock / Host.frameStep); } }
 	}
 }

@@ -109,7 +109,6 @@ namespace UnityEngine
 		public T[] GetComponentsInChildren<T>() { return transform.GetComponentsInChildren<T>(false); }
 		public T[] GetComponentsInChildren<T>(bool includeInactive) { return transform.GetComponentsInChildren<T>(includeInactive); }
 		public T GetComponentInParent<T>() { return transform.GetComponentInParent<T>(); }
-		public bool CompareTag(string t) { return tag == t; }
 	}
 
 	public class Component : Object
@@ -147,7 +146,6 @@ namespace UnityEngine
 			}
 			return default(T);
 		}
-		public bool CompareTag(string t) { return owner.tag == t; }
 	}
 
 	public class Behaviour : Component

@@ -238,8 +238,7 @@ public class AdventureTests
 	static BattleGroundScript Ground { get { return BattleGroundScript.GetInstance(); } }
 	static DataObject.UserFloorBox Header { get { return Profile.getUserExploreMap()[-100]; } }
 
-	/// <summary>Enters explore as its scene button does. (The world's start does not yet put
-	/// CameraMove on a camera, which explore zooms; a camera is added to its object meanwhile.)</summary>
+	/// <summary>Enters explore as its scene button does.</summary>
 	static void EnterExplore()
 	{
 		Explore.PressInMode();

@@ -14,6 +14,7 @@ public class StartTests
 		Assert.Contains("BGMusic : Open", log);
 		Assert.Equal(9f, Time.time, 1);
 		Assert.Equal(GameConfig.MAIN_SCREEN, Host.activeScene);
+		Assert.Contains("Quit: ", log);
 	}
 
 	[Fact]

@@ -4,15 +4,7 @@ namespace UnityEngine.EventSystems
 {
 	public class BaseEventData
 	{
-		readonly EventSystem m_EventSystem;
-
-		public BaseEventData(EventSystem eventSystem) { m_EventSystem = eventSystem; }
-
-		public GameObject selectedObject
-		{
-			get { return m_EventSystem == null ? null : m_EventSystem.currentSelectedGameObject; }
-			set { if (m_EventSystem != null) m_EventSystem.currentSelectedGameObject = value; }
-		}
+		public BaseEventData(EventSystem eventSystem) { }
 	}
 
 	public class PointerEventData : BaseEventData

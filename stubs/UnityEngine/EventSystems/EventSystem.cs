@@ -21,7 +21,6 @@ namespace UnityEngine.EventSystems
 			}
 		}
 
-		public void SetSelectedGameObject(GameObject selected) { currentSelectedGameObject = selected; }
 
 		protected virtual void OnEnable()
 		{

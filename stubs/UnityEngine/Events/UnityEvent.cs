@@ -18,7 +18,6 @@ namespace UnityEngine.Events
 		readonly List<UnityAction> m_Calls = new List<UnityAction>();
 
 		public void AddListener(UnityAction call) { m_Calls.Add(call); }
-		public void RemoveListener(UnityAction call) { m_Calls.Remove(call); }
 
 		public void Invoke()
 		{

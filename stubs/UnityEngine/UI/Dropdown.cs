@@ -19,12 +19,6 @@ namespace UnityEngine.UI
 		[SerializeField] List<OptionData> m_Options = new List<OptionData>();
 		[SerializeField] int m_Value;
 
-		public Text captionText
-		{
-			get { return m_CaptionText; }
-			set { m_CaptionText = value; }
-		}
-
 		public List<OptionData> options
 		{
 			get { return m_Options; }

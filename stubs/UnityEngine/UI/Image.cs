@@ -1,5 +1,5 @@
-// Stand-in for Unity's UI (UnityEngine.UI.Image, RawImage): images keep their sprite or texture
-// and fill amount; nothing is drawn.
+// Stand-in for Unity's UI (UnityEngine.UI.Image, RawImage): images keep their sprite and fill
+// amount; nothing is drawn.
 namespace UnityEngine.UI
 {
 	public class Image : MaskableGraphic
@@ -35,14 +35,5 @@ namespace UnityEngine.UI
 		}
 	}
 
-	public class RawImage : MaskableGraphic
-	{
-		[SerializeField] Texture m_Texture;
-
-		public Texture texture
-		{
-			get { return m_Texture; }
-			set { m_Texture = value; }
-		}
-	}
+	public class RawImage : MaskableGraphic { }
 }

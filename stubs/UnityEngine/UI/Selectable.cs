@@ -17,12 +17,6 @@ namespace UnityEngine.UI
 			set { m_Interactable = value; }
 		}
 
-		public Graphic targetGraphic
-		{
-			get { return m_TargetGraphic; }
-			set { m_TargetGraphic = value; }
-		}
-
 		/// <summary>
 		/// The target graphic as an Image. A control made in the editor carries its Image on the
 		/// same object, so when none is set that Image is taken (and added if the object lacks one).
