@@ -3,7 +3,7 @@ using CodeStage.AntiCheat.ObscuredTypes;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Issue 3: the game data, the first scene's data check and the data viewer scenes.</summary>
+/// <summary>The game data, the first scene's data check and the data viewer scenes.</summary>
 public class DataTests
 {
 	static T Find<T>() where T : Object { return Object.FindObjectsOfType<T>().Single(); }

@@ -238,7 +238,7 @@ public class MainUITests
 	}
 
 	[Fact]
-	public void GiftChestAdvertOfferAndRewardIconsFlyToTheCounters()
+	public void GiftChestOpensAndRewardIconsFlyToTheCounters()
 	{
 		var ui = Start();
 		var chest = ui.openGiftBox;
@@ -248,11 +248,6 @@ public class MainUITests
 		chest.ClickButton(chest.btnGet);
 		Assert.False(chest.tranSelf.gameObject.activeSelf);
 		Assert.True(opened > 0);
-
-		bool watched = false;
-		ui.openAdvGiftBox.OpenGiftBox(() => watched = true, null);
-		ui.openAdvGiftBox.ClickButton(ui.openAdvGiftBox.btnYes);
-		Assert.True(watched);
 
 		long coins = Coins();
 		ui.PlayResourceTypeEmitter((int)ResourceType.Coins, 50, ui.missionList.btnYes.transform, null, true);

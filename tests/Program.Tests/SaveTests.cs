@@ -7,7 +7,7 @@ using CodeStage.AntiCheat.ObscuredTypes;
 using DataObject;
 using Xunit;
 
-/// <summary>Issue 4: the save model, its file and the resource labels.</summary>
+/// <summary>The save model, its file and the resource labels.</summary>
 public class SaveTests
 {
 	[Fact]

@@ -120,8 +120,10 @@ public class ServicesTests
 		// Not signed in yet: the load signs in, and its wait runs out.
 		Assert.Contains("Available Game Saves Load failed of Time", load(8.5f));
 		Assert.Contains("Available Game Saves Load failed In Middle (NULL)", load(0.2f));
-		Directory.CreateDirectory(Path.Combine(save, "SavedGames"));
-		File.WriteAllBytes(Path.Combine(save, "SavedGames", "MyUserProfile_IslandKingdom.bytes"), new byte[] { 1, 2, 3 });
+		// Signed in now: the game's own cloud save writes a file, which is then damaged.
+		Assert.Contains("Game Saves Successfully", Game.Log(() => { bar.btnSave.onClick.Invoke(); Host.Run(0.5f); }));
+		foreach (var file in Directory.GetFiles(Path.Combine(save, "SavedGames"), "*.bytes"))
+			File.WriteAllBytes(file, new byte[] { 1, 2, 3 });
 		Assert.Contains("Load save fail.", load(0.2f));
 		Assert.Equal(coins, Coins());
 		Assert.False(MainGame2DUI.Instance().IsShowMask());

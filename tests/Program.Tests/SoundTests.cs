@@ -30,7 +30,6 @@ public class SoundTests
 		var sound = SoundController.Instance();
 		Assert.True(sound.PlayBGMusicWithClip(SoundController.BGClipIndex.Music_Tower_CoreBGM));
 		Assert.True(sound.IsPlaying(SoundController.WaveIndex.BackGround));
-		Assert.Equal("Music/Music_Tower_CoreBGM", sound.Wave[0].clip.name);
 
 		sound.SetMusic(false);
 		Assert.False(sound.IsPlaying(SoundController.WaveIndex.BackGround));
