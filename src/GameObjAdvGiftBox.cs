@@ -2,7 +2,9 @@ using UnityEngine;
 
 /// <summary>
 /// The advert gift box lying on the island, dropped after enough finished jobs and kept by the
-/// tile like any drop. A tap asks first: yes collects it like an item, no leaves it lying.
+/// tile like any drop. A tap asks first: yes plays a rewarded advert, and only an advert watched to
+/// the end takes the drop off the tile and opens the box as a gift box (a random gift chest for the
+/// island level). No, or an advert not finished, leaves it lying.
 /// </summary>
 public class GameObjAdvGiftBox : MonoBehaviour
 {
@@ -23,8 +25,12 @@ public class GameObjAdvGiftBox : MonoBehaviour
     {
         MainGame2DUI.Instance().openAdvGiftBox.OpenGiftBox(() =>
         {
-            GameObjItem.Collect(floorBox, resType, count, transform);
-            Destroy(gameObject);
+            AdsManager.GetInstance().ShowAds_Reward_Video(() =>
+            {
+                GameObjItem.TakeOff(floorBox, resType, count);
+                gameObject.AddComponent<GameObjGiftBox>().CallClick();
+                StaticHelper.SaveUserProfile_Locally(true);
+            });
         }, null);
     }
 }

@@ -31,13 +31,21 @@ public class GameObjItem : MonoBehaviour
     /// </summary>
     public static void Collect(FloorBox _floorBox, int _resType, long _count, Transform _from)
     {
+        TakeOff(_floorBox, _resType, _count);
+        MainGame2DUI.Instance().PlayResourceTypeEmitter(_resType, _count, _from, null, false);
+        StaticHelper.SaveUserProfile_Locally(true);
+    }
+
+    /// <summary>
+    /// Takes _count of _resType off the tile's kept drops.
+    /// </summary>
+    public static void TakeOff(FloorBox _floorBox, int _resType, long _count)
+    {
         DataObject.UserFloorBox ufb = (_floorBox != null) ? StaticHelper.GetFloorBox(_floorBox.GetID()) : null;
         DataObject.UserItem item;
         if (ufb != null && ufb.getUserItem().TryGetValue(_resType, out item))
         {
             item.setCount(System.Math.Max(0, item.getCount() - _count));
         }
-        MainGame2DUI.Instance().PlayResourceTypeEmitter(_resType, _count, _from, null, false);
-        StaticHelper.SaveUserProfile_Locally(true);
     }
 }

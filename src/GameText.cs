@@ -368,8 +368,8 @@ public class GameText
 		"清除一顆石頭|Clear a stone", //0
 		"清除一棵枯樹|Clear a dead tree", //1
 		"蓋一間小屋|Build a hut", //2
-		"種一棵樹並開始工作|Plant a tree and work it", //3
-		"開一塊稻田並開始工作|Make a rice field and work it", //4
+		"開一塊稻田並開始工作|Make a rice field and work it", //3
+		"種一棵樹並開始工作|Plant a tree and work it", //4
 		"開拓第一塊區域|Open the first area", //5
 		"種一棵蘋果樹|Plant an apple tree", //6
 		"清除三顆石頭|Clear 3 stones", //7

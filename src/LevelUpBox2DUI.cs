@@ -21,6 +21,10 @@ public class LevelUpBox2DUI : MonoBehaviour
 		GameManager.Instance().SetSelectedButton(_btn);
 		SoundController.Instance().PlayButtonSound();
 		Show(false);
+		if(GameData_Default.CanShowReview())
+		{
+			MainGame2DUI.Instance().ShowReviewBox();
+		}
 	}
 
 	public void Show(bool _show)

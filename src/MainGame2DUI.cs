@@ -342,13 +342,18 @@ public class MainGame2DUI : MonoBehaviour
 	#region Update
 	/// <summary>
 	/// Refreshes every count that shows held goods: the storage slots, the storage total and the
-	/// prices on the open shop cards and building pop-up.
+	/// prices on the open shop cards and building pop-up, and the rows of the island window's open
+	/// storage page.
 	/// </summary>
 	public void UpdateALLStoreUICountValue(bool _anim = false)
 	{
 		if(storeBar.storeBoxs != null)
 		{
 			storeBar.UpdateStoreCountValue();
+		}
+		if(mainInforBox.IsShow() && mainInforBox.pageState == MainInforBox2DUI.PageState.STORAGE)
+		{
+			mainInforBox.OpenPage(MainInforBox2DUI.PageState.STORAGE);
 		}
 		actorInforBox.GetStorageInforBox().UpdateStorageBox(_anim);
 		popupFuncationBox.UpdateBuildingUIValue(-1);

@@ -386,7 +386,7 @@ public static class StaticHelper
 
 	/// <summary>
 	/// Adds island exp; each IslandLevel Exp reached is taken off and raises the level, up to
-	/// MAX_ISLAND_LEVEL. True when the level went up.
+	/// MAX_ISLAND_LEVEL. True when the level went up; the new level is then sent to analytics.
 	/// </summary>
 	public static bool addUserProfileValue_IslandExp(double _val)
 	{
@@ -402,6 +402,8 @@ public static class StaticHelper
 		}
 		up.setUserFloorLevel(level);
 		up.setUserFloorExp(exp);
+		if (levelUp)
+			UnityAnalyticsManager.UserLevelUpIslandDataEvent(level.ToString());
 		return levelUp;
 	}
 

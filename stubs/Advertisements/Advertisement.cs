@@ -1,6 +1,7 @@
 // Stand-in for the Unity Ads plug-in (namespace UnityEngine.Advertisements): rewarded video adverts.
 // Nothing is shown here. An advert is always ready, and asking to show one reports it at once as
-// watched to the end (ShowResult.Finished) to the caller's result callback.
+// watched to the end (ShowResult.Finished) to the caller's result callback, unless a test has
+// called SkipNext() first: that advert is reported skipped.
 namespace UnityEngine.Advertisements
 {
 	public enum ShowResult
@@ -17,6 +18,11 @@ namespace UnityEngine.Advertisements
 
 	public static class Advertisement
 	{
+		static bool skipNext;
+
+		/// <summary>For tests only: the next advert is skipped before its end.</summary>
+		public static void SkipNext() { skipNext = true; }
+
 		public static bool IsReady(string placementId)
 		{
 			return true;
@@ -24,10 +30,12 @@ namespace UnityEngine.Advertisements
 
 		public static void Show(string placementId, ShowOptions showOptions)
 		{
+			ShowResult result = skipNext ? ShowResult.Skipped : ShowResult.Finished;
+			skipNext = false;
 			Debug.Log("Advertisement: " + placementId + " (nothing shown)");
 			if (showOptions != null && showOptions.resultCallback != null)
 			{
-				showOptions.resultCallback(ShowResult.Finished);
+				showOptions.resultCallback(result);
 			}
 		}
 	}

@@ -264,6 +264,38 @@ public class MainUITests
 	}
 
 	[Fact]
+	public void ReachingLevelSixSendsTheLevelUpEventAndClosingTheLevelUpBoxAsksForAReview()
+	{
+		var ui = Start();
+		StaticHelper.GetUserProfile().setUserFloorLevel(5);
+		long exp = GameData_Default.GetIslandLevelValue(5, GameData_Default.IslandLevelEnum.Exp);
+		var log = Game.Log(() => ui.PlayResourceTypeEmitter((int)ResourceType.IslandExp, exp, ui.missionList.btnYes.transform, null, true));
+		Assert.Contains("Analytics event UserLevelUpIslandDataEvent {6=1}", log);
+		Assert.True(ui.levelUpBox.tranSelf.gameObject.activeSelf);
+		Assert.False(ui.reviewBox.IsShow());
+		ui.levelUpBox.btnYes.onClick.Invoke();
+		Assert.False(ui.levelUpBox.tranSelf.gameObject.activeSelf);
+		Assert.True(ui.reviewBox.IsShow());
+	}
+
+	[Fact]
+	public void SellingFromTheIslandStoragePageUpdatesItsRow()
+	{
+		var ui = Start();
+		StaticHelper.addUserProfileValue_Item(1, 5);
+		ui.actorInforBox.btnInfor.onClick.Invoke();
+		ui.mainInforBox.btnStorage.onClick.Invoke();
+		Func<StoreRowObj> row = () => ui.mainInforBox.tranStorageList.GetComponentsInChildren<StoreRowObj>().Single(r => r.mainBox.GetResType() == 6001);
+		Assert.Equal("x5", row().mainBox.txtInfor.GetText());
+		for (int i = 0; i < 3; i++)
+		{
+			row().btnSell.onClick.Invoke();
+			Host.Frame();
+		}
+		Assert.Equal("x2", row().mainBox.txtInfor.GetText());
+	}
+
+	[Fact]
 	public void ATutorialResumedAtTheRiceFieldQuestPlaysItsSteps()
 	{
 		var save = Game.NewSaveFolder();
@@ -273,6 +305,9 @@ public class MainUITests
 		Host.Run(1);
 		Assert.Equal(3, MainGame2DUI.Instance().GetMissionBar().GetFirstMissionID());
 		Assert.Equal(TutorialController.TutorialFlag.Mission5_ClickMissionBox, TutorialController.Instance().tutorialFlag);
+		var quests = MainGame2DUI.Instance().missionList;
+		quests.missionBoxs[0].btnClick.onClick.Invoke();
+		Assert.Equal("Make a rice field and work it", quests.txtTitle.GetText());
 	}
 
 	[Fact]

@@ -277,6 +277,18 @@ public class WorldTests
 		Assert.Equal(count, war.monsters.Count);
 	}
 
+	/// <summary>Works the tree on tile 2 (finished at once for gems) and collects it: the advert gift
+	/// box that this job drops, when it is the one that earns it.</summary>
+	static GameObjAdvGiftBox AdvertGiftBox()
+	{
+		var tree = Tile(2);
+		StartWork(tree);
+		Assert.True(Until(() => tree.StartedWorkingTimer(), 5));
+		StartWork(tree);
+		Tap(tree.GetBuilding());
+		return UI.gameItemController.gameObjItems.Select(o => o.GetComponent<GameObjAdvGiftBox>()).Single(g => g != null);
+	}
+
 	[Fact]
 	public void LuckDropAndGiftPickUpsOnTheMap()
 	{
@@ -289,17 +301,54 @@ public class WorldTests
 		Tap(Tile(18).GetBuilding());
 		Assert.True(UI.luckDropBox.tranSelf.gameObject.activeSelf);
 
-		var tree = Tile(2);
-		StartWork(tree);
-		Assert.True(Until(() => tree.StartedWorkingTimer(), 5));
-		StartWork(tree);
-		Tap(tree.GetBuilding());
-		var gift = UI.gameItemController.gameObjItems.Select(o => o.GetComponent<GameObjAdvGiftBox>()).Single(g => g != null);
+		var gift = AdvertGiftBox();
 		long gifts = Item(GameData_Default.ADVERTISING_GIFTBOX_ITEM_ID);
 		gift.CallClick();
 		UI.openAdvGiftBox.ClickButton(UI.openAdvGiftBox.btnYes);
 		Host.Run(2);
-		Assert.Equal(gifts + 1, Item(GameData_Default.ADVERTISING_GIFTBOX_ITEM_ID));
+		Assert.Equal(gifts, Item(GameData_Default.ADVERTISING_GIFTBOX_ITEM_ID));
+	}
+
+	[Fact]
+	public void AnAdvertGiftBoxOpensTheGiftChestOnlyForAnAdvertWatchedToTheEnd()
+	{
+		Island(2, Tree);
+		Profile.setFinishJobCount(StaticHelper.FINISH_JOB_GIFT_COUNT - 1);
+		var gift = AdvertGiftBox();
+		Func<long> drop = () => StaticHelper.GetFloorBox(2).getUserItem()[GameData_Default.ADVERTISING_GIFTBOX_ITEM_ID].getCount();
+		var offer = UI.openAdvGiftBox;
+		var chest = UI.openGiftBox;
+		Action tapGift = () =>
+		{
+			var call = gift.GetComponent<RayCastCall_Item>();
+			call.OnPointerDown(null);
+			call.OnPointerClick(null);
+			Assert.True(offer.tranSelf.gameObject.activeSelf);
+		};
+
+		tapGift();
+		offer.btnNo.onClick.Invoke();
+		UnityEngine.Advertisements.Advertisement.SkipNext();
+		tapGift();
+		offer.btnYes.onClick.Invoke();
+		Host.Run(1);
+		Assert.True(gift != null);
+		Assert.Equal(1, drop());
+		Assert.False(chest.tranSelf.gameObject.activeSelf);
+
+		// What a gift chest holds at the island's first level: coins, or vegetables and wood.
+		var before = new[] { (int)ResourceType.Coins, 6006, 6016 }.ToDictionary(k => k, Item);
+		tapGift();
+		offer.btnYes.onClick.Invoke();
+		Host.Run(2);
+		Assert.True(gift == null);
+		Assert.Equal(0, drop());
+		Assert.True(chest.tranSelf.gameObject.activeSelf);
+		chest.btnGet.onClick.Invoke();
+		Host.Run(2);
+		Assert.NotEmpty(chest.getItemRowObjs);
+		foreach (var row in chest.getItemRowObjs)
+			Assert.Equal(before[row.GetResType()] + long.Parse(row.txtInfor.GetText().Substring(1)), Item(row.GetResType()));
 	}
 
 	[Fact]
