@@ -20,6 +20,8 @@ public class GameItemController : MonoBehaviour
 	/// </summary>
 	public void AddItemObj(Transform _from, FloorBox _floorBox, int _resType, long _count, bool _jump)
 	{
+		if (_resType == -1 || _count <= 0)
+			return;
 		GameObject obj = AddObj(itemObj, _from, _floorBox, _jump);
 		obj.GetComponent<GameObjItem>().Init(_floorBox, _resType, _count);
 	}

@@ -270,11 +270,11 @@ public class IconEmitter2DUI : MonoBehaviour {
             if (!countPunch)
             {
                 // Each icon shows an equal share; val 100 across 4 icons shows 25 on each.
-                _go.GetComponentInChildren<Text>().text = string.Format("x{0}", FormatUtils.FormatPickCoin((double)val / (int)numberOfObj));
+                _go.GetComponentInChildren<Text>(true).text = string.Format("x{0}", FormatUtils.FormatPickCoin((double)val / (int)numberOfObj));
             }
             else
             {
-                _go.GetComponentInChildren<SelfCountingLabel_Text>().AssignValueFromZero((ObscuredDouble)((double)val / (int)numberOfObj), true, true);
+                _go.GetComponentInChildren<SelfCountingLabel_Text>(true).AssignValueFromZero((ObscuredDouble)((double)val / (int)numberOfObj), true, true);
             }
 
             _go.GetComponent<SpriteChooser>().ChangeSprite(IconLoader.GetResourceTypeIcon(_resType));

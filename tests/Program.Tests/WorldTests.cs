@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
@@ -358,6 +359,45 @@ public class WorldTests
 		buy.ButtonClick(buy.btnTree);
 		Host.Run(0.5f);
 		Assert.Contains(buy.buildingBoxObjs, c => c.gameObject.activeSelf && c.buildingType == AppleTree);
+	}
+
+	[Fact]
+	public void EveryRewardIsCreditedOnceAndItsPickUpLeavesTheIsland()
+	{
+		// A store gives the wood of some thirty tree jobs room; the first rounds also clear rubble.
+		Island(2, Tree, 3, Building.BuildingType._4_STORE_1_WOOD_2_13);
+		var tree = Tile(2);
+		var rubble = new Queue<int>(new[] { 5, 6, 10, 12 });
+		for (int rewards = 0; rewards < 40; rewards += CollectPickUps())
+		{
+			if (rubble.Count > 0) Tap(Tile(rubble.Dequeue()).GetBuilding());
+			StartWork(tree);
+			Assert.True(Until(() => FloorController.Instance().GetAllFloorBox().Values.All(f => f.IsWorking() == f.StartedWorkingTimer()), 10));
+			Host.Skip(40);
+			Assert.True(Until(() => Actors().All(a => a.IsIdel()), 2));
+			Tap(tree.GetBuilding());
+		}
+	}
+
+	/// <summary>Taps each pick-up lying on the island twice, as an eager player does (the second tap
+	/// reaches it only while it still lies there); each is credited once, and none is empty.</summary>
+	static int CollectPickUps()
+	{
+		var items = UI.gameItemController.gameObjItems.Where(o => o != null).Select(o => o.GetComponent<GameObjItem>()).Where(i => i != null).ToArray();
+		foreach (var item in items)
+		{
+			int type = item.resType;
+			long had = Item(type), count = item.count;
+			Assert.True(type != -1 && count > 0);
+			for (int tap = 0; tap < 2; tap++)
+			{
+				if (item) { var call = item.GetComponent<RayCastCall_Item>(); call.OnPointerDown(null); call.OnPointerClick(null); }
+				Host.Run(0.1f);
+			}
+			Assert.True(item == null);
+			Assert.Equal(had + count, Item(type));
+		}
+		return items.Length;
 	}
 
 	// ---------------------------------------------------------------- rules
