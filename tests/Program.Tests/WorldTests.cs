@@ -417,7 +417,7 @@ public class WorldTests
 		Island(2, Tree, 3, Building.BuildingType._4_STORE_1_WOOD_2_13);
 		var tree = Tile(2);
 		var rubble = new Queue<int>(new[] { 5, 6, 10, 12 });
-		for (int rewards = 0; rewards < 40; rewards += CollectPickUps())
+		for (int rewards = 0; rewards < 60; rewards += CollectPickUps())
 		{
 			if (rubble.Count > 0) Tap(Tile(rubble.Dequeue()).GetBuilding());
 			StartWork(tree);
