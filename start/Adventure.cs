@@ -44,6 +44,9 @@ public static partial class Scenes
 			info.inforList = Children<AdventureInforRowObj>(info.scrollRect, "Row", 3);
 			info.rectTranSelf.gameObject.SetActive(false);
 			ui.getedItemBox.rowObj = Replace(ui.getedItemBox.rowObj, Template<ResTypeAndValueRowObj>("ResTypeAndValueRowObj").gameObject);
+			Connect(play, "ButtonClick", play.btnSkill.ToArray());
+			foreach (var box in ui.GetComponentsInChildren<MonoBehaviour>(true))
+				Connect(box, "ButtonClick");
 		});
 
 		// Explore and the dice battle: the fields of a land and the battle ground share one tile.
@@ -65,6 +68,9 @@ public static partial class Scenes
 			foreach (var point in Objects(explore.Floor_t, "FloorPoint", 49))
 				point.transform.localPosition = new Vector3(point.transform.GetSiblingIndex() % 7 * 1.3f, point.transform.GetSiblingIndex() / 7 * 0.75f, 0);
 			explore.GetPoint();
+			// Explore hides the island and the main UI under it.
+			explore.OwnTown = Replace(explore.OwnTown, FloorController.Instance().gameObject);
+			explore.ThingToClose = new[] { MainGame2DUI.Instance().gameObject };
 		});
 		Make<BattleGroundScript>("BattleGroundScript", null, ground =>
 		{
@@ -96,6 +102,19 @@ public static partial class Scenes
 			ui.Land_Icon.gameObject.AddComponent<Image>();
 			ui.Land_Icon.item = Pictures("Texture/Explore/Land", 10);
 			RewardBox(ui.TheFinishBox);
+			// The controls: Buttons on the scene's images, and the explore button on the shop bar.
+			Press(ui.Start_btn, ui.PressFight);
+			Press(ui.MakeLand_btn, ui.PressOpenLand);
+			Press(ui.Left_btn, ui.PressLeft);
+			Press(ui.Right_btn, ui.PressRight);
+			Press(ui.Retreat_Btn, ui.PressWantRetreat);
+			Press(Part(ui.RetreatBox, "Confirm"), ui.PressConfirmRetreat);
+			Press(Part(ui.RetreatBox, "Cancel"), ui.PressCancelRetreat);
+			Press(ui.Black, ui.PressTheBlack);
+			Press(Part(ui.Movable, "Exit"), ui.PressExit);
+			Press(Part(ui.Movable, "Question"), ui.PressQuestion);
+			Press(Part(ui.TheFinishBox, "OK"), ui.PressFinishLand);
+			Press(Part(MainGame2DUI.Instance().GetShopBar(), "Explore"), ui.PressInMode);
 		});
 		Make<BattleUiScript>("BattleUiScript", null, ui =>
 		{
@@ -103,6 +122,10 @@ public static partial class Scenes
 			ui.ArmyDice = DiceFaces(ui, "ArmyDice");
 			ui.EnemyDice = DiceFaces(ui, "EnemyDice");
 			RewardBox(ui.WinBox);
+			Press(ui.Film_Btn, ui.PressFilmBtn);
+			Press(Part(ui.StartBox, "Fight"), ui.StartGame);
+			Press(Part(ui.ThrowBox, "Fight"), ui.StartGameII);
+			Press(Part(ui.WinBox, "OK"), ui.PressFinishBattle);
 		});
 	}
 
@@ -111,6 +134,12 @@ public static partial class Scenes
 	{
 		Object.DestroyImmediate(blank is Component ? ((Component)(Object)blank).gameObject : blank);
 		return prefab;
+	}
+
+	/// <summary>A control with the Button the scene gives it, calling its handler.</summary>
+	static void Press(Component control, UnityEngine.Events.UnityAction handler)
+	{
+		Listen(control.gameObject.AddComponent<Button>(), handler);
 	}
 
 	static List<T> Children<T>(Component parent, string name, int count, Action<T> setup = null) where T : Component

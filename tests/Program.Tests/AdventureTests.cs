@@ -19,10 +19,15 @@ public class AdventureTests
 		Host.Run(0.5f);
 	}
 
+	/// <summary>Presses the control's Button, or that of its part of the given name.</summary>
+	static void Press(Component control, string part = null)
+	{
+		(part == null ? control.transform : control.transform.Find(part)).GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+	}
+
 	static void OpenMap()
 	{
-		var bar = MainGame2DUI.Instance().GetShopBar();
-		bar.ButtonClick(bar.btnAdventure);
+		Press(MainGame2DUI.Instance().GetShopBar().btnAdventure);
 		Host.Run(1f);
 	}
 
@@ -31,8 +36,7 @@ public class AdventureTests
 	{
 		OpenMap();
 		Tap(Map.floorBoxs[0].rayCastCall);
-		var info = Adventure2DUI.Instance().inforBox;
-		info.ButtonClick(info.btnPlay);
+		Press(Adventure2DUI.Instance().inforBox.btnPlay);
 		Host.Run(1f);
 	}
 
@@ -68,7 +72,7 @@ public class AdventureTests
 		Tap(Map.floorBoxs[1].rayCastCall);
 		Assert.Equal(0, info.GetAdventureID());
 
-		Play.ButtonClick(Play.btnExitAdv);
+		Press(Play.btnExitAdv);
 		Host.Run(0.5f);
 		Assert.Equal(GameController.WorldArea.MainWorld, GameController.Instance().worldArea);
 		Assert.False(Map.tranMap.gameObject.activeInHierarchy);
@@ -84,18 +88,18 @@ public class AdventureTests
 		Func<long> weapons = () => Play.items.Sum(item => StaticHelper.GetUserItem(item));
 		long before = weapons();
 
-		list.ButtonClick(list.btnGetFreeItem);
+		Press(list.btnGetFreeItem);
 		Host.Run(1f);
 		Assert.Equal(before + 4, weapons());
 		Assert.True(Adventure2DUI.Instance().getedItemBox.tranSelf.gameObject.activeSelf);
 		Assert.True(list.txtGetFreeTimer.gameObject.activeSelf);
-		list.ButtonClick(list.btnGetFreeItem);
+		Press(list.btnGetFreeItem);
 		Assert.Equal(before + 4, weapons());
 
 		Host.Skip(GameData_Default.GET_FREE_ADVENTURE_ITEM_TIME);
 		Host.Run(1.5f);
 		Assert.False(list.txtGetFreeTimer.gameObject.activeSelf);
-		list.ButtonClick(list.btnGetFreeItem);
+		Press(list.btnGetFreeItem);
 		Assert.Equal(before + 8, weapons());
 	}
 
@@ -114,7 +118,7 @@ public class AdventureTests
 			while (!EndBox.tranSelf.gameObject.activeSelf)
 			{
 				Assert.Equal(AdventureGamePlay2DUI.BattleFollow.PLAY, Play.battleFollow);
-				Play.ButtonClick(Play.btnSkill[3]);
+				Press(Play.btnSkill[3]);
 				Host.Run(2.7f);
 			}
 			int round = Room.GetRound();
@@ -133,10 +137,10 @@ public class AdventureTests
 			{
 				Assert.True(Map.floorBoxs[1].IsLocked());
 			}
-			EndBox.ButtonClick(EndBox.btnOK);
+			Press(EndBox.btnOK);
 			Host.Run(0.5f);
 			Assert.Equal(GameController.WorldArea.AdventureWorld, GameController.Instance().worldArea);
-			Play.ButtonClick(Play.btnExitAdv);
+			Press(Play.btnExitAdv);
 			Host.Run(0.5f);
 		}
 		Assert.True(won);
@@ -189,15 +193,15 @@ public class AdventureTests
 		Assert.Equal(0, (int)StaticHelper.GetAdventure(0).getStar());
 		Assert.Equal(coins, (double)Profile.getUserCoins());
 		Assert.True(StaticHelper.IsLockedAdventure(1));
-		EndBox.ButtonClick(EndBox.btnOK);
+		Press(EndBox.btnOK);
 		Host.Run(0.5f);
 
 		Tap(Map.floorBoxs[0].rayCastCall);
-		Adventure2DUI.Instance().inforBox.ButtonClick(Adventure2DUI.Instance().inforBox.btnPlay);
+		Press(Adventure2DUI.Instance().inforBox.btnPlay);
 		Host.Run(1f);
 		long armor = StaticHelper.GetUserItem(Item.ItemType._ARMS_ARMOR_27);
-		Play.ButtonClick(Play.btnSkill[3]);
-		Play.ButtonClick(Play.btnExitAdv);
+		Press(Play.btnSkill[3]);
+		Press(Play.btnExitAdv);
 		Host.Run(3f);
 		Assert.Equal(GameController.WorldArea.AdventureWorld, GameController.Instance().worldArea);
 		Assert.Equal(armor - 1, StaticHelper.GetUserItem(Item.ItemType._ARMS_ARMOR_27));
@@ -238,24 +242,33 @@ public class AdventureTests
 	static BattleGroundScript Ground { get { return BattleGroundScript.GetInstance(); } }
 	static DataObject.UserFloorBox Header { get { return Profile.getUserExploreMap()[-100]; } }
 
-	/// <summary>Enters explore as its scene button does.</summary>
-	static void EnterExplore()
+	/// <summary>Enters explore by the shop bar's explore button and builds the first land.</summary>
+	static void EnterExplore(bool build = true)
 	{
-		Explore.PressInMode();
+		Press(MainGame2DUI.Instance().GetShopBar(), "Explore");
 		Host.Run(1.5f);
+		if (!build) return;
+		Press(Explore.MakeLand_btn);
+		Host.Run(1f);
 	}
 
 	static void TapField(int id) { Tap(ExploreScript.GetInstance().theFloor[id].rayCastCall); }
 
+	/// <summary>Opens the field, starts its battle and throws the player's dice.</summary>
+	static void OpenBattle(int id)
+	{
+		TapField(id);
+		Press(Explore.Start_btn);
+		Host.Run(1.5f);
+		Press(Battle.StartBox, "Fight");
+		Host.Run(2f);
+	}
+
 	/// <summary>Opens the field, fights it: the player's roll, the enemy's roll, the fight, the result.</summary>
 	static void FightField(int id)
 	{
-		TapField(id);
-		Explore.PressFight();
-		Host.Run(1.5f);
-		Battle.StartGame();
-		Host.Run(2f);
-		Battle.StartGameII();
+		OpenBattle(id);
+		Press(Battle.ThrowBox, "Fight");
 		for (int i = 0; i < 60 && !Battle.WinBox.gameObject.activeSelf; i++) Host.Run(1f);
 		Host.Run(0.7f);
 	}
@@ -264,16 +277,16 @@ public class AdventureTests
 	public void ExploreBuildsALandAndShowsItsFields()
 	{
 		Game.Start(Game.NewSaveFolder());
-		EnterExplore();
+		EnterExplore(false);
 		Assert.True(Explore.Movable.gameObject.activeSelf);
 		Assert.Equal(0f, Explore.NewLandBox.anchoredPosition3D.y);
 		Assert.Equal(GameText.getInstance().langMap[203000], Explore.Land_name.text);
 		Assert.Equal("2x2", Explore.size_txt.text);
 		Assert.False(Explore.Right_btn.gameObject.activeSelf);
-		Explore.PressRight();
+		Press(Explore.Right_btn);
 		Assert.Equal("2x2", Explore.size_txt.text);
 
-		Explore.PressOpenLand();
+		Press(Explore.MakeLand_btn);
 		Host.Run(1f);
 		Assert.Equal(5, Profile.getUserExploreMap().Count);
 		Assert.Equal(3, (int)Header.getLevel());
@@ -288,7 +301,7 @@ public class AdventureTests
 		Assert.Equal(0f, Explore.FieldBox.anchoredPosition3D.y);
 		Assert.True(Explore.Start_btn.gameObject.activeSelf);
 		Assert.Equal("X" + Profile.getUserExploreMap()[3].getMonsterCount(), Explore.amount_txt.text);
-		Explore.PressTheBlack();
+		Press(Explore.Black);
 		Host.Run(0.6f);
 		TapField(0);
 		Assert.False(Explore.Start_btn.gameObject.activeSelf);
@@ -300,22 +313,22 @@ public class AdventureTests
 	{
 		Game.Start(Game.NewSaveFolder());
 		EnterExplore();
-		Explore.PressOpenLand();
-		Host.Run(1f);
+		Assert.False(FloorController.Instance().gameObject.activeSelf);
+		Assert.False(MainGame2DUI.Instance().gameObject.activeSelf);
 		Profile.getUserSettingMap()[1000].setCount(40);
 		Func<long> loot = () => StaticHelper.GetUserItem(Item.ItemType._FOOD_WHEAT_11) + StaticHelper.GetUserItem(Item.ItemType._OBJECT_WOODBULLION_16);
 		long before = loot();
 
 		TapField(3);
-		Explore.PressFight();
+		Press(Explore.Start_btn);
 		Host.Run(1.5f);
 		Assert.True(Battle.Movable.gameObject.activeSelf);
 		Assert.Equal(40, Ground.Man_List.Count);
 		Assert.Equal((int)Profile.getUserExploreMap()[3].getMonsterCount(), Ground.Enemy_List.Count);
-		Battle.StartGame();
+		Press(Battle.StartBox, "Fight");
 		Host.Run(2f);
 		Assert.True(Battle.ThrowBox.gameObject.activeSelf);
-		Battle.StartGameII();
+		Press(Battle.ThrowBox, "Fight");
 		for (int i = 0; i < 60 && !Battle.WinBox.gameObject.activeSelf; i++) Host.Run(1f);
 		Host.Run(0.7f);
 
@@ -328,7 +341,7 @@ public class AdventureTests
 		Assert.InRange(Setting(1000), 1, 40);
 		Assert.Equal("x" + Setting(1000), Battle.ManPower.text);
 
-		Battle.PressFinishBattle();
+		Press(Battle.WinBox, "OK");
 		Host.Run(1f);
 		Assert.False(Ground.Movable.activeSelf);
 		Assert.Empty(Ground.Man_List);
@@ -337,19 +350,21 @@ public class AdventureTests
 		Assert.True(ExploreScript.GetInstance().theFloor[2].NextFight.activeSelf);
 		TapField(3);
 		Assert.Equal(GameText.getInstance().langMap[201017], Explore.Result.text);
-		Explore.PressTheBlack();
+		Press(Explore.Black);
 
-		Explore.PressWantRetreat();
+		Press(Explore.Retreat_Btn);
 		Host.Run(0.6f);
-		Explore.PressConfirmRetreat();
+		Press(Explore.RetreatBox, "Confirm");
 		Host.Run(0.6f);
 		Assert.Empty(Profile.getUserExploreMap());
 		Assert.Empty(ExploreScript.GetInstance().theFloor);
 		Assert.False(Explore.Retreat_Btn.gameObject.activeSelf);
 		Assert.Equal(0f, Explore.NewLandBox.anchoredPosition3D.y);
-		Explore.PressExit();
+		Press(Explore.Movable, "Exit");
 		Host.Run(1.5f);
 		Assert.False(Explore.Movable.gameObject.activeSelf);
+		Assert.True(FloorController.Instance().gameObject.activeSelf);
+		Assert.True(MainGame2DUI.Instance().gameObject.activeSelf);
 	}
 
 	[Fact]
@@ -361,19 +376,13 @@ public class AdventureTests
 		Game.Restart(save);
 		Assert.False(MelsatixTutorScript.GetInstance().gameObject.activeSelf);
 		EnterExplore();
-		Explore.PressOpenLand();
-		Host.Run(1f);
-		TapField(3);
-		Explore.PressFight();
-		Host.Run(1.5f);
-		Battle.StartGame();
-		Host.Run(2f);
+		OpenBattle(3);
 		Assert.True(Battle.Film_Btn.gameObject.activeSelf);
 		Assert.True(Battle.ThrowBox.gameObject.activeSelf);
 
 		var log = Game.Log(() =>
 		{
-			Battle.PressFilmBtn();
+			Press(Battle.Film_Btn);
 			Assert.False(Battle.ThrowBox.gameObject.activeSelf);
 			Host.Run(2f);
 		});
@@ -388,15 +397,13 @@ public class AdventureTests
 	{
 		Game.Start(Game.NewSaveFolder());
 		EnterExplore();
-		Explore.PressOpenLand();
-		Host.Run(1f);
 		Profile.getUserSettingMap()[1000].setCount(0);
 		FightField(3);
 		Assert.Equal(GameText.getInstance().langMap[201009], Battle.WinBox.Win_Con.text);
 		Assert.Empty(Battle.WinBox.parent.GetComponentsInChildren<FinishBoxReward>());
 		Assert.Equal(3, (int)Header.getLevel());
 		Assert.Equal(0, Setting(1000));
-		Battle.PressFinishBattle();
+		Press(Battle.WinBox, "OK");
 		Host.Run(1f);
 		Assert.True(ExploreScript.GetInstance().theFloor[3].NextFight.activeSelf);
 
@@ -404,16 +411,16 @@ public class AdventureTests
 		Header.setLevel(0);
 		Profile.getUserSettingMap()[1000].setCount(40);
 		FightField(0);
-		Battle.PressFinishBattle();
+		Press(Battle.WinBox, "OK");
 		Host.Run(1.5f);
 		Assert.Equal(GameText.getInstance().langMap[201011], Explore.TheFinishBox.Win_Con.text);
 		Assert.NotEmpty(Explore.TheFinishBox.parent.GetComponentsInChildren<FinishBoxReward>());
 		Assert.Equal(1, Setting(1101));
 		Assert.Empty(Profile.getUserExploreMap());
-		Explore.PressFinishLand();
+		Press(Explore.TheFinishBox, "OK");
 		Host.Run(1f);
 		Assert.True(Explore.Right_btn.gameObject.activeSelf);
-		Explore.PressRight();
+		Press(Explore.Right_btn);
 		Assert.Equal("3x3", Explore.size_txt.text);
 	}
 
@@ -422,14 +429,12 @@ public class AdventureTests
 	{
 		Game.Start(Game.NewSaveFolder());
 		EnterExplore();
-		Explore.PressOpenLand();
-		Host.Run(1f);
 		int limit = MelsatixFormula.GetInstance().GetArmyLimit(), recover = MelsatixFormula.GetInstance().GetArmyRecoverTime();
 		Assert.Equal(limit, Setting(1000));
 		Profile.getUserExploreMap()[3].setMonsterCount(1000);
 		FightField(3);
 		Assert.Equal(GameText.getInstance().langMap[201009], Battle.WinBox.Win_Con.text);
-		Battle.PressFinishBattle();
+		Press(Battle.WinBox, "OK");
 		Host.Run(1f);
 		Assert.Equal(0, Setting(1000));
 		Assert.Equal("0/" + limit, Explore.ArmyNum.text);
