@@ -111,8 +111,12 @@ public static partial class Scenes
 			main.expandBox.msgObj = Row<MainFont>("Message").gameObject;
 			main.openGiftBox.rowItemObj = main.luckDropBox.rowItemObj = resRow;
 			main.touchMessageBox.tilpObj = main.touchMessageBox.tilpItemObj = Row<TilpObj>("TilpObj").gameObject;
-			main.settingBar.musicIcons = Sprites("UI/MusicOff", "UI/MusicOn");
-			main.settingBar.soundIcons = Sprites("UI/SoundOff", "UI/SoundOn");
+			var settings = main.settingBar;
+			settings.musicIcons = Sprites("UI/MusicOff", "UI/MusicOn");
+			settings.soundIcons = Sprites("UI/SoundOff", "UI/SoundOn");
+			settings.musicBar.onValueChanged.AddListener(value => settings.OnChangeMusicVal());
+			settings.soundBar.onValueChanged.AddListener(value => settings.OnChangeSoundVal());
+			settings.dDLanguage.onValueChanged.AddListener(value => settings.DropDownOnValueChange());
 			Hide(main.expandBox.tranSelf, main.reviewBox.tranSelf, main.errorMsgBox.tranSelf, main.levelUpBox.tranSelf, main.rankingBox.tranSelf,
 				main.luckDropBox.tranSelf, main.openGiftBox.tranSelf, main.openAdvGiftBox.tranSelf, main.touchMessageBox.tranSelf,
 				main.settingBar.tranSoundBox, main.settingBar.tranCloudConfirmBox, top.tranSellList, main.tranMask);
@@ -126,9 +130,10 @@ public static partial class Scenes
 			Listen(tutorial.btnByeBye, tutorial.CloseByeByeBox);
 			Hide(tutorial.tranMask, tutorial.tranMask2, tutorial.tranWelcome, tutorial.tranByeBye, tutorial.tranMsgBox, tutorial.tutorialFinger.tranSelf);
 
-			// Every other button calls its box's handler, as the scene's listeners do.
+			// Every other button calls its box's handler, as the scene's listeners do (a box with both
+			// handlers gives its ClickButton ones above, the rest to ButtonClick).
 			foreach (var box in main.GetComponentsInChildren<MonoBehaviour>(true))
-				foreach (var handler in new[] { "ClickButton", "ButtonClick" })
+				foreach (var handler in new[] { "ButtonClick", "ClickButton" })
 					Connect(box, handler);
 		});
 		GameController.gameController.mainWorldObjs.Add(ui.gameObject);

@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>The main UI's jobs, each from the start, through the handlers its buttons call.</summary>
+/// <summary>The main UI's jobs, each from the start, pressing its controls.</summary>
 public class MainUITests
 {
 	static MainGame2DUI Start()
@@ -29,28 +29,28 @@ public class MainUITests
 		var ui = Start();
 		var shop = ui.mainBuildingBox;
 		var buy = shop.buyBuildingBox;
-		ui.shopBar.ButtonClick(ui.shopBar.btnShop);
+		ui.shopBar.btnShop.onClick.Invoke();
 		Host.Run(0.5f);
 		Assert.True(shop.IsShow());
-		shop.ClickButton(shop.btnFloor);
+		shop.btnFloor.onClick.Invoke();
 		Assert.True(shop.IsShowPage(MainBuildingBox2DUI.PageState.FLOOR));
-		shop.ClickButton(shop.btnBuilding);
-		buy.ButtonClick(buy.btnFarm);
+		shop.btnBuilding.onClick.Invoke();
+		buy.btnFarm.onClick.Invoke();
 		Host.Run(0.5f);
 		Assert.Equal(Building.BuildingType._3_FOOD_1_RICE_1_9, Card(ui).buildingType);
-		Card(ui).ClickButton(Card(ui).btnInfor);
+		Card(ui).btnInfor.onClick.Invoke();
 		Assert.True(Card(ui).IsShowedInforBox());
 		Assert.NotEmpty(Card(ui).items);
 
-		buy.ButtonClick(buy.btnHouse);
+		buy.btnHouse.onClick.Invoke();
 		Host.Run(0.5f);
 		var hut = Card(ui);
 		hut.btnBuy.onClick.Invoke();
 		Assert.Equal(GameManager.State.BUYING_BUILDING, State());
-		ui.shopBar.ButtonClick(ui.shopBar.btnCancel);
+		ui.shopBar.btnCancel.onClick.Invoke();
 		Assert.Equal(GameManager.State.NULL, State());
 
-		ui.shopBar.ButtonClick(ui.shopBar.btnShop);
+		ui.shopBar.btnShop.onClick.Invoke();
 		Host.Run(0.5f);
 		hut.btnBuy.onClick.Invoke();
 		Tap(Plot(1));
@@ -68,25 +68,25 @@ public class MainUITests
 		var ui = Start();
 		var shop = ui.mainBuildingBox;
 		var floors = shop.buyFloorBox;
-		ui.shopBar.ButtonClick(ui.shopBar.btnShop);
-		shop.ClickButton(shop.btnFloor);
+		ui.shopBar.btnShop.onClick.Invoke();
+		shop.btnFloor.onClick.Invoke();
 		floors.floorBoxObjs[0].btnBuy.onClick.Invoke();
 		Assert.Equal(GameManager.State.BUYING_FLOOR, State());
 		Tap(Plot(2));
 		Assert.True(floors.tranConfirmBox.gameObject.activeSelf);
 		StaticHelper.addUserProfileValue_Coin(-Coins());
-		floors.ClickButton(floors.btnYes);
+		floors.btnYes.onClick.Invoke();
 		var top = ui.actorInforBox;
 		Assert.True(top.tranSellList.gameObject.activeSelf);
 		Assert.NotEmpty(top.sellObjs);
 		Assert.Equal(0, Coins());
 
 		ui.HoldALL();
-		ui.shopBar.ButtonClick(ui.shopBar.btnCancel);
+		ui.shopBar.btnCancel.onClick.Invoke();
 		StaticHelper.addUserProfileValue_Coin(300);
 		Tap(Plot(16));
 		Assert.True(ui.expandBox.IsShow());
-		ui.expandBox.ClickButton(ui.expandBox.btnYes);
+		ui.expandBox.btnYes.onClick.Invoke();
 		Assert.False(Plot(16).IsLocked());
 		Assert.Equal(0, Coins());
 	}
@@ -96,10 +96,10 @@ public class MainUITests
 	{
 		var ui = Start();
 		var store = ui.storeBar;
-		ui.shopBar.ButtonClick(ui.shopBar.btnStorage);
+		ui.shopBar.btnStorage.onClick.Invoke();
 		Host.Run(1);
 		Assert.Equal(0, store.tranPointX.localPosition.x);
-		store.ButtonClick(store.GetStoreBox(0));
+		store.GetStoreBox(0).btnClick.onClick.Invoke();
 		Assert.True(store.IsShowSelectBox());
 		var row = store.itemObjs.Last();
 		row.btnClick.onClick.Invoke();
@@ -107,10 +107,10 @@ public class MainUITests
 
 		StaticHelper.addUserProfileValue_Item(1, 3);
 		long coins = Coins();
-		ui.actorInforBox.ClickButton(ui.actorInforBox.btnInfor);
-		ui.mainInforBox.ClickButton(ui.mainInforBox.btnStorage);
+		ui.actorInforBox.btnInfor.onClick.Invoke();
+		ui.mainInforBox.btnStorage.onClick.Invoke();
 		var sell = ui.mainInforBox.tranStorageList.GetComponentsInChildren<StoreRowObj>().First(r => r.mainBox.GetResType() == 6001);
-		sell.ButtonClick(sell.btnSell);
+		sell.btnSell.onClick.Invoke();
 		Assert.Equal(2, StaticHelper.GetResourceTypeCount(6001));
 		Assert.Equal(coins + 1, Coins());
 	}
@@ -120,20 +120,21 @@ public class MainUITests
 	{
 		var ui = Start();
 		var settings = ui.settingBar;
-		settings.ButtonClick(settings.btnSetting);
+		settings.btnSetting.onClick.Invoke();
 		Assert.True(settings.IsShowSoundBox());
 		settings.musicBar.value = 0;
-		settings.OnChangeMusicVal();
 		settings.soundBar.value = 0.5f;
-		settings.OnChangeSoundVal();
+		Assert.Equal(0f, SoundController.Instance().musicVal);
+		Assert.Equal(0.5f, SoundController.Instance().soundVal);
 		Assert.Equal(settings.musicIcons[0], settings.imgMusic.sprite);
-		settings.ButtonClick(settings.btnChinese);
+		settings.btnChinese.onClick.Invoke();
 		Assert.Equal("Chinese", GameText.GetLanguage());
-		settings.ButtonClick(settings.btnEnglish);
+		settings.dDLanguage.value = 1;
 		Assert.Equal("English", GameText.GetLanguage());
+		Assert.Equal(GameText.getInstance().GetOther(9), settings.txtTitle.GetText());
 
 		ui.ShowReviewBox();
-		var log = Game.Log(() => ui.reviewBox.ButtonClick(ui.reviewBox.btnYes));
+		var log = Game.Log(() => ui.reviewBox.btnYes.onClick.Invoke());
 		Assert.Contains("OpenURL: " + GameConfig.GOOGLEPLAY_LINK, log);
 	}
 
@@ -141,14 +142,14 @@ public class MainUITests
 	public void RankingAndLuckyDrawBoxes()
 	{
 		var ui = Start();
-		ui.settingBar.ButtonClick(ui.settingBar.btnRanking);
+		ui.settingBar.btnRanking.onClick.Invoke();
 		Assert.True(ui.rankingBox.tranSelf.gameObject.activeSelf);
-		ui.rankingBox.ClickButton(ui.rankingBox.btnClose);
+		ui.rankingBox.btnClose.onClick.Invoke();
 		Assert.False(ui.rankingBox.tranSelf.gameObject.activeSelf);
 
 		ui.ShowLuckDropBox(true, null);
 		Assert.NotEmpty(ui.luckDropBox.itemObjs);
-		ui.luckDropBox.ClickButton(ui.luckDropBox.btnDraw);
+		ui.luckDropBox.btnDraw.onClick.Invoke();
 		Assert.False(ui.luckDropBox.tranSelf.gameObject.activeSelf);
 		Assert.False(StaticHelper.CanLuckDrop());
 	}
@@ -156,7 +157,7 @@ public class MainUITests
 	/// <summary>Builds a hut on plot 1 through the shop and waits for its construction.</summary>
 	static FloorBox BuildHut(MainGame2DUI ui)
 	{
-		ui.shopBar.ButtonClick(ui.shopBar.btnShop);
+		ui.shopBar.btnShop.onClick.Invoke();
 		Host.Run(0.5f);
 		Card(ui).btnBuy.onClick.Invoke();
 		Tap(Plot(1));
@@ -174,15 +175,15 @@ public class MainUITests
 		var requests = ui.missionRequireListBox;
 		Host.Skip(600);
 		Host.Run(1);
-		ui.shopBar.ButtonClick(ui.shopBar.btnRequire);
+		ui.shopBar.btnRequire.onClick.Invoke();
 		Assert.True(requests.IsShow());
 		Assert.Equal(hut, requests.floorBox);
 		long gems = (long)StaticHelper.GetUserProfile().getUserDiamond();
 		StaticHelper.addUserProfileValue_Gem(GameData_MissionData.PASS_MISSION_RES_COUNT);
-		requests.ClickButton(requests.btnChange);
+		requests.btnChange.onClick.Invoke();
 		Assert.Equal(gems, (long)StaticHelper.GetUserProfile().getUserDiamond());
 		Assert.Equal(hut, requests.floorBox);
-		requests.ClickButton(requests.btnSearch);
+		requests.btnSearch.onClick.Invoke();
 		Assert.False(requests.IsShow());
 
 		GameManager.Instance().SetSelectionActiveFloorBox(hut);
@@ -191,7 +192,7 @@ public class MainUITests
 		Assert.True(ui.popupFuncationBox.IsShowMissionUpGradeBox());
 		var need = upgrade.resObjs[0].GetResType();
 		foreach (var row in upgrade.resObjs) StaticHelper.addUserProfileValue_Item(StaticHelper.GetResourceType_ItemID(row.GetResType()), 100);
-		upgrade.ButtonClick(upgrade.btnSubmit);
+		upgrade.btnSubmit.onClick.Invoke();
 		Assert.True(StaticHelper.GetResourceTypeCount(need) < 100);
 	}
 
@@ -209,7 +210,7 @@ public class MainUITests
 		Host.Run(30);
 		Assert.True(quests.IsShowMissionBox());
 		long coins = Coins();
-		quests.ButtonClick(quests.btnYes);
+		quests.btnYes.onClick.Invoke();
 		Assert.Equal(coins + 100, Coins());
 		Assert.DoesNotContain(quests.missionBoxs, b => b.missionID == 0);
 	}
@@ -219,20 +220,20 @@ public class MainUITests
 	{
 		var ui = Start();
 		var infor = ui.mainInforBox;
-		ui.actorInforBox.ClickButton(ui.actorInforBox.btnInfor);
+		ui.actorInforBox.btnInfor.onClick.Invoke();
 		Assert.True(infor.IsShow());
-		infor.ClickButton(infor.btnBuilding);
+		infor.btnBuilding.onClick.Invoke();
 		Assert.NotEmpty(infor.tranBuildingList.GetComponentsInChildren<BuildingBoxObj>());
-		infor.ClickButton(infor.btnActor);
+		infor.btnActor.onClick.Invoke();
 		Assert.NotEmpty(infor.tranActorList.GetComponentsInChildren<ActorBoxObj>());
-		infor.ClickButton(infor.btnTechnology);
+		infor.btnTechnology.onClick.Invoke();
 		Assert.NotEmpty(infor.tranTechnologyList.GetComponentsInChildren<TechnologyBuildingRowObj>());
 
-		infor.ClickButton(infor.btnIsland);
+		infor.btnIsland.onClick.Invoke();
 		var island = infor.showActorInfor;
-		island.ButtonClick(island.btnEditName);
+		island.btnEditName.onClick.Invoke();
 		island.txtInputField.text = "Palm Isle";
-		island.ButtonClick(island.btnSaveEdit);
+		island.btnSaveEdit.onClick.Invoke();
 		Assert.Equal("Palm Isle", StaticHelper.GetIslandName());
 		Assert.Equal("Palm Isle", ui.actorInforBox.txtName.GetText());
 	}
@@ -245,13 +246,13 @@ public class MainUITests
 		int opened = 0;
 		chest.OpenGiftBox(new System.Collections.Generic.List<OpenGiftBoxData> { new OpenGiftBoxData { itemID = 6001, count = 2 } }, () => opened++);
 		Assert.Single(chest.getItemRowObjs);
-		chest.ClickButton(chest.btnGet);
+		chest.btnGet.onClick.Invoke();
 		Assert.False(chest.tranSelf.gameObject.activeSelf);
 		Assert.True(opened > 0);
 
 		bool watched = false;
 		ui.openAdvGiftBox.OpenGiftBox(() => watched = true, null);
-		ui.openAdvGiftBox.ClickButton(ui.openAdvGiftBox.btnYes);
+		ui.openAdvGiftBox.btnYes.onClick.Invoke();
 		Assert.True(watched);
 
 		long coins = Coins();
@@ -293,7 +294,7 @@ public class MainUITests
 			if (tutorial.uiObjs.Count > 0)
 			{
 				var overlay = tutorial.uiObjs.Last().GetComponent<TutorialUIObj>();
-				overlay.ButtonClick(overlay.btnClick);
+				overlay.btnClick.onClick.Invoke();
 			}
 			var arrow = FloorController.Instance().GetAllFloorBox().Values.FirstOrDefault(f => f.IsShowArrowSign());
 			if (arrow != null) Tap(arrow);

@@ -17,7 +17,7 @@ public class ServicesTests
 	{
 		Game.Start(Game.NewSaveFolder());
 		var top = MainGame2DUI.Instance().GetActorInforBox();
-		top.ClickButton(top.btnCoin);
+		top.btnCoin.onClick.Invoke();
 		var pack = top.sellObjs[0];
 		double coins = Coins();
 
@@ -82,8 +82,8 @@ public class ServicesTests
 	{
 		Game.Start(Game.NewSaveFolder());
 		var bar = MainGame2DUI.Instance().settingBar;
-		bar.ButtonClick(bar.btnSetting);
-		string saved = Game.Log(() => { bar.ButtonClick(bar.btnSave); Host.Run(0.5f); });
+		bar.btnSetting.onClick.Invoke();
+		string saved = Game.Log(() => { bar.btnSave.onClick.Invoke(); Host.Run(0.5f); });
 		Assert.Contains("Game Saves Successfully", saved);
 		double coins = Coins();
 		StaticHelper.addUserProfileValue_Coin(500);
@@ -92,8 +92,8 @@ public class ServicesTests
 
 		string loaded = Game.Log(() =>
 		{
-			bar.ButtonClick(bar.btnLoad);
-			bar.ButtonClick(bar.btnCloudYes);
+			bar.btnLoad.onClick.Invoke();
+			bar.btnCloudYes.onClick.Invoke();
 			Host.Run(0.5f);
 		});
 		Assert.DoesNotContain("Error", loaded);
@@ -112,8 +112,8 @@ public class ServicesTests
 		double coins = Coins();
 		Func<float, string> load = seconds => Game.Log(() =>
 		{
-			bar.ButtonClick(bar.btnLoad);
-			bar.ButtonClick(bar.btnCloudYes);
+			bar.btnLoad.onClick.Invoke();
+			bar.btnCloudYes.onClick.Invoke();
 			Host.Run(seconds);
 		});
 
@@ -133,8 +133,8 @@ public class ServicesTests
 		Game.Start(Game.NewSaveFolder());
 		var ui = MainGame2DUI.Instance();
 		var buy = ui.mainBuildingBox.buyBuildingBox;
-		ui.shopBar.ButtonClick(ui.shopBar.btnShop);
-		buy.ButtonClick(buy.btnHouse);
+		ui.shopBar.btnShop.onClick.Invoke();
+		buy.btnHouse.onClick.Invoke();
 		Host.Run(0.5f);
 		buy.buildingBoxObjs.First(c => c.gameObject.activeSelf).btnBuy.onClick.Invoke();
 		var plot = FloorController.Instance().GetFloorBox(1);
@@ -145,12 +145,12 @@ public class ServicesTests
 		StaticHelper.addUserProfileValue_Coin(100000);
 		plot.Clicked(RayCastCall.Caller.FLOOR);
 		var build = ui.GetPopupFuncationBox().GetBuildBox();
-		string bought = Game.Log(() => { build.ButtonClick(build.btnStart); Host.Run(1); });
+		string bought = Game.Log(() => { build.btnStart.onClick.Invoke(); Host.Run(1); });
 		Assert.Contains("Analytics event UserBuyDataEvent {SpeedUp_Build=1}", bought);
 
 		var bar = ui.settingBar;
-		bar.ButtonClick(bar.btnSetting);
-		Assert.Contains("leaderboards shown", Game.Log(() => bar.ButtonClick(bar.btnRank)));
+		bar.btnSetting.onClick.Invoke();
+		Assert.Contains("leaderboards shown", Game.Log(() => bar.btnRank.onClick.Invoke()));
 	}
 
 	[Fact]

@@ -60,19 +60,19 @@ public class WorldTests
 	static void Buy(Building.BuildingType type, Func<BuyBuildingBox2DUI, Button> page, int tile)
 	{
 		var buy = UI.mainBuildingBox.buyBuildingBox;
-		UI.shopBar.ButtonClick(UI.shopBar.btnShop);
-		buy.ButtonClick(page(buy));
+		UI.shopBar.btnShop.onClick.Invoke();
+		page(buy).onClick.Invoke();
 		Host.Run(0.5f);
 		buy.buildingBoxObjs.First(c => c.gameObject.activeSelf && c.buildingType == type).btnBuy.onClick.Invoke();
 		Tap(Tile(tile).GetBuilding());
-		buy.ClickButton(buy.btnYes);
+		buy.btnYes.onClick.Invoke();
 	}
 
 	static void StartWork(FloorBox tile)
 	{
 		Tap(tile.GetBuilding());
 		var box = UI.popupFuncationBox.workingTimeBox;
-		box.ButtonClick(box.btnStart);
+		box.btnStart.onClick.Invoke();
 	}
 
 	// ---------------------------------------------------------------- jobs
@@ -149,7 +149,7 @@ public class WorldTests
 		long gems = (long)Profile.getUserDiamond();
 		Tap(Tile(3).GetBuilding());
 		var box = UI.popupFuncationBox.buildBox;
-		box.ButtonClick(box.btnStart);
+		box.btnStart.onClick.Invoke();
 		Assert.Equal(gems - 1, (long)Profile.getUserDiamond());
 		Assert.False(Tile(3).IsBuild());
 		Assert.Equal(Tree, Tile(3).GetBuilding().GetBuildingType());
@@ -238,7 +238,7 @@ public class WorldTests
 		LongPress(to);
 		Tap(to.stateIcon.stateIcons[(int)FloorBoxStateIcon.StateIconType.DELETE_BUILDING]);
 		var delete = UI.mainBuildingBox.smallDeleteBuildingBox;
-		delete.ClickButton(delete.btnYes);
+		delete.btnYes.onClick.Invoke();
 		Assert.True(to.IsFreeSpace());
 		Assert.Equal(0, (int)StaticHelper.GetFloorBox(3).getBuildingID());
 	}
@@ -249,7 +249,7 @@ public class WorldTests
 		Island();
 		StaticHelper.addUserProfileValue_Coin(200);
 		Tap(Tile(23).GetBuilding());
-		UI.expandBox.ClickButton(UI.expandBox.btnYes);
+		UI.expandBox.btnYes.onClick.Invoke();
 		var den = Tile(23);
 		Assert.False(den.IsLocked());
 		Assert.True(Until(() => den.IsShowMonsterSign(), 2));
@@ -284,7 +284,7 @@ public class WorldTests
 		Profile.setFinishJobCount(StaticHelper.FINISH_JOB_GIFT_COUNT - 1);
 		StaticHelper.addUserProfileValue_Coin(200);
 		Tap(Tile(18).GetBuilding());
-		UI.expandBox.ClickButton(UI.expandBox.btnYes);
+		UI.expandBox.btnYes.onClick.Invoke();
 		Assert.True(Until(() => Tile(18).IsShowLuckDropSign(), 2));
 		Tap(Tile(18).GetBuilding());
 		Assert.True(UI.luckDropBox.tranSelf.gameObject.activeSelf);
@@ -297,7 +297,7 @@ public class WorldTests
 		var gift = UI.gameItemController.gameObjItems.Select(o => o.GetComponent<GameObjAdvGiftBox>()).Single(g => g != null);
 		long gifts = Item(GameData_Default.ADVERTISING_GIFTBOX_ITEM_ID);
 		gift.CallClick();
-		UI.openAdvGiftBox.ClickButton(UI.openAdvGiftBox.btnYes);
+		UI.openAdvGiftBox.btnYes.onClick.Invoke();
 		Host.Run(2);
 		Assert.Equal(gifts + 1, Item(GameData_Default.ADVERTISING_GIFTBOX_ITEM_ID));
 	}
@@ -343,19 +343,19 @@ public class WorldTests
 	{
 		Island();
 		var buy = UI.mainBuildingBox.buyBuildingBox;
-		UI.shopBar.ButtonClick(UI.shopBar.btnShop);
-		buy.ButtonClick(buy.btnTree);
+		UI.shopBar.btnShop.onClick.Invoke();
+		buy.btnTree.onClick.Invoke();
 		Host.Run(0.5f);
 		Assert.DoesNotContain(buy.buildingBoxObjs, c => c.gameObject.activeSelf && c.buildingType == AppleTree);
-		UI.shopBar.ButtonClick(UI.shopBar.btnCancel);
+		UI.shopBar.btnCancel.onClick.Invoke();
 
 		UI.PlayResourceTypeEmitter((int)ResourceType.IslandExp, GameData_Default.GetIslandLevelValue(1, GameData_Default.IslandLevelEnum.Exp), Tile(0).transform);
 		Assert.Equal(2, StaticHelper.GetIslandLevel());
 		Assert.Equal(2, Tile(0).GetBuilding().buildingLevelObj.GetLevel());
 
-		UI.shopBar.ButtonClick(UI.shopBar.btnShop);
-		buy.ButtonClick(buy.btnHouse);
-		buy.ButtonClick(buy.btnTree);
+		UI.shopBar.btnShop.onClick.Invoke();
+		buy.btnHouse.onClick.Invoke();
+		buy.btnTree.onClick.Invoke();
 		Host.Run(0.5f);
 		Assert.Contains(buy.buildingBoxObjs, c => c.gameObject.activeSelf && c.buildingType == AppleTree);
 	}
@@ -366,13 +366,13 @@ public class WorldTests
 	{
 		Island(2, Tree);
 		var buy = UI.mainBuildingBox.buyBuildingBox;
-		UI.shopBar.ButtonClick(UI.shopBar.btnShop);
-		buy.ButtonClick(buy.btnTree);
+		UI.shopBar.btnShop.onClick.Invoke();
+		buy.btnTree.onClick.Invoke();
 		Host.Run(0.5f);
 		buy.buildingBoxObjs.First(c => c.gameObject.activeSelf && c.buildingType == Tree).btnBuy.onClick.Invoke();
 		Tap(Tile(5).GetBuilding());
 		Assert.False(buy.IsShowConfirmBox());
-		UI.shopBar.ButtonClick(UI.shopBar.btnCancel);
+		UI.shopBar.btnCancel.onClick.Invoke();
 
 		LongPress(Tile(2));
 		Tap(Tile(2).stateIcon.stateIcons[(int)FloorBoxStateIcon.StateIconType.MOVE_BUILDING]);
@@ -387,7 +387,7 @@ public class WorldTests
 	{
 		Island(2, Tree);
 		Tap(Tile(16).GetFloor());
-		UI.expandBox.ClickButton(UI.expandBox.btnYes);
+		UI.expandBox.btnYes.onClick.Invoke();
 		Assert.True(Tile(16).IsLocked());
 		Assert.Equal(StaticHelper.START_COINS, (long)Profile.getUserCoins());
 
