@@ -17,7 +17,7 @@ public class DataTests
 		Assert.NotNull(Find<Printer_ALLActor>().actorObjs);
 
 		var main = Find<Printer_Main>();
-		main.ButtonClick(main.btnBuildingData);
+		main.btnBuildingData.onClick.Invoke();
 		Host.Frame();
 		int sold = Enumerable.Range(0, GameData_Building.BuildingData.GetLength(0))
 			.Count(i => GameData_Building.GetBuildingValue(i, GameData_Building.BuildingDataEnum.BuildResLevel) != -1);
@@ -26,16 +26,16 @@ public class DataTests
 		Assert.NotEmpty(building.buildingRowObjs.SelectMany(r => r.rowObjs));
 		Assert.Contains("Total Civil", Game.Log(() => Find<Printer_GameData_Building>().PrintCivilValue(5)));
 
-		building.ButtonClick(building.btnExit);
+		building.btnExit.onClick.Invoke();
 		Host.Frame();
 		main = Find<Printer_Main>();
-		main.ButtonClick(main.btnMissionData);
+		main.btnMissionData.onClick.Invoke();
 		Host.Frame();
 		Assert.Equal(GameData_MissionData.MissionSetData9.GetLength(0), Find<Printer_MissionData>().missionRowObjs.Count);
 
 		Application.LoadLevel(GameConfig.EDITOR_DISPLAYER_MAIN);
 		main = Find<Printer_Main>();
-		main.ButtonClick(main.btnMissionListData);
+		main.btnMissionListData.onClick.Invoke();
 		Host.Frame();
 		var missions = Find<Printer_MissionList>().missionRowObjs;
 		Assert.Equal(GameData_MissionListData.GetMissionCount(), missions.Count);
@@ -43,13 +43,13 @@ public class DataTests
 
 		Application.LoadLevel(GameConfig.EDITOR_DISPLAYER_MAIN);
 		main = Find<Printer_Main>();
-		main.ButtonClick(main.btnUnLockAreaData);
+		main.btnUnLockAreaData.onClick.Invoke();
 		Host.Frame();
 		Assert.Equal(GameData_Default.UnLockFloorData.GetLength(0), Find<Printer_UnLockFloorBox>().unLockFBRowObjs.Count);
 
 		Application.LoadLevel(GameConfig.EDITOR_DISPLAYER_MAIN);
 		main = Find<Printer_Main>();
-		main.ButtonClick(main.btnPlay);
+		main.btnPlay.onClick.Invoke();
 		Host.Frame();
 		Assert.Equal(GameConfig.FIRST_SCREEN, Host.activeScene);
 		Assert.Contains("success : True", Game.Log(() => Find<FirstSceneView>().gameDataChecker.Check()));

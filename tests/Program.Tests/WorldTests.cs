@@ -44,6 +44,14 @@ public class WorldTests
 		call.OnPointerClick(null);
 	}
 
+	/// <summary>A tap on a pick-up lying on the island.</summary>
+	static void TapPickUp(Component pickUp)
+	{
+		var call = pickUp.GetComponent<RayCastCall_Item>();
+		call.OnPointerDown(null);
+		call.OnPointerClick(null);
+	}
+
 	/// <summary>Press and hold a building for a second and a half.</summary>
 	static void LongPress(FloorBox tile)
 	{
@@ -179,7 +187,7 @@ public class WorldTests
 		Assert.Equal(2, StaticHelper.GetFloorBox(2).getUserItem()[6016].getCount());
 		var pickUps = UI.gameItemController.gameObjItems.Select(o => o.GetComponent<GameObjItem>()).Where(i => i != null && i.resType == 6016).ToList();
 		Assert.Single(pickUps);
-		pickUps[0].CallClick();
+		TapPickUp(pickUps[0]);
 		Host.Run(2);
 		Assert.Equal(wood + 2, Item(6016));
 		Assert.Equal(0, StaticHelper.GetFloorBox(2).getUserItem()[6016].getCount());
@@ -278,36 +286,16 @@ public class WorldTests
 		Assert.Equal(count, war.monsters.Count);
 	}
 
-	/// <summary>Works the tree on tile 2 (finished at once for gems) and collects it: the advert gift
-	/// box that this job drops, when it is the one that earns it.</summary>
-	static GameObjAdvGiftBox AdvertGiftBox()
-	{
-		var tree = Tile(2);
-		StartWork(tree);
-		Assert.True(Until(() => tree.StartedWorkingTimer(), 5));
-		StartWork(tree);
-		Tap(tree.GetBuilding());
-		return UI.gameItemController.gameObjItems.Select(o => o.GetComponent<GameObjAdvGiftBox>()).Single(g => g != null);
-	}
-
 	[Fact]
-	public void LuckDropAndGiftPickUpsOnTheMap()
+	public void ALuckDropLiesOnAnOpenedArea()
 	{
-		Island(2, Tree);
-		Profile.setFinishJobCount(StaticHelper.FINISH_JOB_GIFT_COUNT - 1);
+		Island();
 		StaticHelper.addUserProfileValue_Coin(200);
 		Tap(Tile(18).GetBuilding());
 		UI.expandBox.btnYes.onClick.Invoke();
 		Assert.True(Until(() => Tile(18).IsShowLuckDropSign(), 2));
 		Tap(Tile(18).GetBuilding());
 		Assert.True(UI.luckDropBox.tranSelf.gameObject.activeSelf);
-
-		var gift = AdvertGiftBox();
-		long gifts = Item(GameData_Default.ADVERTISING_GIFTBOX_ITEM_ID);
-		gift.CallClick();
-		UI.openAdvGiftBox.btnYes.onClick.Invoke();
-		Host.Run(2);
-		Assert.Equal(gifts, Item(GameData_Default.ADVERTISING_GIFTBOX_ITEM_ID));
 	}
 
 	[Fact]
@@ -315,15 +303,18 @@ public class WorldTests
 	{
 		Island(2, Tree);
 		Profile.setFinishJobCount(StaticHelper.FINISH_JOB_GIFT_COUNT - 1);
-		var gift = AdvertGiftBox();
+		var tree = Tile(2);
+		StartWork(tree);
+		Assert.True(Until(() => tree.StartedWorkingTimer(), 5));
+		StartWork(tree);
+		Tap(tree.GetBuilding());
+		var gift = UI.gameItemController.gameObjItems.Select(o => o.GetComponent<GameObjAdvGiftBox>()).Single(g => g != null);
 		Func<long> drop = () => StaticHelper.GetFloorBox(2).getUserItem()[GameData_Default.ADVERTISING_GIFTBOX_ITEM_ID].getCount();
 		var offer = UI.openAdvGiftBox;
 		var chest = UI.openGiftBox;
 		Action tapGift = () =>
 		{
-			var call = gift.GetComponent<RayCastCall_Item>();
-			call.OnPointerDown(null);
-			call.OnPointerClick(null);
+			TapPickUp(gift);
 			Assert.True(offer.tranSelf.gameObject.activeSelf);
 		};
 
@@ -440,7 +431,7 @@ public class WorldTests
 			Assert.True(type != -1 && count > 0);
 			for (int tap = 0; tap < 2; tap++)
 			{
-				if (item) { var call = item.GetComponent<RayCastCall_Item>(); call.OnPointerDown(null); call.OnPointerClick(null); }
+				if (item) TapPickUp(item);
 				Host.Run(0.1f);
 			}
 			Assert.True(item == null);
