@@ -35,6 +35,17 @@ public static class Game
 		Start(saveFolder, scene);
 	}
 
+	/// <summary>Press and release on a part, as the event system does: a disabled handler (a held
+	/// tile) gets nothing.</summary>
+	public static void Tap(Component part)
+	{
+		var call = part.GetComponent<RayCastCall>();
+		if (!call.isActiveAndEnabled) return;
+		call.OnPointerDown(null);
+		call.OnPointerUp(null);
+		call.OnPointerClick(null);
+	}
+
 	/// <summary>Runs the action and returns what it printed to the log.</summary>
 	public static string Log(Action action)
 	{

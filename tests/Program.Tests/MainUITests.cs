@@ -14,7 +14,7 @@ public class MainUITests
 	}
 
 	static FloorBox Plot(int id) { return FloorController.Instance().GetFloorBox(id); }
-	static void Tap(FloorBox plot) { plot.Clicked(RayCastCall.Caller.FLOOR); }
+	static void Tap(FloorBox plot) { Game.Tap(plot.GetFloor()); }
 	static long Coins() { return (long)StaticHelper.GetUserProfile().getUserCoins(); }
 	static GameManager.State State() { return GameManager.Instance().GetState(); }
 

@@ -140,12 +140,12 @@ public class ServicesTests
 		Host.Run(0.5f);
 		buy.buildingBoxObjs.First(c => c.gameObject.activeSelf).btnBuy.onClick.Invoke();
 		var plot = FloorController.Instance().GetFloorBox(1);
-		plot.Clicked(RayCastCall.Caller.FLOOR);
+		Game.Tap(plot.GetFloor());
 		string placed = Game.Log(() => { buy.btnYes.onClick.Invoke(); Host.Run(1); });
 		Assert.Contains("Analytics event UserBuyDataEvent {_1_MAIN_1_BETA_0_1=1}", placed);
 		StaticHelper.addUserProfileValue_Gem(1000);
 		StaticHelper.addUserProfileValue_Coin(100000);
-		plot.Clicked(RayCastCall.Caller.FLOOR);
+		Game.Tap(plot.GetFloor());
 		var build = ui.GetPopupFuncationBox().GetBuildBox();
 		string bought = Game.Log(() => { build.btnStart.onClick.Invoke(); Host.Run(1); });
 		Assert.Contains("Analytics event UserBuyDataEvent {SpeedUp_Build=1}", bought);

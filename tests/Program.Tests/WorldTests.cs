@@ -33,17 +33,6 @@ public class WorldTests
 		return save;
 	}
 
-	/// <summary>Press and release on a part, as the event system does: a disabled handler (a held
-	/// tile) gets nothing.</summary>
-	static void Tap(Component part)
-	{
-		var call = part.GetComponent<RayCastCall>();
-		if (!call.isActiveAndEnabled) return;
-		call.OnPointerDown(null);
-		call.OnPointerUp(null);
-		call.OnPointerClick(null);
-	}
-
 	/// <summary>A tap on a pick-up lying on the island.</summary>
 	static void TapPickUp(Component pickUp)
 	{
@@ -73,13 +62,13 @@ public class WorldTests
 		page(buy).onClick.Invoke();
 		Host.Run(0.5f);
 		buy.buildingBoxObjs.First(c => c.gameObject.activeSelf && c.buildingType == type).btnBuy.onClick.Invoke();
-		Tap(Tile(tile).GetBuilding());
+		Game.Tap(Tile(tile).GetBuilding());
 		buy.btnYes.onClick.Invoke();
 	}
 
 	static void StartWork(FloorBox tile)
 	{
-		Tap(tile.GetBuilding());
+		Game.Tap(tile.GetBuilding());
 		var box = UI.popupFuncationBox.workingTimeBox;
 		box.btnStart.onClick.Invoke();
 	}
@@ -117,22 +106,22 @@ public class WorldTests
 		Island(2, Tree, 3, House);
 		var ground = Tile(1);
 		var walker = Actors().OrderBy(a => Vector3.Distance(a.GetActorTransform().position, ground.GetSitPoint_Vector3())).First();
-		Tap(ground.GetBuilding());
+		Game.Tap(ground.GetBuilding());
 		Assert.True(Until(() => walker.GetMover().GetCurrFloorBox() == ground && !walker.GetMover().IsMoving(), 8));
 
-		Tap(Tile(2).GetBuilding());
+		Game.Tap(Tile(2).GetBuilding());
 		Assert.Equal(PopupFuncationBox.PageState.WorkingTimeBox, UI.popupFuncationBox.pageState);
-		Tap(Tile(3).GetBuilding());
+		Game.Tap(Tile(3).GetBuilding());
 		Assert.Equal(PopupFuncationBox.PageState.MissionBox, UI.popupFuncationBox.pageState);
-		Tap(Tile(0).GetBuilding());
+		Game.Tap(Tile(0).GetBuilding());
 		Assert.True(UI.mainInforBox.IsShow());
 		Assert.Equal(MainInforBox2DUI.PageState.TECHNOLOGY, UI.mainInforBox.pageState);
-		Tap(Tile(16).GetFloor());
+		Game.Tap(Tile(16).GetFloor());
 		Assert.True(UI.expandBox.IsShow());
 
 		Buy(Tree, b => b.btnTree, 7);
 		Host.Run(1);
-		Tap(Tile(7).GetBuilding());
+		Game.Tap(Tile(7).GetBuilding());
 		Assert.Equal(PopupFuncationBox.PageState.BuildBox, UI.popupFuncationBox.pageState);
 	}
 
@@ -156,7 +145,7 @@ public class WorldTests
 		Buy(Tree, b => b.btnTree, 3);
 		Assert.True(Until(() => Tile(3).StartedBuildTimer(), 5));
 		long gems = (long)Profile.getUserDiamond();
-		Tap(Tile(3).GetBuilding());
+		Game.Tap(Tile(3).GetBuilding());
 		var box = UI.popupFuncationBox.buildBox;
 		box.btnStart.onClick.Invoke();
 		Assert.Equal(gems - 1, (long)Profile.getUserDiamond());
@@ -181,7 +170,7 @@ public class WorldTests
 		Assert.All(Actors(), a => Assert.True(a.IsIdel()));
 
 		long wood = Item(6016);
-		Tap(tree.GetBuilding());
+		Game.Tap(tree.GetBuilding());
 		Assert.False(tree.stateIcon.IsShowState(FloorBoxStateIcon.StateIconType.FINISH_WORKING));
 		Assert.Equal(5, StaticHelper.GetFloorBox(2).getExp());
 		Assert.Equal(2, StaticHelper.GetFloorBox(2).getUserItem()[6016].getCount());
@@ -204,7 +193,7 @@ public class WorldTests
 	{
 		var save = Island();
 		var rubble = Tile(5);
-		Tap(rubble.GetBuilding());
+		Game.Tap(rubble.GetBuilding());
 		Assert.True(rubble.IsWorking());
 		Assert.True(WorkerController.Instance().Contain(rubble));
 		Assert.True(Until(() => rubble.StartedWorkingTimer(), 5));
@@ -229,14 +218,14 @@ public class WorldTests
 		var from = Tile(2);
 		LongPress(from);
 		Assert.True(from.stateIcon.IsShowEditState());
-		Tap(from.stateIcon.stateIcons[(int)FloorBoxStateIcon.StateIconType.FLIP_BUILDING]);
+		Game.Tap(from.stateIcon.stateIcons[(int)FloorBoxStateIcon.StateIconType.FLIP_BUILDING]);
 		Assert.True(from.IsFliped());
 		Assert.True(StaticHelper.GetFloorBox(2).getFlip());
 
 		LongPress(from);
-		Tap(from.stateIcon.stateIcons[(int)FloorBoxStateIcon.StateIconType.MOVE_BUILDING]);
+		Game.Tap(from.stateIcon.stateIcons[(int)FloorBoxStateIcon.StateIconType.MOVE_BUILDING]);
 		Assert.Equal(GameManager.State.MOVE_BUILDING, GameManager.Instance().GetState());
-		Tap(Tile(3).GetBuilding());
+		Game.Tap(Tile(3).GetBuilding());
 		Assert.Equal(GameManager.State.NULL, GameManager.Instance().GetState());
 		Assert.True(from.IsFreeSpace());
 		var to = Tile(3);
@@ -245,7 +234,7 @@ public class WorldTests
 		Assert.Equal((int)Tree, (int)StaticHelper.GetFloorBox(3).getBuildingID());
 
 		LongPress(to);
-		Tap(to.stateIcon.stateIcons[(int)FloorBoxStateIcon.StateIconType.DELETE_BUILDING]);
+		Game.Tap(to.stateIcon.stateIcons[(int)FloorBoxStateIcon.StateIconType.DELETE_BUILDING]);
 		var delete = UI.mainBuildingBox.smallDeleteBuildingBox;
 		delete.btnYes.onClick.Invoke();
 		Assert.True(to.IsFreeSpace());
@@ -257,13 +246,13 @@ public class WorldTests
 	{
 		Island();
 		StaticHelper.addUserProfileValue_Coin(200);
-		Tap(Tile(23).GetBuilding());
+		Game.Tap(Tile(23).GetBuilding());
 		UI.expandBox.btnYes.onClick.Invoke();
 		var den = Tile(23);
 		Assert.False(den.IsLocked());
 		Assert.True(Until(() => den.IsShowMonsterSign(), 2));
 
-		Tap(den.GetBuilding());
+		Game.Tap(den.GetBuilding());
 		Assert.False(den.IsShowMonsterSign());
 		var war = den.GetBuilding().GetWarBuilding();
 		int count = StaticHelper.GetFloorBox(23).getMonsterCount();
@@ -282,7 +271,7 @@ public class WorldTests
 		Assert.Equal(10, StaticHelper.GetFloorBox(at.GetID()).getUserItem()[1].getCount());
 		Assert.True(Until(() => fighter.IsIdel(), 2));
 
-		Tap(den.GetBuilding());
+		Game.Tap(den.GetBuilding());
 		Assert.Equal(count, war.monsters.Count);
 	}
 
@@ -291,10 +280,10 @@ public class WorldTests
 	{
 		Island();
 		StaticHelper.addUserProfileValue_Coin(200);
-		Tap(Tile(18).GetBuilding());
+		Game.Tap(Tile(18).GetBuilding());
 		UI.expandBox.btnYes.onClick.Invoke();
 		Assert.True(Until(() => Tile(18).IsShowLuckDropSign(), 2));
-		Tap(Tile(18).GetBuilding());
+		Game.Tap(Tile(18).GetBuilding());
 		Assert.True(UI.luckDropBox.tranSelf.gameObject.activeSelf);
 	}
 
@@ -307,7 +296,7 @@ public class WorldTests
 		StartWork(tree);
 		Assert.True(Until(() => tree.StartedWorkingTimer(), 5));
 		StartWork(tree);
-		Tap(tree.GetBuilding());
+		Game.Tap(tree.GetBuilding());
 		var gift = UI.gameItemController.gameObjItems.Select(o => o.GetComponent<GameObjAdvGiftBox>()).Single(g => g != null);
 		Func<long> drop = () => StaticHelper.GetFloorBox(2).getUserItem()[GameData_Default.ADVERTISING_GIFTBOX_ITEM_ID].getCount();
 		var offer = UI.openAdvGiftBox;
@@ -410,12 +399,12 @@ public class WorldTests
 		var rubble = new Queue<int>(new[] { 5, 6, 10, 12 });
 		for (int rewards = 0; rewards < 60; rewards += CollectPickUps())
 		{
-			if (rubble.Count > 0) Tap(Tile(rubble.Dequeue()).GetBuilding());
+			if (rubble.Count > 0) Game.Tap(Tile(rubble.Dequeue()).GetBuilding());
 			StartWork(tree);
 			Assert.True(Until(() => FloorController.Instance().GetAllFloorBox().Values.All(f => f.IsWorking() == f.StartedWorkingTimer()), 10));
 			Host.Skip(40);
 			Assert.True(Until(() => Actors().All(a => a.IsIdel()), 2));
-			Tap(tree.GetBuilding());
+			Game.Tap(tree.GetBuilding());
 		}
 	}
 
@@ -450,13 +439,13 @@ public class WorldTests
 		buy.btnTree.onClick.Invoke();
 		Host.Run(0.5f);
 		buy.buildingBoxObjs.First(c => c.gameObject.activeSelf && c.buildingType == Tree).btnBuy.onClick.Invoke();
-		Tap(Tile(5).GetBuilding());
+		Game.Tap(Tile(5).GetBuilding());
 		Assert.False(buy.IsShowConfirmBox());
 		UI.shopBar.btnCancel.onClick.Invoke();
 
 		LongPress(Tile(2));
-		Tap(Tile(2).stateIcon.stateIcons[(int)FloorBoxStateIcon.StateIconType.MOVE_BUILDING]);
-		Tap(Tile(0).GetBuilding());
+		Game.Tap(Tile(2).stateIcon.stateIcons[(int)FloorBoxStateIcon.StateIconType.MOVE_BUILDING]);
+		Game.Tap(Tile(0).GetBuilding());
 		Assert.Equal(GameManager.State.MOVE_BUILDING, GameManager.Instance().GetState());
 		Assert.Equal(Tree, Tile(2).GetBuilding().GetBuildingType());
 		Assert.True(Tile(0).GetFloorBoxType() == FloorBox.FloorBoxType.CASTLE);
@@ -466,15 +455,15 @@ public class WorldTests
 	public void TooFewResourcesOrWorkersAreRefusedAndNothingIsSpent()
 	{
 		Island(2, Tree);
-		Tap(Tile(16).GetFloor());
+		Game.Tap(Tile(16).GetFloor());
 		UI.expandBox.btnYes.onClick.Invoke();
 		Assert.True(Tile(16).IsLocked());
 		Assert.Equal(StaticHelper.START_COINS, (long)Profile.getUserCoins());
 
-		Tap(Tile(5).GetBuilding());
+		Game.Tap(Tile(5).GetBuilding());
 		StartWork(Tile(2));
 		Assert.True(Tile(2).IsWorking());
-		Tap(Tile(6).GetBuilding());
+		Game.Tap(Tile(6).GetBuilding());
 		Assert.False(Tile(6).IsWorking());
 		Assert.False(WorkerController.Instance().Contain(Tile(6)));
 
@@ -503,7 +492,7 @@ public class WorldTests
 		Assert.False(tree.IsWorking());
 		Assert.True(tree.stateIcon.IsShowState(FloorBoxStateIcon.StateIconType.FINISH_WORKING));
 		Assert.All(Actors(), a => Assert.True(a.IsIdel()));
-		Tap(tree.GetBuilding());
+		Game.Tap(tree.GetBuilding());
 		Assert.Equal(2, StaticHelper.GetFloorBox(2).getUserItem()[6016].getCount());
 	}
 }
