@@ -794,6 +794,22 @@ public class FloorBox : MonoBehaviour
         StopLuckDropTimer();
     }
 
+    /*
+    * 重新顯示時, 繼續隱藏時被停下的計時器 (Hiding the island, as explore does, stops them; each
+    * goes on where it stopped and compares against its saved end time.)
+    */
+    void OnEnable()
+    {
+        IEnumerator[] _timers = {ienumWaitBuilder,ienumWaitWorker,ienumBuildTimer,ienumWorkingTimer,ienumNextMissionTimer,ienumMonsterTimer,ienumLuckDropTimer};
+        for(int i=0;i<_timers.Length;i++)
+        {
+            if(_timers[i] != null)
+            {
+                StartCoroutine(_timers[i]);
+            }
+        }
+    }
+
     #region 建造計時器
     /*
     * 開始建造計時器

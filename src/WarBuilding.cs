@@ -19,6 +19,17 @@ public class WarBuilding : MonoBehaviour
 	public List<ActorObject> monsters;
 	private IEnumerator ienumBuildMonster;
 
+	/// <summary>
+	/// Hiding the island stops the batch still spawning; shown again, it goes on where it stopped.
+	/// </summary>
+	private void OnEnable()
+	{
+		if (this.ienumBuildMonster != null)
+		{
+			base.StartCoroutine(this.ienumBuildMonster);
+		}
+	}
+
 	[ContextMenu("TestBuildMonster")]
 	public void TestBuildMonster()
 	{

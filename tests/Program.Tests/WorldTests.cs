@@ -495,4 +495,37 @@ public class WorldTests
 		Game.Tap(tree.GetBuilding());
 		Assert.Equal(2, StaticHelper.GetFloorBox(2).getUserItem()[6016].getCount());
 	}
+	/// <summary>The shop bar's Explore button, and explore's exit a few seconds later.</summary>
+	static void VisitExplore()
+	{
+		UI.GetShopBar().transform.Find("Explore").GetComponent<Button>().onClick.Invoke();
+		Host.Run(3f);
+		Assert.False(FloorController.Instance().gameObject.activeSelf);
+		ExlporeUI.GetInstance().Movable.transform.Find("Exit").GetComponent<Button>().onClick.Invoke();
+		Host.Run(1.5f);
+		Assert.True(FloorController.Instance().gameObject.activeSelf);
+	}
+
+	[Fact]
+	public void JobsRunningWhenThePlayerEntersExploreEndByTheirTimesOnReturn()
+	{
+		Island(2, Tree);
+		StartWork(Tile(2));
+		Assert.True(Until(() => Tile(2).StartedWorkingTimer(), 5));
+		Buy(Tree, b => b.btnTree, 3);
+		Assert.True(Until(() => Tile(3).StartedBuildTimer(), 5));
+		VisitExplore();
+		Assert.True(Until(() => !Tile(3).IsBuild(), 10));
+		Assert.Equal(Tree, Tile(3).GetBuilding().GetBuildingType());
+
+		Game.Tap(Tile(5).GetBuilding());
+		Assert.True(Tile(5).GetWorker().GetActor().GetMover().IsMoving());
+		VisitExplore();
+		Assert.True(Until(() => Tile(5).IsFreeSpace(), 15));
+		Assert.Equal(20, StaticHelper.GetFloorBox(5).getUserItem()[1].getCount());
+		Assert.True(Until(() => Tile(2).stateIcon.IsShowState(FloorBoxStateIcon.StateIconType.FINISH_WORKING), 40));
+		Game.Tap(Tile(2).GetBuilding());
+		Assert.Equal(2, StaticHelper.GetFloorBox(2).getUserItem()[6016].getCount());
+		Assert.All(Actors(), a => Assert.True(a.IsIdel()));
+	}
 }
