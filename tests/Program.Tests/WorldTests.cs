@@ -73,6 +73,17 @@ public class WorldTests
 		box.btnStart.onClick.Invoke();
 	}
 
+	/// <summary>The shop bar's Explore button, and explore's exit a few seconds later.</summary>
+	static void VisitExplore()
+	{
+		UI.GetShopBar().transform.Find("Explore").GetComponent<Button>().onClick.Invoke();
+		Host.Run(3f);
+		Assert.False(FloorController.Instance().gameObject.activeSelf);
+		ExlporeUI.GetInstance().Movable.transform.Find("Exit").GetComponent<Button>().onClick.Invoke();
+		Host.Run(1.5f);
+		Assert.True(FloorController.Instance().gameObject.activeSelf);
+	}
+
 	// ---------------------------------------------------------------- jobs
 	[Fact]
 	public void TheWorldIsBuiltFromTheSaveAndABuildResumesAfterRestart()
@@ -256,6 +267,8 @@ public class WorldTests
 		Assert.False(den.IsShowMonsterSign());
 		var war = den.GetBuilding().GetWarBuilding();
 		int count = StaticHelper.GetFloorBox(23).getMonsterCount();
+		Host.Run(0.7f);
+		VisitExplore();
 		Assert.True(Until(() => war.monsters.Count == count, 5));
 		var monster = war.monsters[0];
 		Assert.True(monster.IsMonster());
@@ -494,16 +507,6 @@ public class WorldTests
 		Assert.All(Actors(), a => Assert.True(a.IsIdel()));
 		Game.Tap(tree.GetBuilding());
 		Assert.Equal(2, StaticHelper.GetFloorBox(2).getUserItem()[6016].getCount());
-	}
-	/// <summary>The shop bar's Explore button, and explore's exit a few seconds later.</summary>
-	static void VisitExplore()
-	{
-		UI.GetShopBar().transform.Find("Explore").GetComponent<Button>().onClick.Invoke();
-		Host.Run(3f);
-		Assert.False(FloorController.Instance().gameObject.activeSelf);
-		ExlporeUI.GetInstance().Movable.transform.Find("Exit").GetComponent<Button>().onClick.Invoke();
-		Host.Run(1.5f);
-		Assert.True(FloorController.Instance().gameObject.activeSelf);
 	}
 
 	[Fact]
