@@ -137,8 +137,8 @@ public class ActorBoxObj : MonoBehaviour
         if (uWorkIn != -1)
         {
             DataObject.UserFloorBox uFloorBox = StaticHelper.GetFloorBox(uWorkIn);
-            // A floor box that is neither working nor building adds no working page and leaves the
-            // portrait sprite unchanged.
+            // A floor box that is neither working nor building adds no working page and shows the
+            // idle portrait.
             if (uFloorBox.getIsWorking())
             {
                 inforboxs.Add(tranWorking);
@@ -161,6 +161,10 @@ public class ActorBoxObj : MonoBehaviour
                 {
                     InitActor(acObj.GetAction(), (int)userActor.getModeID());
                 }
+            }
+            else
+            {
+                InitActor(ActorSpriteAnimation.ActionType.IDLE, (int)userActor.getModeID());
             }
         }
         else
