@@ -125,6 +125,7 @@ public class AdventureEndGame2DUI : MonoBehaviour {
 		//清除
 		tranRevertTitle.gameObject.SetActive (false);
 		tranEndGameRevertBox.gameObject.SetActive (false);
+		SetStar (0);
 
 		// 計算星星數
 		int star = 0;
@@ -140,6 +141,8 @@ public class AdventureEndGame2DUI : MonoBehaviour {
 			else if (_round <= star1)	star = 1;
 
 			if (star > 0) {
+				// 調整星星顯示
+				SetStar (star);
 				DataObject.UserAdventure _ua = StaticHelper.GetAdventure(_adventureID);
 				int _oldStar = (int)_ua.getStar();
 
@@ -184,9 +187,6 @@ public class AdventureEndGame2DUI : MonoBehaviour {
 				} // end if (star > _oldStar)
 			} // end if (star > 0)
 		} // end if (isWin)
-
-		// 調整星星顯示
-		SetStar (star);
 
 		// 更新得到的星星
 		int _updateAdventureID = StaticHelper.UpdateAdventure(_adventureID, isWin, star);
