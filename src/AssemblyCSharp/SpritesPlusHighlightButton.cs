@@ -29,7 +29,7 @@ namespace AssemblyCSharp
 		{
 			// Cleared first so a single-sprite result falls through to targetSprite in every
 			// branch below, since they test the array length first.
-			targetSpriteArray = null;
+			targetSpriteArray = new SpriteRenderer[0];
 
 			var sprites = GetComponentsInChildren<SpriteRenderer>(true);
 
