@@ -221,6 +221,13 @@ public class BattleGroundScript : MonoBehaviour
 
     private void MakeMan()
     {
+        foreach (BattleManScript battleMan in Man_List.Values)
+        {
+            if (battleMan != null)
+            {
+                Destroy(battleMan.gameObject);
+            }
+        }
         Man_List.Clear();
 
         for (int i = 0; i < army_display; i++)
@@ -228,12 +235,19 @@ public class BattleGroundScript : MonoBehaviour
             GameObject bm = Instantiate(BattleMan_pf);
             bm.transform.parent = Army;
 
-            // Keys start at 1 so Closing and manMarch can walk 1..Count.
+            // Keys start at 1 so Closing and manMarch can walk keys upward from 1.
             Man_List.Add(i + 1, bm.GetComponent<BattleManScript>());
             bm.GetComponent<BattleManScript>().PickChar(MelsatixFormula.GetInstance().GetArmyManId());
             bm.GetComponent<BattleManScript>().Setup_Army();
         }
 
+        foreach (BattleManScript battleMan in Enemy_List.Values)
+        {
+            if (battleMan != null)
+            {
+                Destroy(battleMan.gameObject);
+            }
+        }
         Enemy_List.Clear();
 
         for (int i = 0; i < enemy_display; i++)
@@ -259,7 +273,7 @@ public class BattleGroundScript : MonoBehaviour
 
     private void manMarch()
     {
-        for (int i = 1; i <= Man_List.Count; i++)
+        for (int i = 1; i <= army_display; i++)
         {
             // Keys may be missing after Closing removed some, hence the check.
             if (Man_List.ContainsKey(i))
@@ -268,7 +282,7 @@ public class BattleGroundScript : MonoBehaviour
             }
         }
 
-        for (int i = 1; i <= Enemy_List.Count; i++)
+        for (int i = 1; i <= enemy_display; i++)
         {
             if (Enemy_List.ContainsKey(i))
             {
