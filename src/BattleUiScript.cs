@@ -282,7 +282,7 @@ public class BattleUiScript : MonoBehaviour
 
 			SoundForBattle.GetInstance().OpenMarch();
 			LeanTween.delayedCall(4.5f, ()=>{
-				playSword();
+				if(IsInvoking("fighting")){ playSword(); }
 				SoundForBattle.GetInstance().CloseMarch();
 			});
 			
@@ -311,6 +311,10 @@ public class BattleUiScript : MonoBehaviour
 				});
 				BattleGroundScript.GetInstance().diceThrower.ThrowDice();
 			});
+        }
+        else
+        {
+			ThrowBox.gameObject.SetActive(true);
         }
 
 	}

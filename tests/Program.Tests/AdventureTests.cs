@@ -390,6 +390,10 @@ public class AdventureTests
 		Assert.Matches("[1-6] && [1-6] && [1-6]", log);
 		Assert.True(Battle.ThrowBox.gameObject.activeSelf);
 		Assert.All(Battle.EnemyDice, face => Assert.Equal(face.item[0], face.GetComponent<UnityEngine.UI.Image>().sprite));
+
+		UnityEngine.Advertisements.Advertisement.NoneReadyNext();
+		Press(Battle.Film_Btn);
+		Assert.True(Battle.ThrowBox.gameObject.activeSelf);
 	}
 
 	[Fact]
