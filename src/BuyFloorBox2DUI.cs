@@ -37,8 +37,8 @@ public class BuyFloorBox2DUI : MonoBehaviour {
 	public void ClickBoxObj (BuyFloorBoxObj _box) {
 		SoundController.Instance().PlayButtonSound ();
         GameManager.Instance().SetSelectedButton(_box.btnBuy);
-        // selectedBoxID indexes sellDatas and floorBoxObjs alike. That only holds when the list
-        // was built with no type filter, since a filtered list is shorter.
+        // selectedBoxID indexes sellDatas; ShowConfirmBox finds the row by it, since a filtered
+        // list is shorter.
         selectedBoxID = _box.GetBoxID();
 
         GameManager.Instance().SetSelectionActiveFloorBox(null);
@@ -150,9 +150,13 @@ public class BuyFloorBox2DUI : MonoBehaviour {
     }
 
     public void ShowConfirmBox () {
-        // This picks the row by selectedBoxID, so it needs a row list that lines up with
-        // sellDatas.
-        ShowConfirmBox (floorBoxObjs[selectedBoxID]);
+        // This picks the row whose box ID matches selectedBoxID, so a filtered row list works too.
+        for (int i = 0; i < floorBoxObjs.Count; i++) {
+            if (floorBoxObjs[i].GetBoxID() == selectedBoxID) {
+                ShowConfirmBox (floorBoxObjs[i]);
+                return;
+            }
+        }
     }
 
     public void ShowConfirmBox (BuyFloorBoxObj _data) {
