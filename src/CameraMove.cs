@@ -348,7 +348,7 @@ public class CameraMove : MonoBehaviour
 
             // Inertia needs a gesture shorter than one second and a last-step movement over 10
             // pixels, so slow drags stop dead.
-            if ( useInertia == true && ( upTime - downTime ) < 1f &&
+            if ( useInertia == true && moveToTarget == false && lockMove == false && ( upTime - downTime ) < 1f &&
                 Vector2.Distance ( prevPoint, endPoint ) > 10f )
             {
                 Vector3 direction = prevPoint - endPoint;
@@ -605,6 +605,7 @@ public class CameraMove : MonoBehaviour
         // tween.
         if ( _speed == 0 )
         {
+            moveToTarget = false;
             Vector3 setVector = _floorBox.GetFloor().GetSitPoint().position + new Vector3(0f, 0.25f, 0f );
             setVector.z = 0f;
             tranCamera.position = setVector;
@@ -634,6 +635,7 @@ public class CameraMove : MonoBehaviour
 
         if ( _speed == 0 )
         {
+            moveToTarget = false;
             Vector3 setVector = _floorBox.GetFloor().GetSitPoint().position + new Vector3(3f, 0.25f, 0f );
             setVector.z = 0f;
             tranCamera.position = setVector;
@@ -662,6 +664,7 @@ public class CameraMove : MonoBehaviour
 
         if ( _speed == 0 )
         {
+            moveToTarget = false;
             Vector3 setVector = _floorBox.GetFloor().GetSitPoint().position + new Vector3(-3f, 0.25f, 0f );
             setVector.z = 0f;
             tranCamera.position = setVector;
