@@ -55,9 +55,9 @@ public class CharacterBodyNode : MonoBehaviour {
 	public void ChangeBody(ObscuredInt in_bodyId){
 		string path = "Sprites/Character/" + in_bodyId;
 
-		// The path is relative to the working directory. When that folder is absent, nothing
+		// The path is looked up in Resources. When that folder has no sprites, nothing
 		// changes.
-		if (Directory.Exists ("Assets/Resources/" + path)) {
+		if (Resources.LoadAll<Sprite> (path).Length > 0) {
 			
 			for(int j=0;j<bodyParts.Length;j++){
 
@@ -96,7 +96,7 @@ public class CharacterBodyNode : MonoBehaviour {
 
 		string path = "Sprites/Character/" + bodyId;
 
-		if (Directory.Exists ("Assets/Resources/" + path)) {
+		if (Resources.LoadAll<Sprite> (path).Length > 0) {
 			bodyParts [((int)in_type)].sprite = Resources.Load<Sprite> (path + "/" +(string)in_name);
 		}
 	}
@@ -132,7 +132,7 @@ public class CharacterBodyNode : MonoBehaviour {
 
 		string path = "Sprites/Character/" + bodyId;
 
-		if (Directory.Exists ("Assets/Resources/" + path)) {
+		if (Resources.LoadAll<Sprite> (path).Length > 0) {
 			// in_name serves both as the sprite file name and, by substring, as the slot selector.
 			bodyParts [getCharacterBodyNodeTypeIndexFromName(in_name)].sprite = Resources.Load<Sprite> (path + "/" +(string)in_name);
 		}

@@ -32,6 +32,10 @@ namespace UnityEngine
 			Host.resources[path] = found;
 			return found;
 		}
+		public static T[] LoadAll<T>(string path) where T : Object
+		{
+			return Host.resources.Where(r => r.Key.StartsWith(path + "/")).Select(r => r.Value).OfType<T>().ToArray();
+		}
 		public static Object[] FindObjectsOfTypeAll(Type type) { return Host.Find(type, true); }
 		public static AsyncOperation UnloadUnusedAssets() { return new AsyncOperation(); }
 	}
