@@ -619,6 +619,7 @@ namespace DataObject
 
 
 								// 유저 노동자 데이터를 복사하는 코드
+								userWorker.Clear ();
 								foreach (KeyValuePair<ObscuredInt, UserActor> data in floorBox.getUserWorker()) {
 					
 										// Each worker is copied into a new UserActor, so the two
@@ -627,14 +628,14 @@ namespace DataObject
 
 										temp.copyFrom (data.Value);
 
-										// The maps are not cleared first, so the source's entries
-										// are added to any already here. If a key is already
-										// present, Dictionary.Add throws.
+										// The maps are cleared first, so the source's entries
+										// replace any already here.
 										userWorker.Add (data.Key, temp);
 								}
 
 								Flip = floorBox.getFlip ();
 
+								userItem.Clear ();
 								foreach (KeyValuePair<ObscuredInt, UserItem> data in floorBox.getUserItem()) {
 										
 					
