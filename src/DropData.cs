@@ -31,15 +31,15 @@ public class DropData
         // lower bound goes below zero.
         float max = angle + 36f > 360f ? angle - 360 + 36 : angle + 36;
         float min = angle - 36f < 0f ? 324 : angle - 36f;
-        // The range is stored as (smaller, larger), so for ID 0 it is (36, 324) rather than a
-        // wrapped span.
+        // The range is stored as (smaller, larger); a wrapped sector such as ID 0 becomes
+        // (-36, 36) so it spans the boundary.
         if (max >= min)
         {
             range = new Vector2(min, max);
         }
         else
         {
-            range = new Vector2(max, min);
+            range = new Vector2(min - 360f, max);
         }
         return true;
     }
