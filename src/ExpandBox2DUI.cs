@@ -76,12 +76,13 @@ public class ExpandBox2DUI : MonoBehaviour
         if (_btn == btnYes)
         {
             // ExplandArea spends resources only when every requirement was met. The dialog closes
-            // with animation on unlock, and hides instantly if the unlock fails after spending.
-            if (ExplandArea())
+            // with animation on unlock, and hides instantly without spending if the unlock fails.
+            if (canExpand)
             {
                 // UnLock FloorBox
                 if (FloorController.Instance().UnLockFloorBoxWithGroup(floorBox))
                 {
+                    ExplandArea();
                     Show(false);
                 }
                 else
@@ -259,6 +260,7 @@ public class ExpandBox2DUI : MonoBehaviour
 
                 StaticHelper.UseResourceType(type, value);
             }
+            canExpand = false;
             StaticHelper.SaveUserProfile_Locally(true);
             MainGame2DUI.Instance().UpdateALLStoreUICountValue(false);
             return true;

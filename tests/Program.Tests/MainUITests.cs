@@ -89,6 +89,9 @@ public class MainUITests
 		ui.expandBox.btnYes.onClick.Invoke();
 		Assert.False(Plot(16).IsLocked());
 		Assert.Equal(0, Coins());
+		StaticHelper.addUserProfileValue_Coin(300);
+		ui.expandBox.btnYes.onClick.Invoke();
+		Assert.Equal(300, Coins());
 	}
 
 	[Fact]
