@@ -1370,7 +1370,7 @@ public class FloorBox : MonoBehaviour
                     {
                         StaticHelper.addUserProfileValue_BuildingExp(GetID(),itemValue);
                     }
-                }else
+                }else if(itemID != -1)
                 {
                     StaticHelper.Building_AddItem(GetID(),itemID,itemValue);
                     MainGame2DUI.Instance().AddItemObjInScreen(self,itemID,(long)itemValue,true);
@@ -1655,7 +1655,10 @@ public class FloorBox : MonoBehaviour
         // counts only non-null entries.
         for(int i=0;i < inActors.Count;i++)
         {
-            inActors[i].GetMover().SetActorParent(null);
+            if(inActors[i] != null)
+            {
+                inActors[i].GetMover().SetActorParent(null);
+            }
             inActors[i] = null;
         }
     }
@@ -2573,8 +2576,8 @@ public class FloorBox : MonoBehaviour
         if(IsBuild())
         {
             long lNow = MonkeyTimer.GetTimeYMDHMSLong();
-            float fReleaseTime = 1f * (endBuildTime - lNow);
-            float fWorkTime    = 1f * (endBuildTime - startBuildTime);
+            float fReleaseTime = 1f * MonkeyTimer.GetSubTotoralSec_YYMMDDHHMMSS(endBuildTime,lNow);
+            float fWorkTime    = 1f * MonkeyTimer.GetSubTotoralSec_YYMMDDHHMMSS(endBuildTime,startBuildTime);
             float fPercentTime = 0f;
             if(fWorkTime != 0f)
             {
@@ -2591,8 +2594,8 @@ public class FloorBox : MonoBehaviour
         if(IsWorking())
         {
             long lNow = MonkeyTimer.GetTimeYMDHMSLong();
-            float fReleaseTime = 1f * (endWorkTime - lNow);
-            float fWorkTime    = 1f * (endWorkTime - startWorkTime);
+            float fReleaseTime = 1f * MonkeyTimer.GetSubTotoralSec_YYMMDDHHMMSS(endWorkTime,lNow);
+            float fWorkTime    = 1f * MonkeyTimer.GetSubTotoralSec_YYMMDDHHMMSS(endWorkTime,startWorkTime);
             float fPercentTime = 0f;
             if(fWorkTime != 0f)
             {
