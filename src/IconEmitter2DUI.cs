@@ -355,7 +355,7 @@ public class IconEmitter2DUI : MonoBehaviour {
 
     /// <summary>
     /// Every tween is cancelled before its icon is destroyed, so no pending callback touches a
-    /// destroyed object. pointer is not reset, so the next burst starts from a later slot.
+    /// destroyed object. pointer is reset, so the next burst starts from the first slot.
     /// </summary>
     public void DeleteALL()
     {
@@ -372,6 +372,7 @@ public class IconEmitter2DUI : MonoBehaviour {
                 }
             }
             ItemList = new List<GameObject>();
+            pointer = 0;
         }
     }
 }
