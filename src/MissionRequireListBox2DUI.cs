@@ -390,9 +390,9 @@ public class MissionRequireListBox2DUI : MonoBehaviour
             }
             else
             {
-                btnChange.gameObject.SetActive(false);
+                btnChange.gameObject.SetActive(true);
 
-                btnSubmit.gameObject.SetActive(true);
+                btnSubmit.gameObject.SetActive(false);
                 //data
                 imgChange.sprite = IconLoader.GetResourceTypeIcon(GameData_MissionData.PASS_MISSION_RES_TYPE);
                 txtChangel.SetText(GameText.getInstance().GetButton(19));

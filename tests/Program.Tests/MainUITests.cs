@@ -178,11 +178,19 @@ public class MainUITests
 		var requests = ui.missionRequireListBox;
 		Host.Skip(600);
 		Host.Run(1);
+		int ask = (int)StaticHelper.GetFloorBox(hut.GetID()).getMissionID();
+		for (int i = 0; i <= 8; i += 2)
+		{
+			int res = GameData_MissionData.GetMissionSetData(ask, (GameData_MissionData.MissionSetDataEnum)i);
+			if (res != -1) StaticHelper.UseResourceType(res, StaticHelper.GetResourceTypeCount(res));
+		}
 		ui.shopBar.btnRequire.onClick.Invoke();
 		Assert.True(requests.IsShow());
 		Assert.Equal(hut, requests.floorBox);
 		long gems = (long)StaticHelper.GetUserProfile().getUserDiamond();
 		StaticHelper.addUserProfileValue_Gem(GameData_MissionData.PASS_MISSION_RES_COUNT);
+		Assert.True(requests.btnChange.gameObject.activeSelf);
+		Assert.False(requests.btnSubmit.gameObject.activeSelf);
 		requests.btnChange.onClick.Invoke();
 		Assert.Equal(gems, (long)StaticHelper.GetUserProfile().getUserDiamond());
 		Assert.Equal(hut, requests.floorBox);
