@@ -152,6 +152,8 @@ public class MissionUpGradeBox : MonoBehaviour
             }
         }
 
+        btnSubmit.enabled = true;
+
         long _nextMissionTime = _userData.getNextMissionTime();
         // Times are compared as yyyyMMddHHmmss numbers, so a plain >= orders them correctly, e.g.
         // 20161001120000 is before 20161001120001.
