@@ -269,12 +269,11 @@ public class MonkeyTimer : MonoBehaviour {
 		int mins = ts.Minutes;
 		int secs = ts.Seconds;
 		if(day > 0){
-			// hours only decides whether the hour part is shown; the printed value is ts.Hours, so
-			// whole days are never written out.
-			hours += day * 24 * 60 * 60;
+			// Whole days are folded into the hour part, so the hour value can exceed 23.
+			hours += day * 24;
 		}
 		if(hours > 0){
-			Content.Append(string.Format(Content.Length > 0 ? "{0:00}" : "{0:0}",ts.Hours));
+			Content.Append(string.Format(Content.Length > 0 ? "{0:00}" : "{0:0}",hours));
 			Content.Append(":");
 		}
 		if(hours > 0 || mins > 0){
