@@ -98,6 +98,19 @@ public class RayCastCall_Item : MonoBehaviour, IPointerDownHandler, IPointerClic
 		{
 			return;
 		}
+
+		if (itemType == ItemType.ITEM)
+		{
+			transform.GetComponent<GameObjItem> ().CallClick ();
+		}
+		else if (itemType == ItemType.GIFTBOX)
+		{
+			transform.GetComponent<GameObjGiftBox> ().CallClick ();
+		}
+		else if (itemType == ItemType.ADVGIFTBOX)
+		{
+			transform.GetComponent<GameObjAdvGiftBox> ().CallClick ();
+		}
 	}
 
 
