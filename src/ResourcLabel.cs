@@ -29,6 +29,8 @@ public class ResourcLabel : MonoBehaviour, IResourceListener {
 	
 	public void UpdateResourcesLabel(ResourceType toUpdateType, ObscuredDouble updateCoins)
 	{
+		if(this == null)
+			return;
 		if(toUpdateType == thisLabelType){
 			// Updates use the skill-power format, not the coin or one-decimal format used at
 			// start.
