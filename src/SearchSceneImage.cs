@@ -16,6 +16,7 @@ public class SearchSceneImage : MonoBehaviour {
 		Transform[] all =  FindObjectsOfType(typeof(Transform)) as Transform[];
 
 		for (int i = 0; i < all.Length; i++) {
+			if (all[i].parent != null) continue;
 			Transform[] items = all[i].GetComponentsInChildren<Transform>(true);
 
 			foreach (Transform child in items)
