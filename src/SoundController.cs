@@ -255,9 +255,9 @@ public class SoundController : MonoBehaviour {
     public bool PlayBGMusic( string _name ) {
         if (playBGMusic) {
             if (HasWave(WaveIndex.BackGround)) {
-                // Returns false when the same clip is already set, even if it is playing. Only a
-                // real change reports true.
-                if (Wave[0].clip == null || Wave[0].clip.name != _name) {
+                // Returns false when the same clip is already set and playing. Only a change or a
+                // restart reports true.
+                if (Wave[0].clip == null || Wave[0].clip.name != _name || !Wave[0].isPlaying) {
                     Wave[0].clip = SelectBGClipWithName(_name);
                     Wave[0].loop = true;
                     Wave[0].Play();
