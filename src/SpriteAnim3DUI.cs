@@ -128,6 +128,7 @@ public class SpriteAnim3DUI : MonoBehaviour
 			// 1 second until that has run.
 			yield return new WaitForSeconds(speed);
 			spriteRender.enabled = true;
+			yield return new WaitForSeconds(speed);
 			// When looping, the index keeps growing and is never wrapped or used as a frame
 			// number.
 			if(_loop <= 0)			++index;
