@@ -87,9 +87,10 @@ public class SpriteChooser : MonoBehaviour {
     {
         Sprite _s = item[ID];        
         Image im = this.gameObject.GetComponent<Image>();
+        Sprite _old = im.sprite != null ? im.sprite : _s;
         im.sprite = _s;
         RectTransform rt = this.gameObject.GetComponent<RectTransform>();
-        Vector2 temp = new Vector2(_s.rect.width / im.sprite.rect.width, _s.rect.height / im.sprite.rect.height);
+        Vector2 temp = new Vector2(_s.rect.width / _old.rect.width, _s.rect.height / _old.rect.height);
         rt.sizeDelta = new Vector2(rt.sizeDelta.x * temp.x, rt.sizeDelta.y * temp.y);
     }
 
@@ -101,9 +102,10 @@ public class SpriteChooser : MonoBehaviour {
             theImage = this.gameObject.GetComponent<Image>();
         }
         Image im = theImage;
+        Sprite _old = im.sprite != null ? im.sprite : _s;
         im.sprite = _s;
         RectTransform rt = this.gameObject.GetComponent<RectTransform>();
-        Vector2 temp = new Vector2(_s.rect.width / im.sprite.rect.width, _s.rect.height / im.sprite.rect.height);
+        Vector2 temp = new Vector2(_s.rect.width / _old.rect.width, _s.rect.height / _old.rect.height);
         rt.sizeDelta = new Vector2(rt.sizeDelta.x * temp.x, rt.sizeDelta.y * temp.y);
     }
 
@@ -111,10 +113,11 @@ public class SpriteChooser : MonoBehaviour {
     {
         Sprite _s = item[ID];
         SpriteRenderer SR = this.gameObject.GetComponent<SpriteRenderer>();
+        Sprite _old = SR.sprite != null ? SR.sprite : _s;
         SR.sprite = _s;
 
         Vector3 Temp = transform.localScale + Vector3.zero;
-        Vector3 _size = new Vector3(Temp.x * SR.sprite.rect.width / _s.rect.width, Temp.y * SR.sprite.rect.height / _s.rect.height, 1);
+        Vector3 _size = new Vector3(Temp.x * _old.rect.width / _s.rect.width, Temp.y * _old.rect.height / _s.rect.height, 1);
         transform.localScale = _size + Vector3.zero;
     }
 
@@ -122,20 +125,22 @@ public class SpriteChooser : MonoBehaviour {
     {
         Sprite _s = sourceSprite;
         SpriteRenderer SR = target.GetComponent<SpriteRenderer>();
+        Sprite _old = SR.sprite != null ? SR.sprite : _s;
         SR.sprite = _s;
 
         Vector3 Temp = target.transform.localScale + Vector3.zero;
-        Vector3 _size = new Vector3(Temp.x * SR.sprite.rect.width / _s.rect.width, Temp.y * SR.sprite.rect.height / _s.rect.height, 1);
+        Vector3 _size = new Vector3(Temp.x * _old.rect.width / _s.rect.width, Temp.y * _old.rect.height / _s.rect.height, 1);
         target.transform.localScale = _size + Vector3.zero;
     }
 
     public void ChangeSpriteWithSize_3D(Sprite _s)
     {
         SpriteRenderer SR = this.gameObject.GetComponent<SpriteRenderer>();
+        Sprite _old = SR.sprite != null ? SR.sprite : _s;
         SR.sprite = _s;
 
         Vector3 Temp = transform.localScale + Vector3.zero;
-        Vector3 _size = new Vector3(Temp.x * SR.sprite.rect.width / _s.rect.width, Temp.y * SR.sprite.rect.height / _s.rect.height, 1);
+        Vector3 _size = new Vector3(Temp.x * _old.rect.width / _s.rect.width, Temp.y * _old.rect.height / _s.rect.height, 1);
         transform.localScale = _size + Vector3.zero;
     }
 
