@@ -218,6 +218,7 @@ public class StateTimer : MonoBehaviour
 
     public void Stop()
     {
+        started = false;
         if (ienumTimer != null)
         {
             StopCoroutine(ienumTimer);
