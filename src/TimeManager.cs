@@ -117,7 +117,7 @@ public class TimeManager : MonoBehaviour {
         ObscuredInt _sec = ((int)in_sec % 3600) % 60;
 
         return ((((int)_hour > 0) ? _hour.ToString("D2") + ":" : string.Empty) +
-                 (((int)_min > 0) ? _min.ToString("D2") + ":" : string.Empty) +
+                 (((int)_hour > 0 || (int)_min > 0) ? _min.ToString("D2") + ":" : string.Empty) +
                  _sec.ToString("D2"));
     }
 
