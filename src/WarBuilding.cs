@@ -129,6 +129,11 @@ public class WarBuilding : MonoBehaviour
 	/// </summary>
 	public void ClearMonster()
 	{
+		if (this.ienumBuildMonster != null)
+		{
+			base.StopCoroutine(this.ienumBuildMonster);
+			this.ienumBuildMonster = null;
+		}
 		if (this.monsters != null)
 		{
 			for (int i = 0; i < this.monsters.Count; i++)
