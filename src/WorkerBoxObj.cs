@@ -55,11 +55,11 @@ public class WorkerBoxObj : MonoBehaviour
 
         workTimerState = TimerState.RUNNING;
         long lNowTime = MonkeyTimer.GetTimeYMDHMSLong();
-        // Sets up a random test window ending 10 to 20 units after a start just 1 unit in the
-        // past, since Range(1, 2) for ints returns only 1. The arithmetic is plain long
-        // subtraction on the packed time values.
-        workStartTime = lNowTime - UnityEngine.Random.Range(1, 2);
-        workEndTime = workStartTime + UnityEngine.Random.Range(10, 20);
+        // Sets up a random test window ending 10 to 20 seconds after a start just 1 second in the
+        // past, since Range(1, 2) for ints returns only 1. MonkeyTimer does the arithmetic on the
+        // unpacked date and time values.
+        workStartTime = MonkeyTimer.NextTimeYMDHMSLong(-UnityEngine.Random.Range(1, 2), lNowTime);
+        workEndTime = MonkeyTimer.NextTimeYMDHMSLong(UnityEngine.Random.Range(10, 20), workStartTime);
 
         ienumWorkTimer = IEnumWorkTimer();
         StartCoroutine(ienumWorkTimer);
@@ -72,7 +72,7 @@ public class WorkerBoxObj : MonoBehaviour
             long lNowTime = MonkeyTimer.GetTimeYMDHMSLong();
             // This percent is not clamped and can start slightly below 0. The loop ends once it
             // reaches 1 or more, then snaps the display to 100%.
-            float IPercent = 1f - (float)(workEndTime - lNowTime) / (float)(workEndTime - workStartTime);
+            float IPercent = 1f - (float)MonkeyTimer.GetSubTotoralSec_YYMMDDHHMMSS(workEndTime, lNowTime) / (float)MonkeyTimer.GetSubTotoralSec_YYMMDDHHMMSS(workEndTime, workStartTime);
             imgTimer.fillAmount = IPercent;
 
 
