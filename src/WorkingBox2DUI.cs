@@ -418,8 +418,8 @@ public class WorkingBox2DUI : MonoBehaviour
 		long nowTiem			= MonkeyTimer.GetTimeYMDHMSLong();
 		// Random.Range with ints excludes the max, so the start is always now-1 and the length is
 		// 10..19. Example: now=100 gives start 99 and an end from 109 to 118.
-		workStartTime 			= nowTiem - UnityEngine.Random.Range(1,2);
-		workEndTime 			= workStartTime + UnityEngine.Random.Range(10,20);
+		workStartTime 			= MonkeyTimer.NextTimeYMDHMSLong(-UnityEngine.Random.Range(1,2), nowTiem);
+		workEndTime 			= MonkeyTimer.NextTimeYMDHMSLong(UnityEngine.Random.Range(10,20), workStartTime);
 
 		ienumWorkTimer 			= IEnumWorkTimer();
 		StartCoroutine(ienumWorkTimer);
@@ -432,7 +432,7 @@ public class WorkingBox2DUI : MonoBehaviour
 			long lNowTime = MonkeyTimer.GetTimeYMDHMSLong();
 			// Fraction elapsed. Example: start 99, end 109, now 104 gives 1 - 5/10 = 0.5, shown as
 			// 50%.
-			float IPercent = 1f- (float)(workEndTime-lNowTime) / (float)(workEndTime-workStartTime);
+			float IPercent = 1f- (float)MonkeyTimer.GetSubTotoralSec_YYMMDDHHMMSS(workEndTime,lNowTime) / (float)MonkeyTimer.GetSubTotoralSec_YYMMDDHHMMSS(workEndTime,workStartTime);
 			imgWorkBar.fillAmount = IPercent;
 			txtWorkTime.SetText(string.Format("{0} : {1}",GameText.getInstance().GetOther(5),MonkeyTimer.TimeFormatYYMMDDHHMMSS_TryParseExact(workEndTime,lNowTime,true)));
 			txtWorkPercent.SetText(string.Format("{0:0}%",IPercent*100f));
