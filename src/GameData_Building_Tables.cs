@@ -2,7 +2,7 @@ using UnityEngine;
 using CodeStage.AntiCheat.ObscuredTypes;
 
 /// <summary>
-/// Data half of GameData_Building: fills the tables the other half declares. BuildingData has one
+/// Data half of GameData_Building: fills what GameData_Building.cs declares. BuildingData has one
 /// row per Building.BuildingType and the row index is the type's value. Code columns hold -1 for an
 /// empty slot; work outputs use the resource codes (1 coins, 2 gems, 102 building exp, 6000+item).
 /// A BuildResLevel of -1 marks a building that is never sold (rubble, monsters, dens, castle, luck
