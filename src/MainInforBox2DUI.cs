@@ -193,7 +193,7 @@ public class MainInforBox2DUI : MonoBehaviour
 		for(int i = 0; i < listLen; i++)
 		{
 			if(GameData_Item.GetItemValue(i, GameData_Item.ItemDataEnum.Display) == -1) continue;
-			int resType = 6000 + i;
+			int resType = (int)ResourceType.Item + i;
 			long count = StaticHelper.GetResourceTypeCount(resType);
 			if(count <= 0) continue;
 

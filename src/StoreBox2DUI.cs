@@ -44,7 +44,7 @@ public class StoreBox2DUI : MonoBehaviour
 	/// </summary>
 	public void UpdateValue()
 	{
-		long count = StaticHelper.GetResourceTypeCount(6000 + (int)itemType);
+		long count = StaticHelper.GetResourceTypeCount((int)ResourceType.Item + (int)itemType);
 		txtCount.SetText(string.Format("{0}", count));
 	}
 
