@@ -1370,7 +1370,7 @@ public class FloorBox : MonoBehaviour
                     {
                         StaticHelper.addUserProfileValue_BuildingExp(GetID(),itemValue);
                     }
-                }else if(itemID != -1)
+                }else
                 {
                     StaticHelper.Building_AddItem(GetID(),itemID,itemValue);
                     MainGame2DUI.Instance().AddItemObjInScreen(self,itemID,(long)itemValue,true);
