@@ -185,8 +185,7 @@ public class BuildBox2DUI : MonoBehaviour
                         case ResourceType.Coins:
                         {
                                 // Payment comes first; if BuildedBuilding then fails, the coins
-                                // are already spent and the method returns false with no save and
-                                // no message.
+                                // are given back and the method returns false.
                                 if (StaticHelper.UserProfileValue_UseCoin(needDiamonds) == true)
                                 {
                                         if (StaticHelper.BuildedBuilding(floorBox.GetID()) == true)
@@ -201,6 +200,9 @@ public class BuildBox2DUI : MonoBehaviour
 
                                                 return true;
                                         }                                        
+
+                                        //Refund
+                                        StaticHelper.addUserProfileValue_Coin(needDiamonds);
                                 }
                                 else
                                 {
@@ -227,6 +229,9 @@ public class BuildBox2DUI : MonoBehaviour
 
                                                 return true;
                                         }
+
+                                        //Refund
+                                        StaticHelper.addUserProfileValue_Gem(needDiamonds);
                                 }
                                 else
                                 {

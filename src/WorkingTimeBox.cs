@@ -465,7 +465,8 @@ public class WorkingTimeBox : MonoBehaviour
             case ResourceType.Coins:
                 {
                     // The shortfall message only appears when paying fails. If paying succeeds but
-                    // the floor speed-up save fails, the method returns false with no message.
+                    // the floor speed-up save fails, the coins are given back and the method
+                    // returns false with no message.
                     if (StaticHelper.UserProfileValue_UseCoin(_diamond))
                     {
                         if (StaticHelper.SaveFloorBox_WorkingSpeedUp(floorBox.GetID()))
@@ -474,6 +475,8 @@ public class WorkingTimeBox : MonoBehaviour
                             UnityAnalyticsManager.UserBuyDataEvent("SpeedUp_Work");
                             return true;
                         }//if
+                        //Refund
+                        StaticHelper.addUserProfileValue_Coin(_diamond);
                     }//if
                     else
                     {
@@ -490,6 +493,8 @@ public class WorkingTimeBox : MonoBehaviour
                             UnityAnalyticsManager.UserBuyDataEvent("SpeedUp_Work");
                             return true;
                         }//if
+                        //Refund
+                        StaticHelper.addUserProfileValue_Gem(_diamond);
                     }//if
                     else
                     {
