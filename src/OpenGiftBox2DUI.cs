@@ -101,8 +101,7 @@ public class OpenGiftBox2DUI : MonoBehaviour
 
 
     /// <summary>
-    /// The callback is called right away without a null check, so a null _callBack throws here
-    /// after the pop-up is already active.
+    /// The callback is called right away, as it is again on Hold; a null _callBack is skipped.
     /// </summary>
     public void Show(bool _show, OnActionEvent _callBack)
     {
@@ -113,7 +112,8 @@ public class OpenGiftBox2DUI : MonoBehaviour
             PlayShowAnimation();
             SoundController.Instance().PlaySoundWithClip(SoundController.ClipIndex.OpenTreasure, true);
 
-            CallBack();
+            if (CallBack != null)
+                CallBack();
         }
         else
         {
