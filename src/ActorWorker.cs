@@ -32,8 +32,8 @@ public class ActorWorker : MonoBehaviour
     public WorkingType workingType;
     public bool isWorking;
     public bool startWorking;
-    public float startWorkingTime;
-    public float endWorkingTime;
+    public long startWorkingTime;
+    public long endWorkingTime;
 
     //=====================================================
 
@@ -351,10 +351,10 @@ public class ActorWorker : MonoBehaviour
         {
             long iTimeNow = MonkeyTimer.GetTimeYMDHMSLong();
 
-            // Time left until the end stamp. Example: start 100, end 200, now 150 gives 50 / 100,
-            // so the result is 0.5.
-            float fDivisor = 1.0f * (endWorkingTime - iTimeNow);
-            float fDenominator = 1.0f * (endWorkingTime - startWorkingTime);
+            // Seconds left until the end stamp over the seconds of the whole job. Example: a
+            // 100-second job with 50 seconds left gives 50 / 100, so the result is 0.5.
+            float fDivisor = 1.0f * MonkeyTimer.GetSubTotoralSec_YYMMDDHHMMSS(endWorkingTime, iTimeNow);
+            float fDenominator = 1.0f * MonkeyTimer.GetSubTotoralSec_YYMMDDHHMMSS(endWorkingTime, startWorkingTime);
             float fPercent = 0.0f;
 
             // When start and end are equal the span is zero, so this reports 0 rather than
